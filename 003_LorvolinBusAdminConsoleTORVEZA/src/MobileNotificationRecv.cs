@@ -18,7 +18,6 @@ using System.Net.Http;
 using System.Net;
 using System.Xml;
 using Lorvolin.Bus.ImpCt.ProtocolDefine;
-using Lorvolin.Bus.AdminConsole.CMS;
 using System.Web;
 using System.Net.Http.Headers;
 using System.Drawing;
@@ -83,7 +82,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         {
             try
             {
-                AppDataPath = GetPath("filePath") + "\\";
+                AppDataPath = GetPath("filePath") + Path.DirectorySeparatorChar;
                 toolId = GetPath("toolId");
                 writeLog = new WriteLog(AppDataPath);
                 writeLog.WriteLogFile("Debug", "OnStart", "独自通知受信サービス開始\tAppDataPath：" + AppDataPath);
@@ -730,7 +729,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             {
                 // Map the new configuration file.
                 ExeConfigurationFileMap map = new ExeConfigurationFileMap();
-                map.ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "MobileNotification.exe.Config";
+                map.ExeConfigFilename = Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "MobileNotification.exe.Config");
 
                 // Get the mapped configuration file
                 System.Configuration.Configuration config = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
