@@ -338,6 +338,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                                 {
                                     var buffer = response.Content.ReadAsByteArrayAsync().Result;
                                     fileName = ByteArrayToImage(buffer, timeDate, Info["MAC"], channel);
+                                    isSnapShotPermission = !string.IsNullOrEmpty(fileName);
                                 }
                                 else
                                 {
@@ -611,7 +612,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             {
                 ms = new MemoryStream(Bytes);
                 Bitmap picture = new Bitmap(ms);
-                string path = @"C:\MobileNotification\thumbnail\";
+                string path = @"C:\MobileNotification\thumbnail\".Replace('\\', Path.DirectorySeparatorChar);
                 filePath = Convert.ToDateTime(strDate).ToString("yyyy_MM_dd") + "/" + mac + "/" + Convert.ToDateTime(strDate).ToString("yyyyMMdd") + "_" + Convert.ToDateTime(strDate).ToString("HHmmss") + "_" + channel.ToString();
                 string fileName = path + filePath + ".jpeg";
                 int count = 1;
@@ -656,6 +657,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             catch (Exception ex)
             {
                 writeLog.WriteLogFile("Error", "ByteArrayToImageスナップショットの取得異常発生", ex.Message);
+                filePath = string.Empty;
             }
             finally
             {
@@ -665,7 +667,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 }
             }
             writeLog.WriteLogFile("Info", "ByteArrayToImageスナップショットの取得結果：", !string.IsNullOrEmpty(filePath) ? "*****" : "");
-            return filePath + ".jpeg";
+            return string.IsNullOrEmpty(filePath) ? string.Empty : filePath + ".jpeg";
         }
 
         public bool IproNotificationID(byte category)

@@ -98,9 +98,9 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             }
             catch (Exception ex)
             {
-                // A write failure logs itself by calling this method again, and that write can
-                // fail in the same way.
-                this.WriteLogFile("Error", "WriteLogFile", ex.Message + ex.StackTrace);
+                // A write failure cannot go to the log file itself (a retry here would recurse
+                // while holding the lock), so it goes to the trace listeners.
+                System.Diagnostics.Trace.WriteLine("WriteLogFile: " + ex.Message);
             }
             finally
             {
