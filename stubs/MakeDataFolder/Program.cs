@@ -47,7 +47,7 @@ namespace Lorvolin.Bus.AdminConsole.MakeDataFolder
             db.innerDBOpen();
             try
             {
-                if (db.Exec(Schema) != 0 || db.Exec(string.Format(Rows, toolPort, cameraPort, CameraMac, RecorderMac)) != 0)
+                if (db.Exec(Schema) != 0 || db.Exec(Rows, toolPort.ToString(), cameraPort.ToString(), CameraMac, RecorderMac) != 0)
                 {
                     throw new InvalidOperationException("MNT.db could not be made");
                 }
@@ -136,17 +136,17 @@ CREATE TABLE t_recorders(
   UNIQUE([recorder_mac],[camera_host],[camera_port])
 );";
 
-        /// <summary>Sample rows: {0} tool port, {1} camera port, {2} camera MAC, {3} recorder MAC.</summary>
+        /// <summary>Sample rows: @p0 tool port, @p1 camera port, @p2 camera MAC, @p3 recorder MAC.</summary>
         private const string Rows = @"
 INSERT INTO t_basic_setting ( [index] , tool_id , tool_name , tool_port , tool_pass , server_url , server_user , server_password , created )
-       VALUES ( 1, 'TOOL0001', 'Notification Tool' , '{0}' , '' , 'https://127.0.0.1:4433/MobileNotification/client' , 'notify_user' , 'notify_pass' , datetime('now') ) ;
+       VALUES ( 1, 'TOOL0001', 'Notification Tool' , @p0 , '' , 'https://127.0.0.1:4433/MobileNotification/client' , 'notify_user' , 'notify_pass' , datetime('now') ) ;
 INSERT INTO t_thumbnail_setting ( [thumbnail_host] , [thumbnail_port], [thumbnail_used], [created] )
        VALUES ( '127.0.0.1' , '443', 'True', datetime('now')) ;
 INSERT INTO t_machines ( machine_name, machine_model, machine_mac, machine_host, machine_port, machine_user, machine_password, machine_type, machine_ssl, created )
-       VALUES ( 'Entrance camera', 'CAM-1', '{2}', '127.0.0.1', '{1}', 'admin', 'camera123', 0, 0, datetime('now') ),
-              ( 'Store recorder', 'REC-1', '{3}', '127.0.0.1', '{1}', 'admin', 'recorder123', 1, 0, datetime('now') ) ;
+       VALUES ( 'Entrance camera', 'CAM-1', @p2, '127.0.0.1', @p1, 'admin', 'camera123', 0, 0, datetime('now') ),
+              ( 'Store recorder', 'REC-1', @p3, '127.0.0.1', @p1, 'admin', 'recorder123', 1, 0, datetime('now') ) ;
 INSERT INTO t_recorders ( recorder_mac, camera_ch, camera_host, camera_port, camera_user, camera_password, camera_ssl, created )
-       VALUES ( '{3}', 1, '127.0.0.1', '{1}', 'admin', 'camera123', 0, datetime('now') ) ;
+       VALUES ( @p3, 1, '127.0.0.1', @p1, 'admin', 'camera123', 0, datetime('now') ) ;
 INSERT INTO t_terminal ( device_type, device_code, device_name, notify_id, model, os, version, permit_flg, thumbnail_flg, created )
        VALUES ( 'iOS', 'code-1', 'Phone A', 'token-thumbnail', 'iPhone', 'iOS 17', '1.0', 'True', 'True', datetime('now') ),
               ( 'Android', 'code-2', 'Phone B', 'token-plain', 'Pixel', 'Android 14', '1.0', 'True', 'False', datetime('now') ),

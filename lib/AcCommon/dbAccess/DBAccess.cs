@@ -126,14 +126,19 @@ namespace Lorvolin.Bus.AdminConsole.dbAccess
         /// SQL実行
         /// </summary>
         /// <param name="sql">SQL (several statements allowed)</param>
+        /// <param name="values">値 (bound to @p0, @p1, ...)</param>
         /// <returns>0：正常、-1：異常</returns>
-        public int Exec(string sql)
+        public int Exec(string sql, params object[] values)
         {
             try
             {
                 using (SqliteCommand cmd = _conn.CreateCommand())
                 {
                     cmd.CommandText = sql;
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                    }
                     cmd.ExecuteNonQuery();
                 }
                 return 0;
