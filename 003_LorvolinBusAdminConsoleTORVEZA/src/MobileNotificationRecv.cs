@@ -328,7 +328,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                                 ServicePointManager.DefaultConnectionLimit = 1000;
                                 WebRequest.GetSystemWebProxy();
-                                HttpClient httpClient = new HttpClient(new HttpClientHandler() { Credentials = new NetworkCredential(user, passWord) });
+                                HttpClient httpClient = new HttpClient(new HttpClientHandler() { Credentials = new NetworkCredential(user, passWord), ServerCertificateCustomValidationCallback = RemoteCertificateValidationCallback });
                                 writeLog.WriteLogFile("Debug", "HttpRequestUrl", dpath);
                                 HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, dpath);
                                 var response = httpClient.SendAsync(request).Result;
@@ -476,7 +476,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             bResult = GetXMLValueByKey("CertificateValidTime");
             if (!CertValid)
                 return true;
-            string strRemoteHost = (sender as HttpWebRequest).Address.Authority;
+            string strRemoteHost = (sender as HttpWebRequest)?.Address.Authority;
             CertValidationData certInfo = new CertValidationData();
             certInfo.SetServerData(certificate);
             certInfo.SetRootData(chain);

@@ -1,8 +1,6 @@
-using System;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using Lorvolin.Bus.AdminConsole.TORVEZA;
+using System.Threading;
 using Xunit;
 
 namespace MobileNotificationRecv.Tests
@@ -11,36 +9,50 @@ namespace MobileNotificationRecv.Tests
     [Collection("service")]
     public class ServiceStartTests
     {
-        private class HostedService : Lorvolin.Bus.AdminConsole.TORVEZA.MobileNotificationRecv
-        {
-            public void RunStart() { OnStart(new string[0]); }
-            public void RunStop() { OnStop(); }
-        }
-
         [Fact]
         public void OnStartListensOnToolPortAndOnStopClosesIt()
         {
-            string data = TestData.NewFolder();
-            int port = TestData.FreePort();
-            Lorvolin.Bus.AdminConsole.MakeDataFolder.Program.Make(data, AppDomain.CurrentDomain.BaseDirectory, port, TestData.FreePort());
-
-            var service = new HostedService();
-            service.RunStart();
-            try
+            int port;
+            using (var rig = new ServiceRig())
             {
+                port = rig.ToolPort;
                 using (var client = new TcpClient())
                 {
                     client.Connect(IPAddress.Loopback, port);
                     Assert.True(client.Connected);
                 }
-            }
-            finally
-            {
-                service.RunStop();
+                Assert.Contains("[OK]", rig.Log);
             }
             Assert.Throws<SocketException>(() => new TcpClient().Connect(IPAddress.Loopback, port));
-            string log = File.ReadAllText(Path.Combine(data, "MobileNotificationRecv_" + DateTime.Now.ToString("yyyyMMdd") + ".log"));
-            Assert.Contains("[OK]", log);
+        }
+
+        [Fact]
+        public void ReceiverErrorClosesAndReopensTheListener()
+        {
+            using (var rig = new ServiceRig())
+            {
+                // A connection reset by the sender.
+                var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                socket.Connect(IPAddress.Loopback, rig.ToolPort);
+                socket.Send(new byte[] { 80, 83 });
+                Thread.Sleep(300);
+                socket.LingerState = new LingerOption(true, 0);
+                socket.Close();
+                Assert.True(TestData.WaitFor(() => rig.Log.Contains("onError[errorCode]")));
+                Assert.True(TestData.WaitFor(() =>
+                {
+                    try
+                    {
+                        new TcpClient().Connect(IPAddress.Loopback, rig.ToolPort);
+                        return true;
+                    }
+                    catch (SocketException)
+                    {
+                        return false;
+                    }
+                }));
+                Assert.Single(rig.Alarm(Lorvolin.Bus.AdminConsole.MakeDataFolder.Program.CameraMac, 0x00, 2), m => m.Token == "token-plain");
+            }
         }
     }
 }
