@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Media;
 using MaterialDesignThemes.Wpf;
 using Lorvolin.Bus.AdminConsole.AcCommon;
-using Lorvolin.Bus.AdminConsole.AcForms;
 using Lorvolin.Bus.AdminConsole.AcWpfControl;
 using static Lorvolin.Bus.AdminConsole.AcWpfControl.AcWpfDefine;
 
@@ -307,6 +306,7 @@ namespace Lorvolin.Bus.AdminConsole.Login
             SharedInstance.StdFontFaceName = WordCtrl.GetWord(11000000);
 
             // フォントのサイズ変更
+            SharedInstance.FontSize14px = SharedInstance.FontSizeDefault; // from the default each time, so a re-setup does not compound
             switch (_optionData.FontSizeType ?? 1)
             {
                 case 2:

@@ -94,7 +94,15 @@ namespace MobileNotificationRecv.Tests
 
         public string Log
         {
-            get { return File.ReadAllText(Path.Combine(Data, "MobileNotificationRecv_" + DateTime.Now.ToString("yyyyMMdd") + ".log")); }
+            get
+            {
+                // Shared read: the service may be writing the file at the same time.
+                using (var stream = new FileStream(Path.Combine(Data, "MobileNotificationRecv_" + DateTime.Now.ToString("yyyyMMdd") + ".log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                using (var reader = new StreamReader(stream))
+                {
+                    return reader.ReadToEnd();
+                }
+            }
         }
 
         public void Sql(string sql, params object[] values)
