@@ -51,7 +51,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         var model_value = row["model_value"].ToString();                    // 型番。文字列。
         var convertTypeValue = -1;                                          // 文字列を列挙値に変換したもの。
 
-        if (ConvertWordToEnumValue(model_value, typeof(ModelRecorder), out convertTypeValue))
+        if (ConvertWordToEnumValue(model_value, typeof(ModelRecorder), ref convertTypeValue))
         {
           // For recorders the model_info column is read as the IPAddrChangeable attribute. Cameras
           // read their attributes from the attributes column and use model_info for a different
@@ -89,7 +89,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         var model_value = row["model_value"].ToString();                    // 型番。文字列。
         var convertTypeValue = -1;                                          // 文字列を列挙値に変換したもの。
 
-        if (ConvertWordToEnumValue(model_value, typeof(ModelCamera), out convertTypeValue))
+        if (ConvertWordToEnumValue(model_value, typeof(ModelCamera), ref convertTypeValue))
         {
           var model_types = int.Parse(row["model_types"].ToString());       // モデルタイプ
           if (model_types == HDVM)
@@ -146,7 +146,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         var model_value = row["model_value"].ToString();                    // 型番。文字列。
         var convertTypeValue = -1;                                          // 文字列を列挙値に変換したもの。
 
-        if (ConvertWordToEnumValue(model_value, typeof(ModelDecoder), out convertTypeValue))
+        if (ConvertWordToEnumValue(model_value, typeof(ModelDecoder), ref convertTypeValue))
         {
           modelList.Add(new ModelInfo(convertTypeValue, model_name));
           _modelIdTbl_Dec.Add((int)convertTypeValue, id_model);
@@ -168,7 +168,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         var model_value = row["model_value"].ToString();                    // 型番。文字列。
         var convertTypeValue = -1;                                          // 文字列を列挙値に変換したもの。
 
-        if (ConvertWordToEnumValue(model_value, typeof(ModelMNO), out convertTypeValue))
+        if (ConvertWordToEnumValue(model_value, typeof(ModelMNO), ref convertTypeValue))
         {
           modelList.Add(new ModelInfo(convertTypeValue, model_name));
         }
@@ -195,7 +195,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         var deviceProperty_Value = row["deviceproperty_value"].ToString();  // 文字列
         var convertTypeValue = -1;                                          // 文字列を列挙値に変換したもの
 
-        if (ConvertWordToEnumValue(deviceProperty_Value, typeof(AcSettingCtrl.AcSettingCtrl), out convertTypeValue))
+        if (ConvertWordToEnumValue(deviceProperty_Value, typeof(AcSettingCtrl.AcSettingCtrl), ref convertTypeValue))
         {
           devicePropertyTbl.Add(int.Parse(row["id_deviceproperty"].ToString()), convertTypeValue);
           _propertyDataTypeTbl.Add(convertTypeValue, int.Parse(row["itemtype"].ToString()));
@@ -215,7 +215,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         var deviceProperty_Value = row["deviceproperty_value"].ToString();  // 文字列
         var convertTypeValue = -1;                                          // 文字列を列挙値に変換したもの
 
-        if (ConvertWordToEnumValue(deviceProperty_Value, typeof(AcSettingCtrl.AcSettingCtrl), out convertTypeValue))
+        if (ConvertWordToEnumValue(deviceProperty_Value, typeof(AcSettingCtrl.AcSettingCtrl), ref convertTypeValue))
         {
           devicePropertyTbl_Ch.Add(int.Parse(row["id_deviceproperty"].ToString()), convertTypeValue);
           _propertyDataTypeTbl_Ch.Add(convertTypeValue, int.Parse(row["itemtype"].ToString()));
@@ -235,7 +235,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         var deviceProperty_Value = row["deviceproperty_value"].ToString();  // 文字列
         var convertTypeValue = -1;                                          // 文字列を列挙値に変換したもの
 
-        if (ConvertWordToEnumValue(deviceProperty_Value, typeof(AcSettingCtrl.AcSettingCtrl), out convertTypeValue))
+        if (ConvertWordToEnumValue(deviceProperty_Value, typeof(AcSettingCtrl.AcSettingCtrl), ref convertTypeValue))
         {
           devicePropertyTbl_DayTime.Add(int.Parse(row["id_deviceproperty"].ToString()), convertTypeValue);
           _propertyDataTypeTbl_DayTime.Add(convertTypeValue, int.Parse(row["itemtype"].ToString()));
@@ -258,7 +258,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         var cgiParamKinds_Value = row["cgi_param_kinds_value"].ToString();  // 文字列
         var convertTypeValue = -1;                                          // 文字列を列挙値に変換したもの
 
-        if (ConvertWordToEnumValue(cgiParamKinds_Value, typeof(AcSettingCtrl.AcSettingCtrl), out convertTypeValue))
+        if (ConvertWordToEnumValue(cgiParamKinds_Value, typeof(AcSettingCtrl.AcSettingCtrl), ref convertTypeValue))
         {
           cgiParamIDTbl.Add(int.Parse(row["id_cgi_param_kinds"].ToString()), convertTypeValue);
         }
@@ -283,7 +283,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         var cgiParamValue = row["cgi_param_value"].ToString();
         var convertTypeValue = -1;
 
-        if (ConvertWordToEnumValue(cgiParamValue, typeof(AcSettingCtrl.AcSettingCtrl), out convertTypeValue))
+        if (ConvertWordToEnumValue(cgiParamValue, typeof(AcSettingCtrl.AcSettingCtrl), ref convertTypeValue))
         {
           // A property id that is in neither table is dropped. One that is in both takes the
           // device-level value.
@@ -307,7 +307,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
       {
         var cgiKindValue = row["cgi_kinds_value"].ToString();
         var convertTypeValue = -1;
-        if (ConvertWordToEnumValue(cgiKindValue, typeof(AcSettingCtrl.AcSettingCtrl), out convertTypeValue))
+        if (ConvertWordToEnumValue(cgiKindValue, typeof(AcSettingCtrl.AcSettingCtrl), ref convertTypeValue))
         {
           cgiKindNameTable.Add(convertTypeValue, row["cgi_kinds_name"].ToString());
         }
@@ -334,7 +334,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
       {
         var cgiParamValue = row["cgi_param_value"].ToString();
         var convertTypeValue = -1;
-        if (ConvertWordToEnumValue(cgiParamValue, typeof(AcSettingCtrl.AcSettingCtrl), out convertTypeValue))
+        if (ConvertWordToEnumValue(cgiParamValue, typeof(AcSettingCtrl.AcSettingCtrl), ref convertTypeValue))
         {
           var idCgiParam = int.Parse(row["id_cgi_param"].ToString());
           var idDeviceProperty = int.Parse(row["id_deviceproperty"].ToString());
@@ -393,7 +393,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
               // the key added at 390 is unaffected.
               cgiParamValue = resultRow["cgi_param_value"].ToString();
               var cgiValue = -1;
-              if (ConvertWordToEnumValue(cgiParamValue, typeof(AcSettingCtrl.AcSettingCtrl), out cgiValue))
+              if (ConvertWordToEnumValue(cgiParamValue, typeof(AcSettingCtrl.AcSettingCtrl), ref cgiValue))
               {
                 info.CgiParamValue = cgiValue;
                 info.CgiValueName = resultRow["cgi_value_name"].ToString();
@@ -412,7 +412,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
               info.CgiParamName = resultRow["setdata_param_name"].ToString();
               var cgiParam = resultRow["setdata_value"].ToString();
               var convertType = -1;
-              if (ConvertWordToEnumValue(cgiParam, typeof(AcSettingCtrl.AcSettingCtrl), out convertType))
+              if (ConvertWordToEnumValue(cgiParam, typeof(AcSettingCtrl.AcSettingCtrl), ref convertType))
               {
                 info.CgiParamValue = convertType;
                 info.CgiValueName = resultRow["cgi_value_name"].ToString();
@@ -436,7 +436,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             info.CgiParamName = resultRow["setdata_param_name"].ToString();
             var cgiParam = resultRow["setdata_value"].ToString();
             var convertType = -1;
-            if (ConvertWordToEnumValue(cgiParam, typeof(AcSettingCtrl.AcSettingCtrl), out convertType))
+            if (ConvertWordToEnumValue(cgiParam, typeof(AcSettingCtrl.AcSettingCtrl), ref convertType))
             {
               info.CgiParamValue = convertType;
               info.CgiValueName = resultRow["cgi_value_name"].ToString();
@@ -473,7 +473,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
           { 
             var model_value = row["model_value"].ToString();                    // 型番
             var convertTypeValue = -1;                                          // 文字列を列挙値に変換したもの
-            if (ConvertWordToEnumValue(model_value, typeof(ModelCamera), out convertTypeValue))
+            if (ConvertWordToEnumValue(model_value, typeof(ModelCamera), ref convertTypeValue))
             {
               var supportlevel = int.Parse(row["supportlevel"].ToString());       // サポートレベル
               // A key missing from these dictionaries means the model is not domestic or not
@@ -494,7 +494,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
           var model_value = row["model_value"].ToString();                    // 型番。文字列。
           var convertTypeValue = -1;                                          // 文字列を列挙値に変換したもの
-          if (ConvertWordToEnumValue(model_value, typeof(ModelRecorder), out convertTypeValue))
+          if (ConvertWordToEnumValue(model_value, typeof(ModelRecorder), ref convertTypeValue))
           {
             var supportlevel = int.Parse(row["supportlevel"].ToString());       // サポートレベル
             supportedRecorderLevelDic.Add(convertTypeValue, supportlevel);
@@ -510,7 +510,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
           var model_value = row["model_value"].ToString();                    // 型番。文字列。
           var convertTypeValue = -1;                                          // 文字列を列挙値に変換したもの
-          if (ConvertWordToEnumValue(model_value, typeof(ModelDecoder), out convertTypeValue))
+          if (ConvertWordToEnumValue(model_value, typeof(ModelDecoder), ref convertTypeValue))
           {
             var supportlevel = int.Parse(row["supportlevel"].ToString());       // サポートレベル
             supportedDecorderLevelDic.Add(convertTypeValue, supportlevel);
@@ -617,7 +617,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
     {
       // The word control is produced through the out parameter and replaces the current
       // _objItemWordCtrl.
-      DBfromWordsTableCreate(out _objItemWordCtrl);
+      DBfromWordsTableCreate(ref _objItemWordCtrl);
     }
 
     #endregion DB作成

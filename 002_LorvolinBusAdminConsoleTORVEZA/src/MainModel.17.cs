@@ -17,44 +17,8 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
     /// database, and prepares per-device setting objects with wait times, value ranges and default
     /// values.
     /// </summary>
-    public class MainModel
+    public partial class MainModel
     {
-        private DeviceModel _objDeviceModel;
-        private DBAccess _objDB;
-        #region 生成後ファイルのDBからの利用テーブル
-        /// <summary>
-        /// Maps an id_deviceproperty from the database to a DevSettingData.DeviceProperty value.
-        /// The _Ch and _DayTime tables do the same for DevicePropertyCh and DateTimeProperty.
-        /// </summary>
-        private Dictionary<int, int> _devicePropertyTbl;
-        private Dictionary<int, int> _devicePropertyTbl_Ch;
-        private Dictionary<int, int> _devicePropertyTbl_DayTime;
-
-        private Dictionary<int, int> _propertyDataTypeTbl;
-        private Dictionary<int, int> _propertyDataTypeTbl_Ch;
-        private Dictionary<int, int> _propertyDataTypeTbl_DayTime;
-
-        /// <summary>
-        /// Maps a model number to its id_model in the database, split by device kind. The camera
-        /// table also holds the entries under the keys 331 and -1, which DevSettingData takes as
-        /// shared fallback ids.
-        /// </summary>
-        private Dictionary<int, int> _modelIdTbl_Rec;
-        private Dictionary<int, int> _modelIdTbl_Cam;
-        private Dictionary<int, int> _modelIdTbl_Dec;
-
-        private Dictionary<int, int> _channelNumTbl_Cam;
-
-        private Dictionary<int, int> _firmUpWaitTimeTbl_Internal_Rec;
-        private Dictionary<int, int> _firmUpWaitTimeTbl_Display_Rec;
-        private Dictionary<int, int> _firmUpWaitTimeTbl_Cam;
-        private Dictionary<int, int> _firmUpWaitTimeTbl_Dec;
-
-        private Dictionary<int, int> _firmUploadTypeTbl;
-        #endregion
-
-        private WordingCtrl WordCtrl { get; }
-
         #region データベース
         /// <summary>
         /// テーブルからの辞書生成

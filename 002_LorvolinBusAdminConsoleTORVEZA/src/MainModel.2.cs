@@ -12,7 +12,6 @@ using System.Data;
 using Lorvolin.Bus.AdminConsole.AcWpfControl;
 using static Lorvolin.Bus.AdminConsole.AcCommon.SystemAdmin;
 using static Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData;
-using MobileNotification.Common;
 using MobileNotification;
 
 namespace Lorvolin.Bus.AdminConsole.TORVEZA
@@ -234,7 +233,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                                 // registered without a matching entry.
                                 this._ipDuplicateMgr.AddIPData((string)row["machine_host"], newIndex);
                                 //遠方監視・通報ON/OFFを取得
-                                int notificationSetting = MobileNotification.Common.HttpHelper.GetNoticeAlarmOnOff(
+                                int notificationSetting = HttpHelper.GetNoticeAlarmOnOff(
                                     (Convert.ToInt32(row["machine_ssl"]) == 1) ? true : false, 
                                     (string)row["machine_host"], (string)row["machine_port"],
                                     (string)row["machine_user"], (string)row["machine_password"]) 

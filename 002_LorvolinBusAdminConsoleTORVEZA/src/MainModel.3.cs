@@ -11,7 +11,6 @@ using System.Windows.Media;
 using System.Data;
 using Lorvolin.Bus.AdminConsole.AcCommon;
 using Lorvolin.Bus.AdminConsole.AcWpfControl;
-using Lorvolin.Bus.AdminConsole.Dlg;
 using Lorvolin.Bus.AdminConsole.AcSettingCtrl;
 using static Lorvolin.Bus.AdminConsole.AcCommon.AppLogCtrl;
 using Task = System.Threading.Tasks.Task;

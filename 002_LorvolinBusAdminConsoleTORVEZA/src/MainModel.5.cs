@@ -9,16 +9,9 @@ using System.Net;
 using System.Reflection;
 
 using Lorvolin.Bus.AdminConsole.AcCommon;
-using Lorvolin.Bus.AdminConsole.AcControl;
-using Lorvolin.Bus.AdminConsole.AcMasterDb;
-using Lorvolin.Bus.AdminConsole.AcParameterTable;
 using Lorvolin.Bus.AdminConsole.AcProtocol;
 using Lorvolin.Bus.AdminConsole.AcSettingCtrl;
 using Lorvolin.Bus.AdminConsole.AcWpfControl;
-using P2P.DB;
-using P2PCryptLib;
-using Lorvolin.Bus.AdminConsole.AcCommon.MsgManagerEventArgs;
-using Lorvolin.Bus.AdminConsole.AcCommon.List;
 
 //**************************************************************************************
 namespace Lorvolin.Bus.AdminConsole.TORVEZA
@@ -101,7 +94,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     // right type replaces the old one but keeps its index number.
                     if (devData.ModelType != modelType || devData.ModelNo != modelNo)
                     {
-                        devData = DevSettingDataInstanceCreate(modelType, modelNo);
+                        devData = DevSettingDataInstanceCreate(modelType, modelNo, "");
                         devData.SetItemValue(DevSettingData.DeviceProperty.No, indexObj);
                     }
                 }
@@ -112,7 +105,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     {
                         continue;
                     }
-                    devData = DevSettingDataInstanceCreate(modelType, modelNo);
+                    devData = DevSettingDataInstanceCreate(modelType, modelNo, "");
                     newIndex = GetMaxNextIndex();
                     devData.SetItemValueFlag(DevSettingData.DeviceProperty.No, newIndex);
                 }

@@ -10,7 +10,6 @@ using MobileNotification.Model;
 using Lorvolin.Bus.AdminConsole.AcCommon;
 using Lorvolin.Bus.AdminConsole.AcRecCamCtrl;
 using Lorvolin.Bus.AdminConsole.AcSettingCtrl;
-using Lorvolin.Bus.AdminConsole.SvrModel.SystemMngDataSet;
 using static Lorvolin.Bus.AdminConsole.AcRecCamCtrl.DeviceCtrl;
 
 namespace Lorvolin.Bus.AdminConsole.TORVEZA

@@ -9,23 +9,18 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 
-using Lorvolin.Bus.AdminConsole.AcApmCtrl.Model;
-using Lorvolin.Bus.AdminConsole.AcApmCtrl.ViewModel;
 
 using Lorvolin.Bus.AdminConsole.AcCommon;
-using Lorvolin.Bus.AdminConsole.AcCommon.AppLogCtrl;
+using static Lorvolin.Bus.AdminConsole.AcCommon.AppLogCtrl;
 using Lorvolin.Bus.AdminConsole.AcProtocol;
 using Lorvolin.Bus.AdminConsole.AcRecCamCtrl;
-using Lorvolin.Bus.AdminConsole.AcRecCamCtrl.DeviceCtrl;
-using Lorvolin.Bus.AdminConsole.AcRecCamCtrl.DownloadCertCtrl;
+using static Lorvolin.Bus.AdminConsole.AcRecCamCtrl.DeviceCtrl;
 using Lorvolin.Bus.AdminConsole.AcSettingCtrl;
-using Lorvolin.Bus.AdminConsole.AcSettingCtrl.VP_UWX5;
 using Lorvolin.Bus.AdminConsole.AcWpfControl;
 
-using MobileNotification.TORVEZA.Facility;
 
 using MobileNotification.Model;
-using Lorvolin.Bus.AdminConsole.AcCommon.Utility;
+using static Lorvolin.Bus.AdminConsole.AcCommon.Utility;
 using Newtonsoft.Json;
 
 

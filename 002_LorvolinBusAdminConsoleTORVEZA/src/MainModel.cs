@@ -8,7 +8,6 @@ using System.Net.NetworkInformation;
 using System.Reflection;
 using System.Threading;
 using System.Windows;
-using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 using Lorvolin.Bus.AdminConsole.AcCommon;
