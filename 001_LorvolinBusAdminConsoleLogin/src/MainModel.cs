@@ -420,6 +420,7 @@ namespace Lorvolin.Bus.AdminConsole.Login
                         break;
                 }
             }
+            OptionData.Save(SharedInstance.AppDataPath);
         }
 
         public void ChangeTheme(int themeColor)

@@ -107,6 +107,32 @@ namespace Login.Tests
         }
 
         [Fact]
+        public void OptionChoicesOfTheLoginWindowsAreSavedForTheNextStart()
+        {
+            string file = Path.Combine(SharedInstance.AppDataPath, OptionDataClass.FILENAME);
+            byte[] before = File.Exists(file) ? File.ReadAllBytes(file) : null;
+            Directory.CreateDirectory(SharedInstance.AppDataPath);
+            try
+            {
+                var model = new Lorvolin.Bus.AdminConsole.Login.MainModel();
+                model.SetSaveOptionInfo(new System.Collections.Generic.List<ViewItemData>
+                {
+                    new ViewItemData { ItemID = 9, Value = false },
+                    new ViewItemData { ItemID = 10, Value = true },
+                });
+
+                var loaded = new OptionDataClass();
+                Assert.True(loaded.Load(SharedInstance.AppDataPath));
+                Assert.False(loaded.VersionUpCheck);
+                Assert.True(loaded.SendAnonData);
+            }
+            finally
+            {
+                if (before != null) File.WriteAllBytes(file, before); else File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void ShippedWordFilesHoldEveryWordTheLoginToolShows()
         {
             string[] files =
