@@ -108,7 +108,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                         // modelType and modelNo are filled by reference. An unknown or empty name
                         // leaves both at -1.
                         DevSettingData camData = ModelIdentify(selectModelName, ref modelType, ref modelNo);
-                        if (modelType == (int)DevSettingData.ModelType.Recoder)
+                        if (modelType == (int)DevSettingData.ModelTypeIndex.Recoder)
                         {
                             // The recorder's own number is kept so the PC-port checks can cast it
                             // to ModelRecorder later. modelNo is then cleared because it is read
@@ -116,7 +116,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                             modelOriginalNo = modelNo;
                             modelNo = (int)SystemAdmin.ModelCamera.UN_SET;
                         }
-                        else if ((int)DevSettingData.ModelType.CameraParametric == modelType)
+                        else if ((int)DevSettingData.ModelTypeIndex.CameraParametric == modelType)
                         {
                             // Parametric cameras also carry no camera model number, so later
                             // checks that need a camera model do not match.
@@ -360,7 +360,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                                             // On H.265 cameras these three items are free values
                                             // checked by their own rules and stored as text. On
                                             // every other model they are choice words.
-                                            if (modelType == (int)DevSettingData.ModelType.Camera && DeviceInfoBasic.IsModelH265((SystemAdmin.ModelCamera)modelNo))
+                                            if (modelType == (int)DevSettingData.ModelTypeIndex.Camera && DeviceInfoBasic.IsModelH265((SystemAdmin.ModelCamera)modelNo))
                                             {
                                                 bool checkResult;
                                                 if (itemKind == DevSettingData.DeviceProperty.CAMERA_H264_ADPTV_CTL)
@@ -787,7 +787,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                                                 camData.SetItemValueFlag(itemKind, _readItemValue);
                                             }
                                             //H.265(HEVC)カメラのH.264のビットレートの対応
-                                            else if (modelType == (int)DevSettingData.ModelType.Camera && DeviceInfoBasic.IsModelH265((SystemAdmin.ModelCamera)modelNo)
+                                            else if (modelType == (int)DevSettingData.ModelTypeIndex.Camera && DeviceInfoBasic.IsModelH265((SystemAdmin.ModelCamera)modelNo)
                                                 && H264BandwidthFreeInputCheck(_strReadItem))
                                             {
                                                 DevSettingData.DeviceProperty h265Kind = DevSettingData.DeviceProperty.UN_SET;
@@ -855,7 +855,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                                         {
                                             _strReadItem = readConfigData[itemIndex].ToString();
                                             WordingCtrl.AdjustWording(ref _strReadItem);
-                                            if (modelType == (int)DevSettingData.ModelType.Camera && DeviceInfoBasic.IsModelH265((SystemAdmin.ModelCamera)modelNo))
+                                            if (modelType == (int)DevSettingData.ModelTypeIndex.Camera && DeviceInfoBasic.IsModelH265((SystemAdmin.ModelCamera)modelNo))
                                             {
                                                 bool checkResult;
                                                 if (itemKind == DevSettingData.DeviceProperty.CAMERA_H264_ADPTV_CTL)
@@ -951,7 +951,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                                             // Only NX recorders and decoders take a PC-port
                                             // address, and for them it is required. Every other
                                             // model must leave it empty.
-                                            if (modelType == (int)DevSettingData.ModelType.Recoder &&
+                                            if (modelType == (int)DevSettingData.ModelTypeIndex.Recoder &&
                                                 (DeviceInfoBasic.IsModelRecorderNx(
                                                     (SystemAdmin.ModelRecorder)Enum.ToObject(typeof(SystemAdmin.ModelRecorder), modelOriginalNo))
                                                  || DeviceInfoBasic.IsModelDecoder(
@@ -997,7 +997,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                                         }
                                     case DevSettingData.DeviceProperty.PC_PORT_SUBNETMASK:
                                         {
-                                            if (modelType == (int)DevSettingData.ModelType.Recoder &&
+                                            if (modelType == (int)DevSettingData.ModelTypeIndex.Recoder &&
                                                 (DeviceInfoBasic.IsModelRecorderNx(
                                                     (SystemAdmin.ModelRecorder)Enum.ToObject(typeof(SystemAdmin.ModelRecorder), modelOriginalNo))
                                                  || DeviceInfoBasic.IsModelDecoder(

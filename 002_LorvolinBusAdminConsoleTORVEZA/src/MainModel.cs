@@ -433,7 +433,7 @@ INSERT INTO t_thumbnail_setting ( [thumbnail_host] , [thumbnail_port], [thumbnai
                 if (!existsDB && !createDB)
                 {
                     // DB情報取得
-                    BasicSettingModel retModel = Utility.ReadServerInfo();
+                    BasicSettingModel retModel = Utility.ReadServerInfo() is ServerInfo info ? new BasicSettingModel { server_url = info.server_url, server_user = info.server_user, server_password = info.server_password } : null;
                     if (retModel != null)
                     {
                         // パスワード解析

@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Windows;
 using System.Windows.Media;
 using Lorvolin.Bus.AdminConsole.AcCommon;
@@ -17,6 +18,22 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
         /// </summary>
         private const double BASE_SCREEN_WIDTH = 1920;
         private const double BASE_SCREEN_HEIGHT = 1080;
+
+        /// <summary>
+        /// UIスレッドへイベント通知: the callback runs on the given context (the UI thread's, taken when the
+        /// caller was created); without a context it runs on the calling thread.
+        /// </summary>
+        /// <param name="context">UIスレッドの同期コンテキスト</param>
+        /// <param name="callback">通知処理</param>
+        public static void SendEventToUI(SynchronizationContext context, SendOrPostCallback callback)
+        {
+            if (context == null)
+            {
+                callback(null);
+                return;
+            }
+            context.Send(callback, null);
+        }
 
         /// <summary>
         /// 画面を開く (モーダル)

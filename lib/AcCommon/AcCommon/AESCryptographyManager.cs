@@ -38,19 +38,82 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
             "9f3fa85bdc7e6be3ad6c6ad76a259a48",
         };
 
+        /// <summary>
+        /// 鍵番号の名前 (indexes into KEYS): user codes (user names in the camera settings list) use 3, camera
+        /// shared keys (passwords in the list) use 4, as MainModel.18.cs writes them.
+        /// </summary>
+        public enum eEncryptionKey
+        {
+            ENC_KEY_USERCODE = 3,
+            ENC_KEY_CAMKEY = 4,
+        }
+
         #endregion
 
         private readonly byte[] _key;
         private readonly byte[] _iv;
+
+        /// <summary>平文モード (EncodeHash/DecodeHash/DecodeHashUnLimit pass the text through unchanged)</summary>
+        private readonly bool _isPlainText;
 
         /// <summary>
         /// コンストラクタ
         /// </summary>
         /// <param name="keyIndex">鍵番号</param>
         public AESCryptographyManager(int keyIndex)
+            : this(keyIndex, false)
+        {
+        }
+
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        /// <param name="keyIndex">鍵番号</param>
+        /// <param name="isPlainText">平文で通信する場合は true (the Hash methods then leave the text as it is)</param>
+        public AESCryptographyManager(int keyIndex, bool isPlainText)
         {
             _key = FromHex(KEYS[keyIndex]);
             _iv = FromHex(IVS[keyIndex]);
+            _isPlainText = isPlainText;
+        }
+
+        /// <summary>
+        /// 暗号化 (設定ファイル・一覧の値): Encode, or the text itself in plain-text mode.
+        /// </summary>
+        public string EncodeHash(string plain)
+        {
+            return _isPlainText ? plain : Encode(plain ?? string.Empty);
+        }
+
+        /// <summary>
+        /// 復号化 (EncodeHash の逆): Decode, or the text itself in plain-text mode. Throws on text that was not
+        /// encoded with this key.
+        /// </summary>
+        public string DecodeHash(string encoded)
+        {
+            return _isPlainText ? encoded : Decode(encoded);
+        }
+
+        /// <summary>
+        /// 復号化 (長さ制限なし: long texts such as notice messages, which may be wrapped over several lines;
+        /// the line breaks are dropped before decoding). Plain-text mode gives the text itself.
+        /// </summary>
+        public string DecodeHashUnLimit(string encoded)
+        {
+            if (_isPlainText)
+            {
+                return encoded;
+            }
+            return Decode(encoded.Replace("\r", string.Empty).Replace("\n", string.Empty).Replace("\t", string.Empty).Replace(" ", string.Empty));
+        }
+
+        /// <summary>
+        /// KMS テーブルファイル (.edf) の 1 行の復号化 (EncodeHash の逆); the files are always encoded, so the
+        /// plain-text mode does not apply.
+        /// </summary>
+        public string KmsDecodeHash(string encoded)
+        {
+            return Decode(encoded);
         }
 
         /// <summary>

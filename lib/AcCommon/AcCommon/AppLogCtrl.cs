@@ -12,7 +12,9 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
     public class AppLogCtrl
     {
         /// <summary>
-        /// ログレベル (each level is written only while its Output_ switch is on)
+        /// ログレベル (each level is written only while its Output_ switch is on; the name is written in the line).
+        /// Values are in declaration order from 0 (chosen here); the spellings the callers use are kept apart so
+        /// that each line shows the caller's own name. Output switch per level: see IsOutput.
         /// </summary>
         public enum LogLevel
         {
@@ -22,6 +24,32 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
             Warning,
             Critical,
             Debug,
+            /// <summary>情報 (Output_I)</summary>
+            Information,
+            /// <summary>情報 (Output_I)</summary>
+            INFO,
+            /// <summary>成功 (Output_I)</summary>
+            Success,
+            /// <summary>操作 (Output_I)</summary>
+            OPERATION,
+            /// <summary>システム (Output_I)</summary>
+            SYSTEM,
+            /// <summary>処理順 (Output_I)</summary>
+            Sys_Seq,
+            /// <summary>詳細 (Output_V)</summary>
+            Detail,
+            /// <summary>トレース (Output_V)</summary>
+            TRACE,
+            /// <summary>エラー (Output_E)</summary>
+            ERROR,
+            /// <summary>エラー (Output_E)</summary>
+            ERR,
+            /// <summary>エラー (Output_E)</summary>
+            Err,
+            /// <summary>ライブラリエラー (Output_E)</summary>
+            Library_Err,
+            /// <summary>デバッグ (Output_D)</summary>
+            DEBUG,
         }
 
         private static readonly object _lock = new object();
@@ -72,6 +100,15 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         }
 
         /// <summary>
+        /// ログ書き込み (情報レベル)
+        /// </summary>
+        /// <param name="items">内容</param>
+        public void Write(params string[] items)
+        {
+            Write(LogLevel.Information, items);
+        }
+
+        /// <summary>
         /// ログ書き込み
         /// </summary>
         /// <param name="level">ログレベル</param>
@@ -102,9 +139,24 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         {
             switch (level)
             {
-                case LogLevel.Info: return Output_I;
-                case LogLevel.Verbose: return Output_V;
-                case LogLevel.Error: return Output_E;
+                case LogLevel.Info:
+                case LogLevel.Information:
+                case LogLevel.INFO:
+                case LogLevel.Success:
+                case LogLevel.OPERATION:
+                case LogLevel.SYSTEM:
+                case LogLevel.Sys_Seq:
+                    return Output_I;
+                case LogLevel.Verbose:
+                case LogLevel.Detail:
+                case LogLevel.TRACE:
+                    return Output_V;
+                case LogLevel.Error:
+                case LogLevel.ERROR:
+                case LogLevel.ERR:
+                case LogLevel.Err:
+                case LogLevel.Library_Err:
+                    return Output_E;
                 case LogLevel.Warning: return Output_W;
                 case LogLevel.Critical: return Output_C;
                 default: return Output_D;

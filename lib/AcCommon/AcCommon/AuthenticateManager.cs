@@ -30,11 +30,38 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         }
 
         /// <summary>
-        /// 復号化 (throws on text that EncodeUserPass did not give)
+        /// 復号化 (throws on text that EncodeUserPass did not give; a value never set, null or empty, gives an
+        /// empty string)
         /// </summary>
         public string DecodeUserPass(string encoded)
         {
+            if (string.IsNullOrEmpty(encoded))
+            {
+                return string.Empty;
+            }
             return _crypt.Decode(encoded);
+        }
+
+        /// <summary>
+        /// 起動時の認証状態: false when the registered user or password is not set or cannot be decoded
+        /// (not given by EncodeUserPass).
+        /// </summary>
+        public bool IsAuthenticate()
+        {
+            if (string.IsNullOrEmpty(ToolUser) || string.IsNullOrEmpty(ToolPass))
+            {
+                return false;
+            }
+            try
+            {
+                DecodeUserPass(ToolUser);
+                DecodeUserPass(ToolPass);
+                return true;
+            }
+            catch (System.Exception)
+            {
+                return false;
+            }
         }
 
         /// <summary>

@@ -17,6 +17,15 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         /// <summary>ツール (TORVEZA) の認証情報</summary>
         public UserData TORVEZA { get; set; } = new UserData();
 
+        /// <summary>カメラの認証情報</summary>
+        public UserData Camera { get; set; } = new UserData();
+
+        /// <summary>レコーダー (NX) の認証情報</summary>
+        public UserData RecNX { get; set; } = new UserData();
+
+        /// <summary>その他の機器の認証情報</summary>
+        public UserData Others { get; set; } = new UserData();
+
         /// <summary>
         /// ユーザー名とパスワード (符号化済み)
         /// </summary>
@@ -48,6 +57,9 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
                     return false;
                 }
                 TORVEZA = data.TORVEZA;
+                Camera = data.Camera ?? new UserData();
+                RecNX = data.RecNX ?? new UserData();
+                Others = data.Others ?? new UserData();
                 return true;
             }
             catch (Exception)

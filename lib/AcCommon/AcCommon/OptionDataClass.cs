@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using System.Xml.Serialization;
 
 namespace Lorvolin.Bus.AdminConsole.AcCommon
@@ -41,6 +43,78 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         /// <summary>証明書有効期限検証</summary>
         public bool? CertificateValidTime { get; set; } = true;
 
+        /// <summary>バージョンファイル取得用URL (AESCryptographyManager(3).EncodeHash 済み)</summary>
+        public string ToolVerDataURL { get; set; } = string.Empty;
+
+        /// <summary>ツール本体取得用URL (AESCryptographyManager(3).EncodeHash 済み)</summary>
+        public string ToolDownloadURL { get; set; } = string.Empty;
+
+        /// <summary>お知らせを最後に見た日 (yyyyMMdd、0：未表示)</summary>
+        public int Advertisement { get; set; } = 0;
+
+        /// <summary>出力先フォルダ (空の場合はデスクトップのツールフォルダ)</summary>
+        public string OutputDirPath { get; set; } = string.Empty;
+
+        /// <summary>使用するネットワークアダプタ番号</summary>
+        public int NicNumber { get; set; } = 0;
+
+        /// <summary>使用するネットワークアダプタの MAC アドレス ("-" 区切り)</summary>
+        public string NicMacAddr { get; set; } = string.Empty;
+
+        /// <summary>使用するネットワークアダプタの IP アドレス</summary>
+        public string SelIpAddr { get; set; } = string.Empty;
+
+        /// <summary>無線アダプタを使用</summary>
+        public bool? Wireless { get; set; } = false;
+
+        /// <summary>並列処理数</summary>
+        public int ParallelCnt { get; set; } = 10;
+
+        /// <summary>検出時間 (秒)</summary>
+        public int DetectTime { get; set; } = 5;
+
+        /// <summary>処理前の Ping 確認</summary>
+        public bool PingCheck { get; set; } = true;
+
+        /// <summary>動作モード (0：通常、DCUpDateCombo.ActionKind)</summary>
+        public int? ActionMode { get; set; } = 0;
+
+        /// <summary>起動時に検出する</summary>
+        public bool FirstDetect { get; set; } = true;
+
+        /// <summary>最初の画面を表示しない</summary>
+        public bool NoDispFirstView { get; set; } = false;
+
+        /// <summary>連携ブラウザ (0：既定、1：Internet Explorer)</summary>
+        public int? CoopBrowser { get; set; } = 0;
+
+        /// <summary>ファイル更新の種類</summary>
+        public int? FileUpdateCategory { get; set; } = 1;
+
+        /// <summary>CU980 のバージョンアップ (1：する)</summary>
+        public int? CU980VerUp { get; set; } = 0;
+
+        /// <summary>ファームウェア更新時にログを取得</summary>
+        public bool? FirmUpWithLog { get; set; } = false;
+
+        /// <summary>コンテンツを使用 (null：使用する)</summary>
+        public bool? UseContent { get; set; }
+
+        /// <summary>カメラ設定後に次の画面を表示</summary>
+        public bool? CamSetNextDraw { get; set; } = false;
+
+        /// <summary>FTP ポート番号 (null：21)</summary>
+        public int? FTPPortNo { get; set; }
+
+        /// <summary>Telnet ポート番号 (null：23)</summary>
+        public int? TelNetPortNo { get; set; }
+
+        /// <summary>ナビゲーションメニューの使用設定</summary>
+        public List<MenuUsedOneData> MenuUsedList { get; set; } = new List<MenuUsedOneData>();
+
+        /// <summary>通知ツール設定 (Setting/...)</summary>
+        public SettingData Setting { get; set; } = new SettingData();
+
         /// <summary>直前の読み書きのエラー内容</summary>
         [XmlIgnore]
         public string ErrMessage { get; set; } = string.Empty;
@@ -57,6 +131,33 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
             public int? Warning { get; set; } = 1;
             public int? Critical { get; set; } = 1;
             public int? LogMaxCnt { get; set; } = 30;
+        }
+
+        /// <summary>
+        /// 通知ツール設定 (the element names are the file's: Setting/polling_interval ...)
+        /// </summary>
+        public class SettingData
+        {
+            /// <summary>ログ保存日数</summary>
+            public int del_log_interval { get; set; } = 30;
+
+            /// <summary>端末側待受終了時間 (分)</summary>
+            public int auto_close_interval { get; set; } = 30;
+
+            /// <summary>ポーリング間隔 (分)</summary>
+            public int polling_interval { get; set; } = 15;
+
+            /// <summary>サムネイル保存日数</summary>
+            public int del_thumbnail_interval { get; set; } = 30;
+
+            /// <summary>仮想 NIC を使用 (1：使用、null：0)</summary>
+            public int? is_virtual_NIC { get; set; }
+
+            /// <summary>登録端末の上限 (null：1000)</summary>
+            public int? terminal_max_count { get; set; }
+
+            /// <summary>通知サーバーの証明書検証 (1：検証、null：0)</summary>
+            public int? is_check_cert { get; set; }
         }
 
         public bool IsExistFile(string dir)
@@ -76,15 +177,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
                 {
                     data = (OptionDataClass)new XmlSerializer(typeof(OptionDataClass)).Deserialize(fs);
                 }
-                Language = data.Language;
-                ThemeColor = data.ThemeColor;
-                CheckMultipleStartup = data.CheckMultipleStartup;
-                VersionUpCheck = data.VersionUpCheck;
-                SendAnonData = data.SendAnonData;
-                FontSizeType = data.FontSizeType;
-                Log = data.Log ?? new LogSetting();
-                CertificateValid = data.CertificateValid;
-                CertificateValidTime = data.CertificateValidTime;
+                CopyFrom(data);
                 return true;
             }
             catch (Exception ex)
@@ -92,6 +185,50 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
                 ErrMessage = ex.Message;
                 return false;
             }
+        }
+
+        /// <summary>
+        /// 全項目を data からコピー
+        /// </summary>
+        private void CopyFrom(OptionDataClass data)
+        {
+            foreach (var prop in typeof(OptionDataClass).GetProperties())
+            {
+                if (prop.CanRead && prop.CanWrite && prop.Name != nameof(ErrMessage))
+                {
+                    prop.SetValue(this, prop.GetValue(data));
+                }
+            }
+            Log = Log ?? new LogSetting();
+            Setting = Setting ?? new SettingData();
+            MenuUsedList = MenuUsedList ?? new List<MenuUsedOneData>();
+        }
+
+        /// <summary>
+        /// 複製 (deep copy through the file's XML form)
+        /// </summary>
+        public OptionDataClass Clone()
+        {
+            var serializer = new XmlSerializer(typeof(OptionDataClass));
+            using (var sr = new StringReader(ConvertToString()))
+            {
+                var copy = (OptionDataClass)serializer.Deserialize(sr);
+                copy.ErrMessage = ErrMessage;
+                return copy;
+            }
+        }
+
+        /// <summary>
+        /// ファイル内容 (XML) を文字列で取得
+        /// </summary>
+        public string ConvertToString()
+        {
+            var sb = new StringBuilder();
+            using (var sw = new StringWriter(sb))
+            {
+                new XmlSerializer(typeof(OptionDataClass)).Serialize(sw, this);
+            }
+            return sb.ToString();
         }
 
         /// <summary>

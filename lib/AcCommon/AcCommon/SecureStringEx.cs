@@ -29,5 +29,20 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
                 Marshal.ZeroFreeGlobalAllocUnicode(ptr);
             }
         }
+
+        /// <summary>
+        /// 文字列を末尾に追加 (null adds nothing)
+        /// </summary>
+        public static void AppendString(this SecureString secure, string text)
+        {
+            if (text == null)
+            {
+                return;
+            }
+            foreach (char c in text)
+            {
+                secure.AppendChar(c);
+            }
+        }
     }
 }

@@ -19,6 +19,11 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         {
             Japanese = 0,
             English = 1,
+            /// <summary>中国語 (no column in the word files yet: its words fall back to the first text column)</summary>
+            Chinese = 2,
+            JAPANESE = Japanese,
+            ENGLISH = English,
+            CHINESE = Chinese,
         }
 
         private readonly Dictionary<int, string> _words = new Dictionary<int, string>();
@@ -68,6 +73,32 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         {
             string text;
             return _words.TryGetValue(id, out text) ? text : string.Empty;
+        }
+
+        /// <summary>
+        /// 語句設定 (replaces or adds the word of the ID for the running language)
+        /// </summary>
+        public void SetWord(int id, string text)
+        {
+            _words[id] = text ?? string.Empty;
+        }
+
+        /// <summary>
+        /// 語句の正規化 (a value read from a CSV cell): surrounding blanks and one pair of surrounding double
+        /// quotes are removed and "" becomes ", so that it compares equal to the word text.
+        /// </summary>
+        public static void AdjustWording(ref string text)
+        {
+            if (text == null)
+            {
+                return;
+            }
+            string value = text.Trim();
+            if (value.Length >= 2 && value[0] == '"' && value[value.Length - 1] == '"')
+            {
+                value = value.Substring(1, value.Length - 2).Replace("\"\"", "\"");
+            }
+            text = value;
         }
 
         private static List<string> SplitCsv(string line)

@@ -1,0 +1,21 @@
+namespace Lorvolin.Bus.AdminConsole.AcCommon
+{
+    /// <summary>
+    /// 機器種別 (DevType / DevSettingData.ModelType): int constants, since the callers compare them
+    /// with those int fields (MainModel.14, CertificateMngModel). Recorder 0 and Camera 1 as
+    /// everywhere in the code (SystemAdmin.DeviceType, DevType, TargetDeviceInfo.DEVICE_TYPE_CAMERA).
+    /// Not static, so TargetDeviceInfo.eDeviceType can carry the same constants.
+    /// </summary>
+    public class eDeviceType
+    {
+        /// <summary>レコーダー (デコーダーを含む)</summary>
+        public const int Recorder = 0;
+
+        /// <summary>カメラ</summary>
+        public const int Camera = 1;
+
+        protected eDeviceType()
+        {
+        }
+    }
+}

@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
+
+namespace Lorvolin.Bus.AdminConsole.AcProtocol
+{
+    /// <summary>
+    /// ネットワーク情報取得
+    /// </summary>
+    public static class Network
+    {
+        /// <summary>
+        /// ネットワークカード情報取得: every card that is not down, not loopback or tunnel, and has an IPv4 address.
+        /// </summary>
+        /// <param name="nicInfo">ネットワークカード情報 (empty on failure)</param>
+        /// <returns>ProtocolCommon.RESULT_SUCCESS (200)：成功、RESULT_ERROR：失敗</returns>
+        public static int GetNetworkCardInfo(ref NetworkInterfaceInfo[] nicInfo)
+        {
+            List<NetworkInterfaceInfo> list = new List<NetworkInterfaceInfo>();
+            try
+            {
+                foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
+                {
+                    if (nic.NetworkInterfaceType == NetworkInterfaceType.Loopback
+                        || nic.NetworkInterfaceType == NetworkInterfaceType.Tunnel
+                        || nic.OperationalStatus == OperationalStatus.Down)
+                    {
+                        continue;
+                    }
+
+                    IPInterfaceProperties props = nic.GetIPProperties();
+                    UnicastIPAddressInformation v4 = null;
+                    foreach (UnicastIPAddressInformation addr in props.UnicastAddresses)
+                    {
+                        if (addr.Address.AddressFamily == AddressFamily.InterNetwork)
+                        {
+                            v4 = addr;
+                            break;
+                        }
+                    }
+                    if (v4 == null)
+                    {
+                        continue;
+                    }
+
+                    NetworkInterfaceInfo info = new NetworkInterfaceInfo();
+                    info.NicNo = GetIPv4Index(props, list.Count + 1);
+                    info.NicName = string.IsNullOrEmpty(nic.Description) ? nic.Name : nic.Description;
+                    info.MacAddr = nic.GetPhysicalAddress().GetAddressBytes();
+                    info.IPv4Address = ToInt(v4.Address);
+                    info.SubnetMask = GetMask(v4);
+                    info.GatewayAddress = 0;
+                    foreach (GatewayIPAddressInformation gw in props.GatewayAddresses)
+                    {
+                        if (gw.Address.AddressFamily == AddressFamily.InterNetwork)
+                        {
+                            info.GatewayAddress = ToInt(gw.Address);
+                            break;
+                        }
+                    }
+                    info.WiredNicFlg = nic.NetworkInterfaceType != NetworkInterfaceType.Wireless80211;
+                    list.Add(info);
+                }
+            }
+            catch (NetworkInformationException)
+            {
+                nicInfo = new NetworkInterfaceInfo[0];
+                return ProtocolCommon.RESULT_ERROR;
+            }
+
+            nicInfo = list.ToArray();
+            return ProtocolCommon.RESULT_SUCCESS;
+        }
+
+        /// <summary>
+        /// IPv4アドレス → int (address bytes in network order)
+        /// </summary>
+        internal static int ToInt(IPAddress addr)
+        {
+            return BitConverter.ToInt32(addr.GetAddressBytes(), 0);
+        }
+
+        /// <summary>
+        /// int → IPv4アドレス
+        /// </summary>
+        internal static IPAddress ToIPAddress(int addr)
+        {
+            return new IPAddress(BitConverter.GetBytes(addr));
+        }
+
+        /// <summary>
+        /// IPv4インターフェイス番号 (the given fallback where the platform gives none)
+        /// </summary>
+        private static int GetIPv4Index(IPInterfaceProperties props, int fallback)
+        {
+            try
+            {
+                IPv4InterfaceProperties v4Props = props.GetIPv4Properties();
+                return v4Props != null ? v4Props.Index : fallback;
+            }
+            catch (Exception)
+            {
+                return fallback;
+            }
+        }
+
+        /// <summary>
+        /// サブネットマスク (0 where the platform gives none)
+        /// </summary>
+        private static int GetMask(UnicastIPAddressInformation v4)
+        {
+            try
+            {
+                return v4.IPv4Mask != null ? ToInt(v4.IPv4Mask) : 0;
+            }
+            catch (Exception)
+            {
+                return 0;
+            }
+        }
+    }
+}
