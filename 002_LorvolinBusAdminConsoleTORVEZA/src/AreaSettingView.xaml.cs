@@ -1,4 +1,5 @@
 using Lorvolin.Bus.AdminConsole.AcWpfControl;
+using Lorvolin.Bus.AdminConsole.AcCommon;
 using System.Windows;
 
 namespace Lorvolin.Bus.AdminConsole.TORVEZA

@@ -1,9 +1,8 @@
 using MobileNotification.Model;
 using Lorvolin.Bus.AdminConsole.AcCommon;
-using Lorvolin.Bus.AdminConsole.AcCommon.AppLogCtrl;
-using Lorvolin.Bus.AdminConsole.AcCommon.CheckParam;
+using static Lorvolin.Bus.AdminConsole.AcCommon.AppLogCtrl;
+using static Lorvolin.Bus.AdminConsole.AcCommon.CheckParam;
 using Lorvolin.Bus.AdminConsole.AcWpfControl;
-using Lorvolin.i_PRO.Lib.WinSvcUtil;
 using System;
 using System.Security;
 using System.Threading.Tasks;

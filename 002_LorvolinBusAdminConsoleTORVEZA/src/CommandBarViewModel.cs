@@ -368,7 +368,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// </summary>
         private void FilteringCommandProcess()
         {
-            GenerateAdminConsoleEvent((int)AdminConsoleEvent.Filter);
+            GenerateAdminConsoleEvent((int)TORVEZA.AdminConsoleEvent.Filter);
         }
 
         /// <summary>
@@ -376,7 +376,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// </summary>
         private void DetectCommandProcess()
         {
-            GenerateAdminConsoleEvent((int)AdminConsoleEvent.DeviceDetection);
+            GenerateAdminConsoleEvent((int)TORVEZA.AdminConsoleEvent.DeviceDetection);
         }
 
         /// <summary>
@@ -384,7 +384,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// </summary>
         private void IPRangeCommandProcess()
         {
-            GenerateAdminConsoleEvent((int)AdminConsoleEvent.IPRange);
+            GenerateAdminConsoleEvent((int)TORVEZA.AdminConsoleEvent.IPRange);
         }
 
         /// <summary>
@@ -392,7 +392,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// </summary>
         private void DeviceAddCommandProcess()
         {
-            GenerateAdminConsoleEvent((int)AdminConsoleEvent.DeviceAdd);
+            GenerateAdminConsoleEvent((int)TORVEZA.AdminConsoleEvent.DeviceAdd);
         }
 
         /// <summary>
@@ -400,7 +400,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// </summary>
         private void UpdateDevDataCommandProcess()
         {
-            GenerateAdminConsoleEvent((int)AdminConsoleEvent.UpdateDevData);
+            GenerateAdminConsoleEvent((int)TORVEZA.AdminConsoleEvent.UpdateDevData);
         }
 
         /// <summary>
@@ -408,7 +408,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// </summary>
         private void UpdateJpegCommandProcess()
         {
-            GenerateAdminConsoleEvent((int)AdminConsoleEvent.UpdateJpeg);
+            GenerateAdminConsoleEvent((int)TORVEZA.AdminConsoleEvent.UpdateJpeg);
         }
 
         /// <summary>
@@ -416,7 +416,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// </summary>
         private void UserMngCommandProcess()
         {
-            GenerateAdminConsoleEvent((int)AdminConsoleEvent.UserMng);
+            GenerateAdminConsoleEvent((int)TORVEZA.AdminConsoleEvent.UserMng);
         }
 
         /// <summary>
@@ -424,7 +424,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// </summary>
         private void DeleteDataCommandProcess()
         {
-            GenerateAdminConsoleEvent((int)AdminConsoleEvent.DeleteData);
+            GenerateAdminConsoleEvent((int)TORVEZA.AdminConsoleEvent.DeleteData);
         }
 
         /// <summary>
@@ -445,7 +445,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
         private void NotificateCommandProcess()
         {
-            GenerateAdminConsoleEvent((int)AdminConsoleEvent.Notificate);
+            GenerateAdminConsoleEvent((int)TORVEZA.AdminConsoleEvent.Notificate);
         }
 
         /// <summary>

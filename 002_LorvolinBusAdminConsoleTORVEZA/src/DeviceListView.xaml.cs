@@ -10,27 +10,17 @@ using System.Media;
 using System.Windows.Media;
 using System.Windows.Data;
 using Lorvolin.Bus.AdminConsole.AcCommon;
-using Lorvolin.Bus.AdminConsole.AcProtocol.DeviceMonitor.StaticEnum;
 using MahApps.Metro.Controls;
-using Lorvolin.Bus.AdminConsole.AcProtocol.DeviceMonitor;
 using Lorvolin.Bus.AdminConsole.AcForms;
-using Lorvolin.Bus.AdminConsole.AcWpfControl.Model;
-using Lorvolin.Bus.AdminConsole.AcProtocol.DeviceMonitor.DeviceInfo;
 using System.Data.SqlClient;
-using Lorvolin.Bus.AdminConsole.AcCommon.Struct;
-using Lorvolin.Bus.AdminConsole.AcProtocol.Operation;
 using System.Data.Sql;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Shapes;
-using DBAccess;
 using System.ComponentModel;
 
-using Lorvolin.Bus.AdminConsole.AcProtocol.Common;
-using Lorvolin.Bus.AdminConsole.AcProtocol.Operation.DataStruct;
 using System.Collections.Concurrent;
 
-using AcSettingCtrl;
 using Newtonsoft.Json;
 
 

@@ -2,23 +2,14 @@ using System;
 using System.Collections.Generic;
 using Lorvolin.Bus.AdminConsole.AcCommon;
 using System.Data;
-using Lorvolin.Bus.AdminConsole.AcProtocol.DeviceMonitor.StaticEnum;
 using MahApps.Metro.Controls;
-using Lorvolin.Bus.AdminConsole.AcProtocol.DeviceMonitor;
 using Lorvolin.Bus.AdminConsole.AcForms;
-using Lorvolin.Bus.AdminConsole.AcWpfControl.Model;
-using Lorvolin.Bus.AdminConsole.AcProtocol.DeviceMonitor.DeviceInfo;
 using System.Data.SqlClient;
-using Lorvolin.Bus.AdminConsole.AcCommon.Struct;
-using Lorvolin.Bus.AdminConsole.AcProtocol.Operation;
 using System.Data.Sql;
 using System.Windows;
 using System.Windows.Controls;
-using DBAccess;
 using Lorvolin.Bus.AdminConsole.AcWpfControl;
 using MaterialDesignThemes.Wpf;
-using Lorvolin.Bus.AdminConsole.AcProtocol.Common;
-using Lorvolin.Bus.AdminConsole.AcProtocol.Operation.DataStruct;
 using System.Linq;
 
 namespace Lorvolin.Bus.AdminConsole.TORVEZA

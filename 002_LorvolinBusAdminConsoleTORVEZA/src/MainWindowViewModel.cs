@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using MobileNotification.Model;
 using Lorvolin.Bus.AdminConsole.AcCommon;
-using Lorvolin.Bus.AdminConsole.AcCommon.Model;
 using Lorvolin.Bus.AdminConsole.AcSettingCtrl;
 using Lorvolin.Bus.AdminConsole.AcWpfControl;
 

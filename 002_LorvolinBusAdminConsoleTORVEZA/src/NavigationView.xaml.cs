@@ -7,7 +7,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 
 using MahApps.Metro.Controls;                                                                   // Hamburgerメニュー用
-using MahApps.Metro.Controls.Dialogs;                                                           // Hamburgerメニュー用
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
 using System.Collections.ObjectModel;

@@ -1,7 +1,6 @@
 using Lorvolin.Bus.AdminConsole.AcCommon;
 using Lorvolin.Bus.AdminConsole.AcProtocol;
 using Lorvolin.Bus.AdminConsole.AcWpfControl;
-using Lorvolin.Bus.AdminConsole.PDB.ET;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -601,7 +601,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 {
                     return ModelCom.ThumbnailSettingModel.UpdateSetting(ThumbnailSetting);
                 }
-                catch (ServerException se)
+                catch (ModelCom.ServerException se)
                 {
                     error_code = se.ErrorCode;
                     error_msg = se.Message;

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Windows;
+using System.Windows.Data;
 using System.Windows.Media;
 using Lorvolin.Bus.AdminConsole.AcCommon;
 using MaterialDesignThemes.Wpf;
@@ -103,6 +104,33 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
                 MsgBoxImage = MessageBoxImage.Error,
             };
             box.OpenMessageBox();
+        }
+
+        /// <summary>
+        /// コントロールのプロパティを DataContext のパスにバインドする
+        /// </summary>
+        /// <param name="target">コントロール</param>
+        /// <param name="dp">バインドするプロパティ</param>
+        /// <param name="path">DataContext 上のパス (例: "WordModel.BtnOk")</param>
+        /// <param name="mode">バインドモード</param>
+        /// <param name="trigger">ソース更新のタイミング</param>
+        public static void SetBindControl(this FrameworkElement target, DependencyProperty dp, string path, BindingMode mode = BindingMode.OneWay, UpdateSourceTrigger trigger = UpdateSourceTrigger.Default)
+        {
+            var binding = new Binding(path)
+            {
+                Mode = mode,
+                UpdateSourceTrigger = trigger,
+            };
+            target.SetBinding(dp, binding);
+        }
+
+        /// <summary>
+        /// 入力制限の作成 (Utility.INPUTLIMIT_ID の値; 15: パスワード)
+        /// </summary>
+        /// <param name="limitId">入力制限ID</param>
+        public static InputLimitSettings CreateInputLimit(int limitId)
+        {
+            return Utility.CreateInputLimit(limitId);
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using System.Windows.Media;
 using Lorvolin.Bus.AdminConsole.AcCommon;
 
 namespace Lorvolin.Bus.AdminConsole.AcWpfControl
@@ -18,9 +17,9 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
         /// <summary>表示文字列 (never null by default: views call ValueString.Contains on a new item)</summary>
         public string ValueString { get; set; } = string.Empty;
 
-        /// <summary>表示フォント名</summary>
+        /// <summary>表示フォント名 (a font family name: WPF converts it where it is bound; a plain string keeps the type loadable without WPF)</summary>
         [System.Xml.Serialization.XmlIgnore]
-        public FontFamily FontFamily { get; set; }
+        public string FontFamily { get; set; }
 
         /// <summary>表示フォントサイズ</summary>
         [System.Xml.Serialization.XmlIgnore]
@@ -58,7 +57,7 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
         /// </summary>
         public void InitializeFont()
         {
-            FontFamily = string.IsNullOrEmpty(SharedInstance.StdFontFaceName) ? null : new FontFamily(SharedInstance.StdFontFaceName);
+            FontFamily = string.IsNullOrEmpty(SharedInstance.StdFontFaceName) ? null : SharedInstance.StdFontFaceName;
             FontSize = SharedInstance.FontSize14px;
         }
 

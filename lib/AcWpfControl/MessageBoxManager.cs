@@ -1,11 +1,5 @@
-using System.Drawing;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Interop;
-using System.Windows.Media;
-using System.Windows.Media.Imaging;
 using MaterialDesignThemes.Wpf;
-using Image = System.Windows.Controls.Image;
 
 namespace Lorvolin.Bus.AdminConsole.AcWpfControl
 {
@@ -29,73 +23,45 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
         /// <summary>アイコン</summary>
         public MessageBoxImage MsgBoxImage { get; set; } = MessageBoxImage.None;
 
+        /// <summary>親画面 (null：なし、画面中央に表示)</summary>
+        public Window OwnerWin { get; set; }
+
+        /// <summary>
+        /// 親画面をロックするか (true: modal, OpenMessageBox waits for a button; false: the box stays open
+        /// beside the other windows and OpenMessageBox returns None at once)
+        /// </summary>
+        public bool IsLockParentWin { get; set; } = true;
+
+        /// <summary>画面の識別文字列 (MessageBoxViewModel.MsgWindowFlag)</summary>
+        public string MsgWindowFlag { get; set; }
+
         /// <summary>
         /// メッセージボックス表示 (closing it without a button gives MessageBoxResult.None)
         /// </summary>
         public MessageBoxResult OpenMessageBox()
         {
-            var result = MessageBoxResult.None;
-            var window = new Window
+            var vm = new MessageBoxViewModel
             {
-                Title = WindowTitle,
-                SizeToContent = SizeToContent.WidthAndHeight,
-                ResizeMode = ResizeMode.NoResize,
-                WindowStartupLocation = WindowStartupLocation.CenterScreen,
-                ShowInTaskbar = false,
+                WindowTitle = WindowTitle,
+                TextMessage = TextMessage,
+                MsgBoxButton = MsgBoxButton,
+                MsgBoxImage = MsgBoxImage,
+                MsgWindowFlag = MsgWindowFlag,
             };
-            AcWpfUtility.ApplyTheme(window, ThemeType);
-
-            var message = new StackPanel { Orientation = Orientation.Horizontal, Margin = new Thickness(AcWpfDefine.Margin20pxW, AcWpfDefine.Margin20pxH, AcWpfDefine.Margin20pxW, AcWpfDefine.Margin10pxH) };
-            Icon icon = GetIcon(MsgBoxImage);
-            if (icon != null)
+            var window = new MessageBoxView(vm, ThemeType);
+            if (OwnerWin != null && OwnerWin.IsLoaded && OwnerWin.IsVisible)
             {
-                BitmapSource bitmap = Imaging.CreateBitmapSourceFromHIcon(icon.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-                message.Children.Add(new Image { Source = bitmap, Width = 32, Height = 32, VerticalAlignment = VerticalAlignment.Top, Margin = new Thickness(0, 0, AcWpfDefine.Margin12pxW, 0) });
-            }
-            message.Children.Add(new TextBlock { Text = TextMessage, TextWrapping = TextWrapping.Wrap, MaxWidth = 420 });
-
-            var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(AcWpfDefine.Margin20pxW, AcWpfDefine.Margin10pxH, AcWpfDefine.Margin20pxW, AcWpfDefine.Margin20pxH) };
-            foreach (MessageBoxResult choice in GetChoices(MsgBoxButton))
-            {
-                var button = new Button { Content = choice.ToString(), MinWidth = 80, Margin = new Thickness(AcWpfDefine.Margin8pxW, 0, 0, 0) };
-                button.Click += (s, e) =>
-                {
-                    result = choice;
-                    window.Close();
-                };
-                buttons.Children.Add(button);
+                window.Owner = OwnerWin;
+                window.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             }
 
-            var panel = new StackPanel();
-            panel.Children.Add(message);
-            panel.Children.Add(buttons);
-            window.Content = panel;
+            if (!IsLockParentWin)
+            {
+                window.Show();
+                return MessageBoxResult.None;
+            }
             window.ShowDialog();
-            return result;
-        }
-
-        private static MessageBoxResult[] GetChoices(MessageBoxButton button)
-        {
-            switch (button)
-            {
-                case MessageBoxButton.OKCancel: return new[] { MessageBoxResult.OK, MessageBoxResult.Cancel };
-                case MessageBoxButton.YesNo: return new[] { MessageBoxResult.Yes, MessageBoxResult.No };
-                case MessageBoxButton.YesNoCancel: return new[] { MessageBoxResult.Yes, MessageBoxResult.No, MessageBoxResult.Cancel };
-                default: return new[] { MessageBoxResult.OK };
-            }
-        }
-
-        private static Icon GetIcon(MessageBoxImage image)
-        {
-            // Hand = Error = Stop, Exclamation = Warning, Asterisk = Information.
-            switch (image)
-            {
-                case MessageBoxImage.Hand: return SystemIcons.Hand;
-                case MessageBoxImage.Question: return SystemIcons.Question;
-                case MessageBoxImage.Exclamation: return SystemIcons.Exclamation;
-                case MessageBoxImage.Asterisk: return SystemIcons.Asterisk;
-                default: return null;
-            }
+            return vm.Result;
         }
     }
 }

@@ -5,6 +5,8 @@
 // PrimaryHueMidBrush, SecondaryHueMidBrush; MahApps: WhiteBrush, BlackBrush).
 // Used by the login tool (001): IBaseTheme, Theme.Dark/Light/Create, PaletteHelper.SetTheme and
 // ThemeManager.ChangeAppTheme.
+// The admin console's (002) controls are in MahApps.Metro.Controls.cs, MaterialDesignThemes.Wpf.Controls.cs,
+// ControlzEx.cs and Microsoft.Xaml.Behaviors.cs; the XAML namespace mappings in XmlnsDefinitions.cs.
 using System;
 using System.Windows;
 using System.Windows.Media;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.Security;
 
 namespace Lorvolin.Bus.AdminConsole.AcCommon
 {
@@ -288,6 +289,86 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
                 return DEF_RET_CODE_2000004;
             }
             return IpMaskBits(mask);
+        }
+
+        #endregion
+
+        #region パスワード入力チェック
+
+        /// <summary>
+        /// パスワードの文字種 (values chosen here)
+        /// </summary>
+        public enum ePasswordType
+        {
+            /// <summary>半角英数字記号 (0x21-0x7E)</summary>
+            Half = 0,
+        }
+
+        /// <summary>
+        /// 文字チェックの結果 (InputCheck.CharCheck; values chosen here, 0 = OK)
+        /// </summary>
+        public enum eFormat_Alphanumeric_Match
+        {
+            /// <summary>正常</summary>
+            OK = 0,
+            /// <summary>文字種以外の文字を含む</summary>
+            ERROR_Alphanumeric = 1,
+            /// <summary>使用できない記号を含む</summary>
+            ERROR_Format = 2,
+        }
+
+        /// <summary>
+        /// 入力チェック (SecureString の値)
+        /// </summary>
+        public static class InputCheck
+        {
+            /// <summary>
+            /// 文字数チェック
+            /// </summary>
+            /// <returns>0：範囲内、1：範囲外 (null は 0 文字)</returns>
+            public static int LengthCheck(SecureString value, int min, int max)
+            {
+                int length = value == null ? 0 : value.Length;
+                return length < min || length > max ? 1 : 0;
+            }
+
+            /// <summary>
+            /// 文字種チェック
+            /// </summary>
+            /// <param name="value">入力値</param>
+            /// <param name="invalidChars">使用できない記号 (空：なし)</param>
+            /// <param name="type">文字種</param>
+            /// <returns>eFormat_Alphanumeric_Match の値</returns>
+            public static int CharCheck(SecureString value, string invalidChars, ePasswordType type)
+            {
+                string text = value == null ? string.Empty : value.ConvertToString();
+                foreach (char c in text)
+                {
+                    if (type == ePasswordType.Half && (c < '\x21' || c > '\x7E'))
+                    {
+                        return (int)eFormat_Alphanumeric_Match.ERROR_Alphanumeric;
+                    }
+                }
+                foreach (char c in text)
+                {
+                    if (!string.IsNullOrEmpty(invalidChars) && invalidChars.IndexOf(c) >= 0)
+                    {
+                        return (int)eFormat_Alphanumeric_Match.ERROR_Format;
+                    }
+                }
+                return (int)eFormat_Alphanumeric_Match.OK;
+            }
+
+            /// <summary>
+            /// 一致チェック
+            /// </summary>
+            /// <returns>0：一致、1：不一致</returns>
+            public static int MatchCheck(SecureString value1, SecureString value2)
+            {
+                string text1 = value1 == null ? string.Empty : value1.ConvertToString();
+                string text2 = value2 == null ? string.Empty : value2.ConvertToString();
+                return string.Equals(text1, text2, System.StringComparison.Ordinal) ? 0 : 1;
+            }
         }
 
         #endregion

@@ -94,6 +94,8 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
             AWRP50 = 1,
             AWW3000 = 2,
             WV_X6541LNT_1a_2b_99 = 3,
+            /// <summary>the sample camera of the model DB and of the sample data (value chosen here)</summary>
+            CAM_1 = 4,
             WV_SFN311 = 311,
             DCNV = 331,
         }
@@ -105,6 +107,8 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         /// </summary>
         public enum ModelRecorder
         {
+            /// <summary>the sample recorder of the model DB and of the sample data (value chosen here)</summary>
+            REC_1 = 1,
             U400 = 400,
             U500 = 500,
         }

@@ -5,7 +5,10 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Net.NetworkInformation;
+using System.Security.Cryptography;
+using System.ServiceProcess;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.Linq;
 using Lorvolin.Bus.AdminConsole.AcSettingCtrl;
@@ -566,6 +569,352 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
                 catch (Exception ex)
                 {
                     SharedInstance.AppLog?.Write(AppLogCtrl.LogLevel.Error, nameof(Utility), nameof(DeleteOldLogFile), file, ex.Message);
+                }
+            }
+        }
+
+        #endregion
+
+        #region 入力制限
+
+        /// <summary>
+        /// 入力制限ID (values chosen here; 15 is the password box's ID that AreaSettingViewModel passes as a
+        /// number, 10289 / 10330 are the port and host IDs that DeviceListView passes)
+        /// </summary>
+        public enum INPUTLIMIT_ID
+        {
+            /// <summary>パスワード (半角英数記号、32文字)</summary>
+            PASSWORD = 15,
+            /// <summary>通知ツール名 (制御文字以外、32文字)</summary>
+            NMAN_TOOL_NAME = 16,
+            /// <summary>受信ポート番号 (数字、5桁)</summary>
+            RECV_MSG_PORT = 17,
+            /// <summary>ポート番号 (数字、5桁)</summary>
+            IPT_PORT = 10289,
+            /// <summary>ホスト名 (英数字 . - :、255文字)</summary>
+            HOST_NAME = 10330,
+        }
+
+        /// <summary>
+        /// 入力制限 (最大文字数と 1 文字の正規表現); AcWpfControl.InputLimitSettings takes it by conversion.
+        /// </summary>
+        public class InputLimitRule
+        {
+            /// <summary>最大文字数 (0：制限なし)</summary>
+            public int MaxLength { get; set; }
+
+            /// <summary>入力できる 1 文字の正規表現 (空：制限なし)</summary>
+            public string AllowedChar { get; set; } = string.Empty;
+        }
+
+        /// <summary>
+        /// 入力制限の作成 (an unknown ID gives no limit)
+        /// </summary>
+        /// <param name="limitId">入力制限ID (INPUTLIMIT_ID の値)</param>
+        public static InputLimitRule CreateInputLimit(int limitId)
+        {
+            switch (limitId)
+            {
+                case (int)INPUTLIMIT_ID.PASSWORD:
+                    return new InputLimitRule { MaxLength = 32, AllowedChar = "[\\x21-\\x7E]" };
+                case (int)INPUTLIMIT_ID.NMAN_TOOL_NAME:
+                    return new InputLimitRule { MaxLength = 32, AllowedChar = "[^\\p{Cc}]" };
+                case (int)INPUTLIMIT_ID.RECV_MSG_PORT:
+                case (int)INPUTLIMIT_ID.IPT_PORT:
+                    return new InputLimitRule { MaxLength = 5, AllowedChar = "[0-9]" };
+                case (int)INPUTLIMIT_ID.HOST_NAME:
+                    return new InputLimitRule { MaxLength = 255, AllowedChar = "[0-9A-Za-z.\\-:]" };
+                default:
+                    return new InputLimitRule();
+            }
+        }
+
+        /// <summary>
+        /// 入力制限の作成
+        /// </summary>
+        /// <param name="limitId">入力制限ID</param>
+        public static InputLimitRule CreateInputLimit(INPUTLIMIT_ID limitId)
+        {
+            return CreateInputLimit((int)limitId);
+        }
+
+        #endregion
+
+        #region エラーメッセージ
+
+        /// <summary>
+        /// エラーメッセージの語句ID (chosen here): 通信エラー、メンテナンス中、その他 (書式 {0} = エラーコード)。
+        /// A server code "E&lt;n&gt;" has its own word ERROR_WORD_SERVER_BASE + n when the word files hold one.
+        /// </summary>
+        private const int ERROR_WORD_EXCEPTION = 141000001;
+        private const int ERROR_WORD_MAINTENANCE = 141000002;
+        private const int ERROR_WORD_OTHER = 141000003;
+        private const int ERROR_WORD_SERVER_BASE = 141001000;
+
+        /// <summary>
+        /// エラーコードのメッセージ ("EXCEPTION": 通信エラー、"MAINTENANCE": メンテナンス中、"E&lt;n&gt;": 通知サーバーのエラー)
+        /// </summary>
+        /// <param name="errorCode">エラーコード</param>
+        public static string GetErrorMessage(string errorCode)
+        {
+            WordingCtrl wording = SharedInstance.Wording;
+            if (wording == null)
+            {
+                return errorCode ?? string.Empty;
+            }
+
+            switch (errorCode)
+            {
+                case "EXCEPTION":
+                    return wording.GetWord(ERROR_WORD_EXCEPTION);
+                case "MAINTENANCE":
+                    return wording.GetWord(ERROR_WORD_MAINTENANCE);
+            }
+
+            int no;
+            if (!string.IsNullOrEmpty(errorCode) && errorCode.Length > 1 && errorCode[0] == 'E'
+                && int.TryParse(errorCode.Substring(1), NumberStyles.None, CultureInfo.InvariantCulture, out no))
+            {
+                string text = wording.GetWord(ERROR_WORD_SERVER_BASE + no);
+                if (!string.IsNullOrEmpty(text))
+                {
+                    return text;
+                }
+            }
+            return string.Format(wording.GetWord(ERROR_WORD_OTHER), errorCode ?? string.Empty);
+        }
+
+        #endregion
+
+        #region サービス
+
+        /// <summary>
+        /// サービス停止 (a service that is not running is left alone; errors are logged)
+        /// </summary>
+        /// <param name="serviceName">サービス名</param>
+        public static void ServiceStop(string serviceName)
+        {
+            try
+            {
+                using (ServiceController sc = new ServiceController(serviceName))
+                {
+                    if (sc.Status == ServiceControllerStatus.Running)
+                    {
+                        sc.Stop();
+                        sc.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(SERVICE_WAIT_SECONDS));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                SharedInstance.AppLog?.Write(AppLogCtrl.LogLevel.Error, nameof(Utility), nameof(ServiceStop), serviceName, ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// サービス開始 (waits for a pending stop, starts a stopped service and waits until it runs;
+        /// errors are logged)
+        /// </summary>
+        /// <param name="serviceName">サービス名</param>
+        public static void ServiceStart(string serviceName)
+        {
+            try
+            {
+                using (ServiceController sc = new ServiceController(serviceName))
+                {
+                    if (sc.Status == ServiceControllerStatus.StopPending)
+                    {
+                        sc.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(SERVICE_WAIT_SECONDS));
+                    }
+                    if (sc.Status == ServiceControllerStatus.Stopped)
+                    {
+                        sc.Start();
+                        sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(SERVICE_WAIT_SECONDS));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                SharedInstance.AppLog?.Write(AppLogCtrl.LogLevel.Error, nameof(Utility), nameof(ServiceStart), serviceName, ex.Message);
+            }
+        }
+
+        /// <summary>サービスの状態変化を待つ時間 (秒、chosen here)</summary>
+        private const int SERVICE_WAIT_SECONDS = 30;
+
+        #endregion
+
+        #region サムネイルWebサーバー (MobileNotificationThumb)
+
+        /// <summary>
+        /// Webサーバーの SSL 設定ファイル (exe の横の Apache フォルダ; chosen here): its "Listen" line and
+        /// "&lt;VirtualHost _default_:port&gt;" carry the thumbnail port.
+        /// </summary>
+        public static string ApacheSslConfPath { get; set; } = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Apache", "conf", "extra", "httpd-ssl.conf");
+
+        /// <summary>
+        /// Webサーバーのユーザーファイル (Basic 認証、"user:{SHA}base64(sha1(password))" の行; chosen here)
+        /// </summary>
+        public static string ApachePasswordFilePath { get; set; } = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Apache", "conf", ".htpasswd");
+
+        /// <summary>
+        /// Webサーバーのポート番号を書き換え (Listen 行と VirtualHost のポート)
+        /// </summary>
+        /// <param name="port">ポート番号</param>
+        public static void RewriteApachePort(string port)
+        {
+            try
+            {
+                string text = File.ReadAllText(ApacheSslConfPath);
+                text = Regex.Replace(text, @"^(\s*Listen\s+)(?:[^\s:]+:)?\d+", "${1}" + port, RegexOptions.Multiline);
+                text = Regex.Replace(text, @"(<VirtualHost\s+[^:>]+:)\d+>", "${1}" + port + ">");
+                File.WriteAllText(ApacheSslConfPath, text);
+            }
+            catch (Exception ex)
+            {
+                SharedInstance.AppLog?.Write(AppLogCtrl.LogLevel.Error, nameof(Utility), nameof(RewriteApachePort), ApacheSslConfPath, ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Webサーバーのユーザーとパスワードを書き込み (the file holds only this user)
+        /// </summary>
+        /// <param name="user">ユーザー (通知ツールID)</param>
+        /// <param name="password">パスワード</param>
+        public static void WriteUserAndPwd(string user, string password)
+        {
+            try
+            {
+                string hash;
+                using (SHA1 sha = SHA1.Create())
+                {
+                    hash = Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes(password ?? string.Empty)));
+                }
+                Directory.CreateDirectory(Path.GetDirectoryName(ApachePasswordFilePath));
+                File.WriteAllText(ApachePasswordFilePath, (user ?? string.Empty) + ":{SHA}" + hash + "\n");
+            }
+            catch (Exception ex)
+            {
+                SharedInstance.AppLog?.Write(AppLogCtrl.LogLevel.Error, nameof(Utility), nameof(WriteUserAndPwd), ApachePasswordFilePath, ex.Message);
+            }
+        }
+
+        #endregion
+
+        #region バックアップ・サムネイル
+
+        /// <summary>バックアップフォルダ (データフォルダ\Backup)</summary>
+        private const string BACKUP_DIRNAME = "Backup";
+
+        /// <summary>バックアップファイル名 (MNT_yyyyMMdd.db)</summary>
+        private const string BACKUP_FILE_FORMAT = "MNT_{0:yyyyMMdd}.db";
+
+        /// <summary>
+        /// サムネイル保存フォルダ: the receive service saves each thumbnail under "yyyy_MM_dd\&lt;mac&gt;\" here
+        /// (the same folder as MobileNotificationRecv's).
+        /// </summary>
+        public static string ThumbnailPath { get; set; } = @"C:\MobileNotification\thumbnail".Replace('\\', Path.DirectorySeparatorChar);
+
+        /// <summary>
+        /// データベースのバックアップ (MNT.db → Backup\MNT_yyyyMMdd.db; today's copy is replaced)
+        /// </summary>
+        public static void BackupDbFile()
+        {
+            string dbFile = Path.Combine(SharedInstance.AppDataPath, DB_FILENAME);
+            string backupDir = Path.Combine(SharedInstance.AppDataPath, BACKUP_DIRNAME);
+            try
+            {
+                if (!File.Exists(dbFile))
+                {
+                    return;
+                }
+                Directory.CreateDirectory(backupDir);
+                File.Copy(dbFile, Path.Combine(backupDir, string.Format(CultureInfo.InvariantCulture, BACKUP_FILE_FORMAT, DateTime.Today)), true);
+            }
+            catch (Exception ex)
+            {
+                SharedInstance.AppLog?.Write(AppLogCtrl.LogLevel.Error, nameof(Utility), nameof(BackupDbFile), dbFile, ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 復元用データベースの入替 (MNT_Restore.db is replaced by a fresh copy of MNT.db, so WriteDbRestore
+        /// continues from today's state)
+        /// </summary>
+        public static void ExchangeRestoreDbFile()
+        {
+            string dbFile = Path.Combine(SharedInstance.AppDataPath, DB_FILENAME);
+            string restoreFile = Path.Combine(SharedInstance.AppDataPath, RESTORE_DB_FILENAME);
+            try
+            {
+                if (File.Exists(dbFile))
+                {
+                    File.Copy(dbFile, restoreFile, true);
+                }
+            }
+            catch (Exception ex)
+            {
+                SharedInstance.AppLog?.Write(AppLogCtrl.LogLevel.Error, nameof(Utility), nameof(ExchangeRestoreDbFile), restoreFile, ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 古いバックアップの削除: backups (MNT_yyyyMMdd.db) dated before today + days (days is negative)
+        /// </summary>
+        public static void DeleteBackupDbFile(int days)
+        {
+            string backupDir = Path.Combine(SharedInstance.AppDataPath, BACKUP_DIRNAME);
+            if (!Directory.Exists(backupDir))
+            {
+                return;
+            }
+
+            DateTime limit = DateTime.Today.AddDays(days);
+            foreach (string file in Directory.GetFiles(backupDir, "MNT_*.db"))
+            {
+                DateTime date;
+                string stamp = Path.GetFileNameWithoutExtension(file).Substring("MNT_".Length);
+                if (!DateTime.TryParseExact(stamp, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date) || date >= limit)
+                {
+                    continue;
+                }
+                try
+                {
+                    File.Delete(file);
+                }
+                catch (Exception ex)
+                {
+                    SharedInstance.AppLog?.Write(AppLogCtrl.LogLevel.Error, nameof(Utility), nameof(DeleteBackupDbFile), file, ex.Message);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 古いサムネイルの削除: the day folders (yyyy_MM_dd) under ThumbnailPath dated before today + days
+        /// (days is negative), with their contents
+        /// </summary>
+        public static void DeleteThumbnailFile(int days)
+        {
+            if (!Directory.Exists(ThumbnailPath))
+            {
+                return;
+            }
+
+            DateTime limit = DateTime.Today.AddDays(days);
+            foreach (string dir in Directory.GetDirectories(ThumbnailPath))
+            {
+                DateTime date;
+                if (!DateTime.TryParseExact(Path.GetFileName(dir), "yyyy_MM_dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date) || date >= limit)
+                {
+                    continue;
+                }
+                try
+                {
+                    Directory.Delete(dir, true);
+                }
+                catch (Exception ex)
+                {
+                    SharedInstance.AppLog?.Write(AppLogCtrl.LogLevel.Error, nameof(Utility), nameof(DeleteThumbnailFile), dir, ex.Message);
                 }
             }
         }

@@ -20,6 +20,8 @@ namespace MobileNotification.Model
     /// </summary>
     public class ThumbnailSettingModel : NotifyObject
     {
+        /// <summary>UpdateSetting の結果 (1: saved)</summary>
+        public enum PortChangeResult { ChangeSuccess = 1 }
         
         #region メンバーフィールド
 

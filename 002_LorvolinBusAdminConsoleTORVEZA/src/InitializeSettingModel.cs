@@ -1,0 +1,157 @@
+using Lorvolin.Bus.AdminConsole.AcCommon;
+using Lorvolin.Bus.AdminConsole.AcForms;
+using Lorvolin.Bus.AdminConsole.AcRecCamCtrl;
+using Lorvolin.Bus.AdminConsole.AcSettingCtrl;
+using MobileNotification.Model;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+
+namespace Lorvolin.Bus.AdminConsole.TORVEZA
+{
+    /// <summary>
+    /// 初期設定 (メンテナンスモード) Process用クラス
+    /// Sends each device the CGIs that MainModel.SetMaintenanceMode had CgiCreate put into its
+    /// DevSettingData.CgiSendTable, one GET each with the device's credentials, stopping at the
+    /// first refusal; then, when an individual-settings file is given, every line of it the same
+    /// way. The end state is End, which MainModel.AfterMaintenanceMode waits for.
+    /// </summary>
+    public class InitializeSettingModel : ProcessBaseModel
+    {
+        #region 定数
+
+        /// <summary>詳細: 処理実行中 / エラーなし</summary>
+        private const int DETAIL_RUNNING = 28027;
+        private const int DETAIL_NONE = 0;
+
+        /// <summary>結果クラス・詳細: 応答なし (404)</summary>
+        private const int CLASS_NO_RESPONSE = (int)HttpStatusCode.NotFound;
+
+        #endregion
+
+        #region メンバ変数
+
+        /// <summary>Pingチェック有無</summary>
+        private bool _checkPing;
+
+        /// <summary>カメラ一覧画面の機器情報</summary>
+        private Dictionary<int, DevSettingData> _devDataDic;
+
+        /// <summary>個体設定値ファイル (空：なし)</summary>
+        private string _individualSetPath;
+
+        /// <summary>Pingチェック処理</summary>
+        private PingControl _pingCtrl;
+
+        #endregion
+
+        #region コンストラクタ
+
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        public InitializeSettingModel() : base()
+        {
+            _checkPing = true;
+            _devDataDic = new Dictionary<int, DevSettingData>();
+            _individualSetPath = string.Empty;
+            _pingCtrl = new PingControl();
+        }
+
+        /// <summary>
+        /// プロパティ情報などを初期化する
+        /// </summary>
+        /// <param name="checkPing">Pingチェック有無</param>
+        /// <param name="devDataDic">カメラ一覧画面の機器情報</param>
+        /// <param name="individualSetPath">個体設定値ファイル (one CGI a line; empty: none)</param>
+        public void InitializeInitializeSettingModel(bool checkPing, Dictionary<int, DevSettingData> devDataDic, string individualSetPath)
+        {
+            _checkPing = checkPing;
+            _devDataDic = devDataDic ?? new Dictionary<int, DevSettingData>();
+            _individualSetPath = individualSetPath ?? string.Empty;
+        }
+
+        #endregion
+
+        #region 所有メソッド
+
+        /// <summary>
+        /// 処理本体のデリゲートメソッド。
+        /// </summary>
+        /// <param name="threadParm">{ devInfo, setData }</param>
+        protected override void ProcessWorker(object[] threadParm)
+        {
+            TargetDeviceInfo devInfo = (TargetDeviceInfo)threadParm[0];
+            DevSettingData setData = (DevSettingData)threadParm[1];
+
+            devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Normal;
+            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DETAIL_RUNNING);
+            CallbackChangedExecuteState(devInfo);
+
+            if (_checkPing)
+            {
+                // PingDevices writes its outcome into devInfo.Result.
+                _pingCtrl.PingDevices(devInfo);
+                if (!DeviceCtrl.IsSuccess(devInfo.Result))
+                {
+                    devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Error;
+                    CallbackChangedExecuteState(devInfo);
+                    return;
+                }
+            }
+
+            List<string> cgiList = new List<string>();
+            if (setData.CgiSendTable != null)
+            {
+                cgiList.AddRange(setData.CgiSendTable);
+            }
+            if (_individualSetPath.Length > 0 && File.Exists(_individualSetPath))
+            {
+                cgiList.AddRange(File.ReadAllLines(_individualSetPath));
+            }
+
+            string baseUrl = FirmVerupModel.MakeBaseUrl(devInfo);
+            foreach (string cgi in cgiList)
+            {
+                if (cgi.Trim().Length == 0)
+                {
+                    continue;
+                }
+                if (HttpHelper.IsCanceled(_cancelTokenSrc, devInfo))
+                {
+                    CallbackChangedExecuteState(devInfo);
+                    return;
+                }
+                string path = cgi.Trim().StartsWith("/") ? cgi.Trim() : "/" + cgi.Trim();
+                CameraResponseData res = HttpHelper.AccessMachine(baseUrl + path, devInfo.UserName, devInfo.Password);
+                if (res.code != (int)HttpStatusCode.OK)
+                {
+                    int status = (res.code > 0) ? res.code : CLASS_NO_RESPONSE;
+                    devInfo.Result = DeviceCtrl.MakeDllRetCode(status, status);
+                    devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Error;
+                    CallbackChangedExecuteState(devInfo);
+                    return;
+                }
+            }
+
+            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DETAIL_NONE);
+            devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.End;
+            CallbackChangedExecuteState(devInfo);
+        }
+
+        /// <summary>
+        /// 引数のパラメータ作成
+        /// </summary>
+        /// <param name="devInfo">対象機器</param>
+        /// <returns>{ devInfo, setData }</returns>
+        protected override object[] MakeMethodParam(TargetDeviceInfo devInfo)
+        {
+            // Devices not configured on the camera list screen get an empty DevSettingData.
+            DevSettingData setData = _devDataDic.ContainsKey(devInfo.Id) ? _devDataDic[devInfo.Id] : new DevSettingData();
+            return new object[] { devInfo, setData };
+        }
+
+        #endregion
+    }
+}

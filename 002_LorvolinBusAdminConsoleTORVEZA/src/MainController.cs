@@ -1,0 +1,577 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Reflection;
+using System.ServiceProcess;
+using System.Threading;
+using System.Windows;
+using Lorvolin.Bus.AdminConsole.AcCommon;
+using Lorvolin.Bus.AdminConsole.AcWpfControl;
+using MobileNotification.Model;
+
+namespace Lorvolin.Bus.AdminConsole.TORVEZA
+{
+    /// <summary>
+    /// [クラス概要]
+    /// 管理コンソール　メインロジッククラス
+    /// It owns the MainModel and the page view models, builds the navigation on Run and handles every
+    /// AdminConsoleEvent that the screens raise.
+    /// </summary>
+    public class MainController
+    {
+        #region 定数
+
+        /// <summary>ナビメニューID (MainModel.Initialize_NaviMenu): ホーム</summary>
+        private const int NAVI_MENU_HOME = 0;
+
+        /// <summary>ナビメニューID: サムネイル設定</summary>
+        private const int NAVI_MENU_THUMBNAIL_SETTINGS = 21;
+
+        /// <summary>ナビメニューID: エリア設定</summary>
+        private const int NAVI_MENU_AREA_SETTINGS = 22;
+
+        /// <summary>TargetVmList のキー (NavigationContentViewModel, MainWindowView, CommandBarViewModel)</summary>
+        private const string KEY_HOME_VM = "HomeVM";
+        private const string KEY_THUMBNAIL_SETTINGS_VM = "ThumbnailSettingsVM";
+        private const string KEY_AREA_SETTINGS_VM = "AreaSettingsVM";
+
+        /// <summary>語句ID: 確認 (title)</summary>
+        private const int WORD_TITLE_CONFIRM = 11130047;
+
+        /// <summary>語句ID: 終了確認 (message)</summary>
+        private const int WORD_CONFIRM_EXIT = 140000007;
+
+        /// <summary>語句ID: Error (title)</summary>
+        private const int WORD_TITLE_ERROR = 11130050;
+
+        /// <summary>語句ID: ログイン情報が確認できない (message)</summary>
+        private const int WORD_LOGIN_DATA_ERROR = 140000008;
+
+        /// <summary>語句ID: 初期画面のタイトル</summary>
+        private const int WORD_TITLE_FIRST_VIEW = 140000009;
+
+        /// <summary>語句ID: オプション画面のタイトル</summary>
+        private const int WORD_TITLE_OPTION = 140000010;
+
+        /// <summary>語句ID: 接続不可の通知ツールID表示 (HomeViewModel.IsToolIdValid rejects it)</summary>
+        private const int WORD_TOOL_ID_INVALID = 139000015;
+
+        /// <summary>サービスの開始・停止待ち時間</summary>
+        private static readonly TimeSpan SERVICE_WAIT = TimeSpan.FromSeconds(30);
+
+        #endregion
+
+        #region クラス変数
+
+        /// <summary>Mainモデルクラス</summary>
+        private readonly MainModel _mainModel;
+
+        /// <summary>ナビゲーションコンテンツ (メニュー、コマンドバー、ページ)</summary>
+        private NavigationContentViewModel _navigationContentVM;
+
+        /// <summary>ナビゲーションメニュー</summary>
+        private NavigationViewModel _navigationVM;
+
+        /// <summary>コマンドバー</summary>
+        private CommandBarViewModel _commandBarVM;
+
+        /// <summary>ホーム (端末一覧)</summary>
+        private HomeViewModel _homeVM;
+
+        /// <summary>サムネイル設定</summary>
+        private ThumbnailSettingsViewModel _thumbnailSettingsVM;
+
+        /// <summary>エリア設定</summary>
+        private AreaSettingViewModel _areaSettingVM;
+
+        /// <summary>実行中の機器処理のキャンセル</summary>
+        private CancellationTokenSource _cancelTokenSrc = new CancellationTokenSource();
+
+        #endregion
+
+        #region プロパティ
+
+        /// <summary>Mainモデル</summary>
+        public MainModel MainModel
+        {
+            get { return _mainModel; }
+        }
+
+        /// <summary>メイン画面</summary>
+        public MainWindowView MainWindow { get; set; }
+
+        /// <summary>メイン画面ビューモデル</summary>
+        public MainWindowViewModel MainVM { get; set; }
+
+        /// <summary>初期画面ビューモデル (non-null while the first view is open)</summary>
+        public FirstViewModel FirstVM { get; private set; }
+
+        #endregion
+
+        #region コンストラクタ
+
+        /// <summary>
+        /// コンストラクタ
+        /// The options, words and theme are loaded here, before the main window's view model reads them.
+        /// </summary>
+        public MainController()
+        {
+            _mainModel = new MainModel();
+
+            // The message returned through ref is logged by LoadOption itself; the defaults are used on failure.
+            string errMessage = string.Empty;
+            _mainModel.LoadOption(ref errMessage);
+
+            _mainModel.SetupWordEnvironment(_mainModel.OptionData.Language);
+            _mainModel.ChangeTheme(_mainModel.OptionData.ThemeColor ?? 0);
+        }
+
+        #endregion
+
+        #region 起動
+
+        /// <summary>
+        /// [メソッド概要]
+        /// 管理コンソール起動: login data, MNT.db (created on the first start), the model DB, then the
+        /// navigation (menu, command bar and the three pages).
+        /// </summary>
+        /// <returns>1：起動した、-1：ログイン情報なし (the program ends)</returns>
+        public int Run()
+        {
+            SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.INFO, GetType().Name, "", MethodBase.GetCurrentMethod().Name, "起動", "開始");
+
+            // The login tool has checked the user; its encoded user and password must match the saved auth data.
+            // InitializeDB reads the tool password from the auth data loaded here.
+            if (!_mainModel.IsExistsLoad_AuthData())
+            {
+                SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.ERROR, GetType().Name, "", MethodBase.GetCurrentMethod().Name, "ログイン情報確認", "NG");
+                ShowMessage(WORD_TITLE_ERROR, WORD_LOGIN_DATA_ERROR, MessageBoxButton.OK, MessageBoxImage.Error);
+                CloseApp();
+                return -1;
+            }
+
+            _mainModel.Initialize();
+            _mainModel.InitializeDB();
+            _mainModel.InitializeModelDB();
+            _mainModel.Initialize_NaviMenu();
+
+            BuildNavigation();
+
+            MainVM.NicIPAddr = _mainModel.GetNicIPSubString();
+            MainVM.NavigationVM = _navigationContentVM;
+
+            SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.INFO, GetType().Name, "", MethodBase.GetCurrentMethod().Name, "起動", "完了");
+            return 1;
+        }
+
+        /// <summary>
+        /// ナビゲーション構築: the page view models go into TargetVmList under the keys that the views read;
+        /// the menu gets MainModel's menu order and the command bar its menus. Home is shown first.
+        /// </summary>
+        private void BuildNavigation()
+        {
+            _homeVM = new HomeViewModel();
+            _thumbnailSettingsVM = new ThumbnailSettingsViewModel();
+            _areaSettingVM = new AreaSettingViewModel();
+
+            _navigationContentVM = new NavigationContentViewModel();
+            _navigationVM = new NavigationViewModel();
+            _commandBarVM = new CommandBarViewModel();
+
+            foreach (ViewModelBase vm in new ViewModelBase[] { _homeVM, _thumbnailSettingsVM, _areaSettingVM, _navigationContentVM, _navigationVM, _commandBarVM })
+            {
+                vm.AdminConsoleEvent += AdminConsoleEventProcess;
+            }
+
+            Dictionary<string, ViewModelBase> targetVmList = new Dictionary<string, ViewModelBase>
+            {
+                { KEY_HOME_VM, _homeVM },
+                { KEY_THUMBNAIL_SETTINGS_VM, _thumbnailSettingsVM },
+                { KEY_AREA_SETTINGS_VM, _areaSettingVM },
+            };
+            _navigationContentVM.SetItemData(new List<ViewItemData>
+            {
+                new ViewItemData { ItemID = (int)ViewItemID.TargetVmList, Value = targetVmList }
+            });
+
+            _navigationVM.NavigationContentVM = _navigationContentVM;
+            _navigationVM.SetItemData(_mainModel.GetItemData_NavigationView());
+            _commandBarVM.SetItemData(_mainModel.GetItemData_CommandBarView());
+
+            _navigationContentVM.NavigationVM = _navigationVM;
+            _navigationContentVM.CommandBarVM = _commandBarVM;
+            _navigationContentVM.IsHomeSelect = true;
+        }
+
+        #endregion
+
+        #region 初期画面
+
+        /// <summary>
+        /// 初期画面処理: the network card and the detect-at-start and don't-show-again flags. At the start it is
+        /// skipped when "don't show again" was chosen; from the tray's Setting it is always shown. The choice is
+        /// saved in the options.
+        /// </summary>
+        /// <param name="isStart">true：起動時</param>
+        public void DealFirstView(bool isStart)
+        {
+            if (isStart && _mainModel.OptionData.NoDispFirstView)
+            {
+                return;
+            }
+
+            SingletonHelper.Instance.FrisView = true;
+            try
+            {
+                FirstVM = new FirstViewModel((int)MainWindowViewModel.VIEWWIDTHBASE, (int)MainWindowViewModel.VIEWHEIGHTBASE,
+                                             MainWindowViewModel.VIEWWIDTHBASE, MainWindowViewModel.VIEWHEIGHTBASE, isStart);
+                FirstVM.SetItemData(_mainModel.GetItemData_FirstView(Visibility.Visible));
+
+                if (AcWpfUtility.OpenSimpleWindowView(FirstVM, WORD_TITLE_FIRST_VIEW, null, MainWindow, _mainModel.ThemeLorD, false, true))
+                {
+                    _mainModel.SetSaveOptionInfo(FirstVM.GetItemData());
+                    if (_mainModel.OptionChange_SelNic)
+                    {
+                        _mainModel.OptionChange_SelNic = false;
+                        MainVM.NicIPAddr = _mainModel.GetNicIPSubString();
+                    }
+                }
+            }
+            finally
+            {
+                FirstVM = null;
+                SingletonHelper.Instance.FrisView = false;
+            }
+        }
+
+        #endregion
+
+        #region イベント処理
+
+        /// <summary>
+        /// [メソッド概要]
+        /// 画面イベント処理: every event that the screens raise comes here.
+        /// </summary>
+        public void AdminConsoleEventProcess(object sender, AdminConsoleEventArgs args)
+        {
+            SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.OPERATION, GetType().Name, "", MethodBase.GetCurrentMethod().Name, "画面イベント", args.EventID.ToString());
+            try
+            {
+                switch (args.EventID)
+                {
+                    case 1003:
+                        // 起動時の自動検出 (only when the option asks for it)
+                        if (_mainModel.OptionData.FirstDetect)
+                        {
+                            StartDeviceDetection();
+                        }
+                        break;
+                    case 1012:
+                        // 設定から戻った後の検出
+                        StartDeviceDetection();
+                        break;
+                    case 1007:
+                        _mainModel.OpenManual();
+                        break;
+                    case 1008:
+                        OpenOptionView();
+                        break;
+                    case 1009:
+                        args.Result_Bool = ShowMessage(WORD_TITLE_CONFIRM, WORD_CONFIRM_EXIT, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes;
+                        break;
+                    case (int)AdminConsoleEvents.NaviMenuChange:
+                    case (int)AdminConsoleEvents.ResultListChanged:
+                        ChangePage(_navigationVM.NaviSelectedMenuID);
+                        break;
+                    case 1102:
+                        // 受信サービスはエリア設定が再起動済み: the title shows the new port.
+                        SingletonHelper.Instance.CurrentBasicSetting = BasicSettingModel.GetSetting();
+                        MainVM.UpdateTitle();
+                        break;
+                    case 1106:
+                        // メンテナンス情報の再取得
+                        ShowMaintenanceMessage();
+                        break;
+                    case 1107:
+                        // 受信ポート・HTTPSポート使用中 (Define.EventList.DisplayInvalidHTTPSPortMessage is 1107 too)
+                        ShowMessage(WORD_TITLE_ERROR, SingletonHelper.Instance.ServiceStartErrorMsg, MessageBoxButton.OK, MessageBoxImage.Error);
+                        break;
+                    case (int)Define.EventList.PortChangeSuccess:
+                        SingletonHelper.Instance.CurrentBasicSetting = BasicSettingModel.GetSetting();
+                        MainVM.UpdateTitle();
+                        break;
+                    case EventNoManager.HOME_GET_MOBILEINFO:
+                        // 端末一覧の更新: the command bar shows the terminal count.
+                        _commandBarVM.NotificateNum = _homeVM.DeviceDataList.Count.ToString();
+                        break;
+                    case EventNoManager.HOME_NOT_ACCESSABLE:
+                        UpdateHomeBasicToolId(-1);
+                        break;
+                    default:
+                        DeviceEventProcess(args);
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.ERROR, GetType().Name, "", MethodBase.GetCurrentMethod().Name, args.EventID.ToString(), ex.Message, ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// 機器一覧 (サムネイル設定ページとコマンドバー) のイベント
+        /// </summary>
+        private void DeviceEventProcess(AdminConsoleEventArgs args)
+        {
+            switch (args.EventID)
+            {
+                case (int)AdminConsoleEvent.Filter:
+                    RefreshDeviceList();
+                    break;
+                case (int)AdminConsoleEvent.DeviceDetection:
+                    StartDeviceDetection();
+                    break;
+                case (int)AdminConsoleEvent.UpdateJpeg:
+                case (int)AdminConsoleEvent.Notificate:
+                    _homeVM.GetDeviceData(false, true, true);
+                    break;
+                case (int)Define.EventList.Execute_Browser:
+                    // 選択行の機器ページ (the row's Index column is the device's key in DevDataDic)
+                    DataTable table = _thumbnailSettingsVM.DeviceDataTable;
+                    int row = _thumbnailSettingsVM.RowSelectedIndex;
+                    if (table != null && row >= 0 && row < table.DefaultView.Count)
+                    {
+                        _mainModel.OpenBrowser((int)table.DefaultView[row][Define.DataGridColumnName.Index]);
+                    }
+                    break;
+                default:
+                    SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.INFO, GetType().Name, "", MethodBase.GetCurrentMethod().Name, "未処理イベント", args.EventID.ToString());
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// ページ切替: the menu ID selects the page (0 Home, 21 Thumbnail settings, 22 Area settings).
+        /// </summary>
+        private void ChangePage(int menuId)
+        {
+            switch (menuId)
+            {
+                case NAVI_MENU_HOME:
+                    _navigationContentVM.IsHomeSelect = true;
+                    break;
+                case NAVI_MENU_THUMBNAIL_SETTINGS:
+                    _navigationContentVM.IsThumbnailSettingsSelect = true;
+                    RefreshDeviceList();
+                    break;
+                case NAVI_MENU_AREA_SETTINGS:
+                    _navigationContentVM.IsAreaSettingsSelect = true;
+                    break;
+            }
+        }
+
+        #endregion
+
+        #region 機器
+
+        /// <summary>
+        /// 機器一覧の更新: t_machines with each device's notify state, into the thumbnail settings grid.
+        /// </summary>
+        private async void RefreshDeviceList()
+        {
+            await _mainModel.GetDeviceListFromDB();
+            _thumbnailSettingsVM.SetItemData(_mainModel.GetDeviceListData());
+        }
+
+        /// <summary>
+        /// 機器検出 (選択中のネットワークカード): the results are merged into the device list and saved.
+        /// </summary>
+        private void StartDeviceDetection()
+        {
+            DeviceDetectModel detectModel = _mainModel.MakeDeviceDetect();
+            detectModel.DeviceDetectionCompleted += async (s, e) =>
+            {
+                _mainModel.SetDetectData(detectModel.DetectDeviceList, false);
+                await _mainModel.SetTmpToOfficialDetect(null);
+                RefreshDeviceList();
+            };
+            detectModel.ProcessStart();
+        }
+
+        #endregion
+
+        #region オプション・メンテナンス
+
+        /// <summary>
+        /// オプション画面: the version page; its changes are saved and applied (language, theme, network card).
+        /// </summary>
+        private void OpenOptionView()
+        {
+            OptionVersionInfoViewModel optionVM = new OptionVersionInfoViewModel();
+            optionVM.SetItemData(_mainModel.GetItemData_OputinVersionInfoData());
+            if (!AcWpfUtility.OpenSimpleWindowView(optionVM, WORD_TITLE_OPTION, null, MainWindow, _mainModel.ThemeLorD, false, false))
+            {
+                return;
+            }
+            _mainModel.SetSaveOptionInfo(optionVM.GetItemData());
+            ApplyOptionChange();
+        }
+
+        /// <summary>
+        /// オプション変更の反映 (MainModel.SetSaveOptionInfo sets the OptionChange_* flags)
+        /// </summary>
+        private void ApplyOptionChange()
+        {
+            if (_mainModel.OptionChange_Language || _mainModel.OptionChange_FontSize)
+            {
+                _mainModel.SetupWordEnvironment(_mainModel.OptionData.Language);
+                MainVM.SetWord();
+                _navigationContentVM.SetWord();
+            }
+            if (_mainModel.OptionChange_ThemeColor)
+            {
+                _mainModel.ChangeTheme(_mainModel.OptionData.ThemeColor ?? 0);
+            }
+            if (_mainModel.OptionChange_SelNic)
+            {
+                MainVM.NicIPAddr = _mainModel.GetNicIPSubString();
+            }
+            _mainModel.OptionChange_Language = false;
+            _mainModel.OptionChange_FontSize = false;
+            _mainModel.OptionChange_ThemeColor = false;
+            _mainModel.OptionChange_SelNic = false;
+            _mainModel.OptionChange_NavigationMenu = false;
+        }
+
+        /// <summary>
+        /// メンテナンス通知: the flyout of the page shows the maintenance stored in t_maintenance.
+        /// </summary>
+        private async void ShowMaintenanceMessage()
+        {
+            _navigationContentVM.FlyoutMessageVM?.SetItemData(await _mainModel.GetItemData_FlyoutMessage_Maintenance());
+        }
+
+        #endregion
+
+        #region 通知ツールID
+
+        /// <summary>
+        /// 通知ツールIDの表示更新
+        /// </summary>
+        /// <param name="state">-1：接続不可 (猶予超え)、1：接続正常</param>
+        public void UpdateHomeBasicToolId(int state)
+        {
+            if (state == -1)
+            {
+                string invalid = SharedInstance.Wording.GetWord(WORD_TOOL_ID_INVALID);
+                _homeVM.NotificationToolIdValue = invalid;
+                _thumbnailSettingsVM.NotificationToolIdValue = invalid;
+                _areaSettingVM.NotificationToolIdValue = invalid;
+            }
+            else
+            {
+                _homeVM.GetToolId();
+                _thumbnailSettingsVM.GetToolId();
+                _areaSettingVM.GetToolId();
+            }
+        }
+
+        #endregion
+
+        #region サービス
+
+        /// <summary>
+        /// サービス開始 (Windows service)
+        /// </summary>
+        /// <returns>true：実行中になった</returns>
+        public bool ServiceStart(string serviceName)
+        {
+            try
+            {
+                using (ServiceController service = new ServiceController(serviceName))
+                {
+                    if (service.Status != ServiceControllerStatus.Running)
+                    {
+                        service.Start();
+                        service.WaitForStatus(ServiceControllerStatus.Running, SERVICE_WAIT);
+                    }
+                    return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                SingletonHelper.Instance.ServiceStartErrorMsg = ex.Message;
+                SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.ERROR, GetType().Name, "", MethodBase.GetCurrentMethod().Name, serviceName, ex.Message);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// サービス再起動 (stop, then start)
+        /// </summary>
+        public void ServiceRestart(string serviceName)
+        {
+            try
+            {
+                using (ServiceController service = new ServiceController(serviceName))
+                {
+                    if (service.Status != ServiceControllerStatus.Stopped)
+                    {
+                        service.Stop();
+                        service.WaitForStatus(ServiceControllerStatus.Stopped, SERVICE_WAIT);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.ERROR, GetType().Name, "", MethodBase.GetCurrentMethod().Name, serviceName, ex.Message);
+            }
+            ServiceStart(serviceName);
+        }
+
+        #endregion
+
+        #region 終了
+
+        /// <summary>
+        /// アプリケーション終了: running device processes are cancelled; the tray's Exit is the only way here.
+        /// </summary>
+        public void CloseApp()
+        {
+            SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.INFO, GetType().Name, "", MethodBase.GetCurrentMethod().Name, "終了");
+            _cancelTokenSrc.Cancel();
+            Application.Current.Shutdown();
+        }
+
+        #endregion
+
+        #region 共通
+
+        /// <summary>
+        /// メッセージ表示
+        /// </summary>
+        private MessageBoxResult ShowMessage(int titleWordId, int messageWordId, MessageBoxButton button, MessageBoxImage image)
+        {
+            return ShowMessage(titleWordId, SharedInstance.Wording.GetWord(messageWordId), button, image);
+        }
+
+        /// <summary>
+        /// メッセージ表示
+        /// </summary>
+        private MessageBoxResult ShowMessage(int titleWordId, string message, MessageBoxButton button, MessageBoxImage image)
+        {
+            MessageBoxManager messageBox = new MessageBoxManager
+            {
+                ThemeType = _mainModel.ThemeLorD,
+                WindowTitle = SharedInstance.Wording.GetWord(titleWordId),
+                TextMessage = message,
+                MsgBoxButton = button,
+                MsgBoxImage = image,
+                OwnerWin = MainWindow,
+            };
+            return messageBox.OpenMessageBox();
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,228 @@
+using Lorvolin.Bus.AdminConsole.AcCommon;
+using Lorvolin.Bus.AdminConsole.AcForms;
+using Lorvolin.Bus.AdminConsole.AcRecCamCtrl;
+using Lorvolin.Bus.AdminConsole.AcSettingCtrl;
+using MobileNotification.Model;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+
+namespace Lorvolin.Bus.AdminConsole.TORVEZA
+{
+    /// <summary>
+    /// リワークウィザードProcess用クラス
+    /// Re-sets each camera: first its firmware, when one is given (the rework file itself when
+    /// ReworkIsFirmDirect, else the first file in the rework folder whose name starts with the
+    /// model name), by HTTP POST to FirmVerupModel.FIRM_UPLOAD_CGI; then its settings: CgiCreate
+    /// builds the device's CGIs into CgiSendTable and each is sent with one GET. The end state is
+    /// Completed; every device gets one line in the work log (Rework.log in the log folder).
+    /// </summary>
+    public class ReworkWizardModel : ProcessBaseModel
+    {
+        #region 定数
+
+        /// <summary>作業ログファイル名</summary>
+        private const string WORK_LOG_FILE = "Rework.log";
+
+        /// <summary>詳細: 処理実行中 / エラーなし</summary>
+        private const int DETAIL_RUNNING = 28027;
+        private const int DETAIL_NONE = 0;
+
+        /// <summary>結果クラス・詳細: 応答なし (404)</summary>
+        private const int CLASS_NO_RESPONSE = (int)HttpStatusCode.NotFound;
+
+        #endregion
+
+        #region メンバ変数
+
+        /// <summary>作業ログの排他 (workers run in parallel)</summary>
+        private static readonly object _logLock = new object();
+
+        /// <summary>対象機器の設定情報 (作業用)</summary>
+        private Dictionary<int, DevSettingData> _devDataDic;
+
+        /// <summary>オプション (複製)</summary>
+        private OptionDataClass _optionData;
+
+        /// <summary>リワーク設定 (ファームウェアの場所)</summary>
+        private ItemInitValueDataClass _itemValue;
+
+        /// <summary>CGI作成クラス</summary>
+        private CgiCreate _cgiCreate;
+
+        /// <summary>作業ログ出力先</summary>
+        private string _logDir;
+
+        /// <summary>Pingチェック処理</summary>
+        private PingControl _pingCtrl;
+
+        #endregion
+
+        #region コンストラクタ
+
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        public ReworkWizardModel() : base()
+        {
+            _devDataDic = new Dictionary<int, DevSettingData>();
+            _optionData = new OptionDataClass();
+            _itemValue = new ItemInitValueDataClass();
+            _cgiCreate = new CgiCreate();
+            _logDir = string.Empty;
+            _pingCtrl = new PingControl();
+        }
+
+        /// <summary>
+        /// プロパティ情報などを初期化する
+        /// </summary>
+        /// <param name="devDataDic">対象機器の設定情報 (作業用)</param>
+        /// <param name="optionData">オプション</param>
+        /// <param name="itemValue">リワーク設定</param>
+        /// <param name="cgiCreate">CGI作成クラス</param>
+        /// <param name="logDir">作業ログ出力先</param>
+        public void InitializeReworkWizardModel(Dictionary<int, DevSettingData> devDataDic, OptionDataClass optionData,
+                                                ItemInitValueDataClass itemValue, CgiCreate cgiCreate, string logDir)
+        {
+            _devDataDic = devDataDic ?? new Dictionary<int, DevSettingData>();
+            _optionData = optionData ?? new OptionDataClass();
+            _itemValue = itemValue ?? new ItemInitValueDataClass();
+            _cgiCreate = cgiCreate ?? new CgiCreate();
+            _logDir = logDir ?? string.Empty;
+        }
+
+        #endregion
+
+        #region 所有メソッド
+
+        /// <summary>
+        /// 処理本体のデリゲートメソッド。
+        /// </summary>
+        /// <param name="threadParm">{ devInfo, setData }</param>
+        protected override void ProcessWorker(object[] threadParm)
+        {
+            TargetDeviceInfo devInfo = (TargetDeviceInfo)threadParm[0];
+            DevSettingData setData = (DevSettingData)threadParm[1];
+
+            devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Normal;
+            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DETAIL_RUNNING);
+            CallbackChangedExecuteState(devInfo);
+
+            if (_optionData.PingCheck)
+            {
+                // PingDevices writes its outcome into devInfo.Result.
+                _pingCtrl.PingDevices(devInfo);
+                if (!DeviceCtrl.IsSuccess(devInfo.Result))
+                {
+                    EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
+                    return;
+                }
+            }
+
+            string baseUrl = FirmVerupModel.MakeBaseUrl(devInfo);
+
+            // ファームウェア
+            string firmPath = FindFirmFile(devInfo.ModelName);
+            if (firmPath.Length > 0)
+            {
+                CameraResponseData res = FirmVerupModel.PostFile(baseUrl + FirmVerupModel.FIRM_UPLOAD_CGI + "?TEMP=" + DateTime.Now.Ticks,
+                    devInfo.UserName, devInfo.Password, File.ReadAllBytes(firmPath), DeviceCtrl.TimeoutSendVersionUpFile, _cancelTokenSrc.Token);
+                if (!EndIfFailed(devInfo, res))
+                {
+                    return;
+                }
+            }
+
+            // 設定
+            _cgiCreate.CgiCreateProc(ref setData);
+            foreach (string cgi in (setData.CgiSendTable ?? new List<string>()).Where(c => c.Trim().Length > 0))
+            {
+                if (HttpHelper.IsCanceled(_cancelTokenSrc, devInfo))
+                {
+                    EndDevice(devInfo, devInfo.DeviceState);
+                    return;
+                }
+                string path = cgi.Trim().StartsWith("/") ? cgi.Trim() : "/" + cgi.Trim();
+                CameraResponseData res = HttpHelper.AccessMachine(baseUrl + path, devInfo.UserName, devInfo.Password);
+                if (!EndIfFailed(devInfo, res))
+                {
+                    return;
+                }
+            }
+
+            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DETAIL_NONE);
+            EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Completed);
+        }
+
+        /// <summary>
+        /// 引数のパラメータ作成
+        /// </summary>
+        /// <param name="devInfo">対象機器</param>
+        /// <returns>{ devInfo, setData }</returns>
+        protected override object[] MakeMethodParam(TargetDeviceInfo devInfo)
+        {
+            // A device missing from the working set gets an empty DevSettingData.
+            DevSettingData setData = _devDataDic.ContainsKey(devInfo.Id) ? _devDataDic[devInfo.Id] : new DevSettingData();
+            return new object[] { devInfo, setData };
+        }
+
+        /// <summary>
+        /// 対象機種のファームウェアファイル (empty: none given or none found)
+        /// </summary>
+        private string FindFirmFile(string modelName)
+        {
+            if (_itemValue.ReworkIsFirmDirect)
+            {
+                return File.Exists(_itemValue.ReworkFirmFilePath) ? _itemValue.ReworkFirmFilePath : string.Empty;
+            }
+            if (string.IsNullOrEmpty(_itemValue.ReworkFirmPath) || !Directory.Exists(_itemValue.ReworkFirmPath) || string.IsNullOrEmpty(modelName))
+            {
+                return string.Empty;
+            }
+            return Directory.GetFiles(_itemValue.ReworkFirmPath)
+                            .Where(f => Path.GetFileName(f).StartsWith(modelName, StringComparison.OrdinalIgnoreCase))
+                            .OrderBy(f => f, StringComparer.OrdinalIgnoreCase)
+                            .FirstOrDefault() ?? string.Empty;
+        }
+
+        /// <summary>
+        /// 応答が 200 以外なら機器をエラーで終える
+        /// </summary>
+        /// <returns>true: 続行</returns>
+        private bool EndIfFailed(TargetDeviceInfo devInfo, CameraResponseData res)
+        {
+            if (res.code == (int)HttpStatusCode.OK)
+            {
+                return true;
+            }
+            int status = (res.code > 0) ? res.code : CLASS_NO_RESPONSE;
+            devInfo.Result = DeviceCtrl.MakeDllRetCode(status, status);
+            EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
+            return false;
+        }
+
+        /// <summary>
+        /// 機器の処理終了: state, work-log line and the callback.
+        /// </summary>
+        private void EndDevice(TargetDeviceInfo devInfo, SystemAdmin.eProgressDeviceStates state)
+        {
+            devInfo.DeviceState = state;
+            if (!string.IsNullOrEmpty(_logDir))
+            {
+                string line = string.Format("{0:yyyy/MM/dd HH:mm:ss}\t{1}\t{2}\t{3}\t{4:X}\t{5}\r\n",
+                    DateTime.Now, devInfo.IpAddress, devInfo.ModelName, devInfo.Version, devInfo.Result, state);
+                lock (_logLock)
+                {
+                    Directory.CreateDirectory(_logDir);
+                    File.AppendAllText(Path.Combine(_logDir, WORK_LOG_FILE), line, Encoding.UTF8);
+                }
+            }
+            CallbackChangedExecuteState(devInfo);
+        }
+
+        #endregion
+    }
+}

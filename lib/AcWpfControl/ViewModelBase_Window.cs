@@ -1,0 +1,42 @@
+using System;
+
+namespace Lorvolin.Bus.AdminConsole.AcWpfControl
+{
+    /// <summary>
+    /// ウィンドウ用ビューモデル基底クラス (the window that shows it subscribes to the sub-window events)
+    /// </summary>
+    public class ViewModelBase_Window : ViewModelBase
+    {
+        /// <summary>
+        /// サブ画面を開くイベントハンドラ
+        /// </summary>
+        public delegate void OpenSubWindowEventHandler(object sender, EventArgs e);
+
+        /// <summary>
+        /// サブ画面を閉じるイベントハンドラ
+        /// </summary>
+        public delegate void CloseSubWindowEventHandler(object sender, EventArgs e);
+
+        /// <summary>サブ画面を開く (表示する) イベント</summary>
+        public event OpenSubWindowEventHandler OpenSubWindowEvent;
+
+        /// <summary>サブ画面を閉じるイベント</summary>
+        public event CloseSubWindowEventHandler CloseSubWindowEvent;
+
+        /// <summary>
+        /// 画面を開く (表示する): the window centres itself by ViewWidth/ViewHeight and shows.
+        /// </summary>
+        public void OpenSubWindow()
+        {
+            OpenSubWindowEvent?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// 画面を閉じる
+        /// </summary>
+        public void CloseSubWindow()
+        {
+            CloseSubWindowEvent?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}
