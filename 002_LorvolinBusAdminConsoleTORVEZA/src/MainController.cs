@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Reflection;
 using System.ServiceProcess;
 using System.Threading;
@@ -17,7 +16,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
     /// It owns the MainModel and the page view models, builds the navigation on Run and handles every
     /// AdminConsoleEvent that the screens raise.
     /// </summary>
-    public class MainController
+    public partial class MainController
     {
         #region 定数
 
@@ -319,38 +318,6 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         }
 
         /// <summary>
-        /// 機器一覧 (サムネイル設定ページとコマンドバー) のイベント
-        /// </summary>
-        private void DeviceEventProcess(AdminConsoleEventArgs args)
-        {
-            switch (args.EventID)
-            {
-                case (int)AdminConsoleEvent.Filter:
-                    RefreshDeviceList();
-                    break;
-                case (int)AdminConsoleEvent.DeviceDetection:
-                    StartDeviceDetection();
-                    break;
-                case (int)AdminConsoleEvent.UpdateJpeg:
-                case (int)AdminConsoleEvent.Notificate:
-                    _homeVM.GetDeviceData(false, true, true);
-                    break;
-                case (int)Define.EventList.Execute_Browser:
-                    // 選択行の機器ページ (the row's Index column is the device's key in DevDataDic)
-                    DataTable table = _thumbnailSettingsVM.DeviceDataTable;
-                    int row = _thumbnailSettingsVM.RowSelectedIndex;
-                    if (table != null && row >= 0 && row < table.DefaultView.Count)
-                    {
-                        _mainModel.OpenBrowser((int)table.DefaultView[row][Define.DataGridColumnName.Index]);
-                    }
-                    break;
-                default:
-                    SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.INFO, GetType().Name, "", MethodBase.GetCurrentMethod().Name, "未処理イベント", args.EventID.ToString());
-                    break;
-            }
-        }
-
-        /// <summary>
         /// ページ切替: the menu ID selects the page (0 Home, 21 Thumbnail settings, 22 Area settings).
         /// </summary>
         private void ChangePage(int menuId)
@@ -368,34 +335,6 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     _navigationContentVM.IsAreaSettingsSelect = true;
                     break;
             }
-        }
-
-        #endregion
-
-        #region 機器
-
-        /// <summary>
-        /// 機器一覧の更新: t_machines with each device's notify state, into the thumbnail settings grid.
-        /// </summary>
-        private async void RefreshDeviceList()
-        {
-            await _mainModel.GetDeviceListFromDB();
-            _thumbnailSettingsVM.SetItemData(_mainModel.GetDeviceListData());
-        }
-
-        /// <summary>
-        /// 機器検出 (選択中のネットワークカード): the results are merged into the device list and saved.
-        /// </summary>
-        private void StartDeviceDetection()
-        {
-            DeviceDetectModel detectModel = _mainModel.MakeDeviceDetect();
-            detectModel.DeviceDetectionCompleted += async (s, e) =>
-            {
-                _mainModel.SetDetectData(detectModel.DetectDeviceList, false);
-                await _mainModel.SetTmpToOfficialDetect(null);
-                RefreshDeviceList();
-            };
-            detectModel.ProcessStart();
         }
 
         #endregion
