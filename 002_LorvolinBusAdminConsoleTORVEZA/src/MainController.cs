@@ -38,19 +38,19 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         private const int WORD_TITLE_CONFIRM = 11130047;
 
         /// <summary>語句ID: 終了確認 (message)</summary>
-        private const int WORD_CONFIRM_EXIT = 140000007;
+        private const int WORD_CONFIRM_EXIT = 140000041;
 
         /// <summary>語句ID: Error (title)</summary>
         private const int WORD_TITLE_ERROR = 11130050;
 
         /// <summary>語句ID: ログイン情報が確認できない (message)</summary>
-        private const int WORD_LOGIN_DATA_ERROR = 140000008;
+        private const int WORD_LOGIN_DATA_ERROR = 140000042;
 
         /// <summary>語句ID: 初期画面のタイトル</summary>
-        private const int WORD_TITLE_FIRST_VIEW = 140000009;
+        private const int WORD_TITLE_FIRST_VIEW = 140000043;
 
         /// <summary>語句ID: オプション画面のタイトル</summary>
-        private const int WORD_TITLE_OPTION = 140000010;
+        private const int WORD_TITLE_OPTION = 140000044;
 
         /// <summary>語句ID: 接続不可の通知ツールID表示 (HomeViewModel.IsToolIdValid rejects it)</summary>
         private const int WORD_TOOL_ID_INVALID = 139000015;

@@ -55,15 +55,15 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
             { 9, new MenuDefinition(13140001, 13050015, "navigation_Upload") },                 // 設定の適用
             { 10, new MenuDefinition(13160001, 13050016, "navigation_FirmVerUp") },             // ファームウェアの更新
             { 11, new MenuDefinition(13040004, 13050004, "navigation_Initialize") },            // 初期設定
-            { 13, new MenuDefinition(13050005, 13050006, "navigation_ApplyAssignIp") },         // IPアドレスの割り当て
+            { 13, new MenuDefinition(13050048, 13050049, "navigation_ApplyAssignIp") },         // IPアドレスの割り当て
             { 15, new MenuDefinition(13600001, 13600002, "navigation_ExtSoftware") },           // 外部アプリケーション
-            { 16, new MenuDefinition(13600003, 13600003, "navigation_ExtInstall", 15) },        // インストール/更新
+            { 16, new MenuDefinition(13600009, 13600009, "navigation_ExtInstall", 15) },        // インストール/更新
             { 17, new MenuDefinition(13600004, 13600004, "navigation_ExtKeyIssue", 15) },       // 鍵の発行
             { 18, new MenuDefinition(13600005, 13600005, "navigation_ExtKeyEntry", 15) },       // 鍵の登録
             { 19, new MenuDefinition(13600006, 13600006, "navigation_ExtSetting", 15) },        // 設定
             { 20, new MenuDefinition(13600008, 13600008, "navigation_ExtUninstall", 15) },      // アンインストール
-            { 21, new MenuDefinition(140000002, 140000003, "navigation_ThumbnailSettings") },   // サムネイル設定
-            { 22, new MenuDefinition(140000004, 140000005, "navigation_AreaSettings") },        // エリア設定
+            { 21, new MenuDefinition(140000031, 140000032, "navigation_ThumbnailSettings") },   // サムネイル設定
+            { 22, new MenuDefinition(140000033, 140000034, "navigation_AreaSettings") },        // エリア設定
         };
 
         #endregion
