@@ -31,19 +31,12 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// <summary>作業ログファイル名</summary>
         private const string WORK_LOG_FILE = "FileUpload.log";
 
-        /// <summary>詳細: 処理実行中 / エラーなし</summary>
-        private const int DETAIL_RUNNING = 28027;
-        private const int DETAIL_NONE = 0;
-
-        /// <summary>結果クラス・詳細: ファイルなし、応答なし (404)</summary>
+        /// <summary>結果クラス・詳細: ファイルなし (404)</summary>
         private const int CLASS_NOT_FOUND = (int)HttpStatusCode.NotFound;
 
         #endregion
 
         #region メンバ変数
-
-        /// <summary>作業ログの排他 (workers run in parallel)</summary>
-        private static readonly object _logLock = new object();
 
         /// <summary>アップロードファイル</summary>
         private string _filePath;
@@ -136,19 +129,10 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             TargetDeviceInfo devInfo = (TargetDeviceInfo)threadParm[0];
             DevSettingData setData = (DevSettingData)threadParm[1];
 
-            devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Normal;
-            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DETAIL_RUNNING);
-            CallbackChangedExecuteState(devInfo);
-
-            if (_checkPing)
+            if (!DeviceProcessHelper.StartDevice(devInfo, CallbackChangedExecuteState, _checkPing ? _pingCtrl : null))
             {
-                // PingDevices writes its outcome into devInfo.Result.
-                _pingCtrl.PingDevices(devInfo);
-                if (!DeviceCtrl.IsSuccess(devInfo.Result))
-                {
-                    EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
-                    return;
-                }
+                EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
+                return;
             }
 
             byte[] data = new byte[0];
@@ -176,15 +160,13 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
             CameraResponseData res = FirmVerupModel.PostFile(url.ToString(), devInfo.UserName, devInfo.Password, data,
                                                              DeviceCtrl.TimeoutSendVersionUpFile, _cancelTokenSrc.Token);
-            if (res.code != (int)HttpStatusCode.OK)
+            if (DeviceProcessHelper.SetResultIfFailed(devInfo, res))
             {
-                int status = (res.code == FirmVerupModel.NO_ANSWER) ? CLASS_NOT_FOUND : res.code;
-                devInfo.Result = DeviceCtrl.MakeDllRetCode(status, status);
                 EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
                 return;
             }
 
-            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DETAIL_NONE);
+            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DeviceProcessHelper.DETAIL_NONE);
             EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Completed);
         }
 
@@ -206,16 +188,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         private void EndDevice(TargetDeviceInfo devInfo, SystemAdmin.eProgressDeviceStates state)
         {
             devInfo.DeviceState = state;
-            if (!string.IsNullOrEmpty(_outputDir))
-            {
-                string line = string.Format("{0:yyyy/MM/dd HH:mm:ss}\t{1}\t{2}\t{3}\t{4}\t{5}\t{6:X}\t{7}\r\n",
-                    DateTime.Now, _myIp, devInfo.IpAddress, devInfo.ModelName, _category, _filePath, devInfo.Result, state);
-                lock (_logLock)
-                {
-                    Directory.CreateDirectory(_outputDir);
-                    File.AppendAllText(Path.Combine(_outputDir, WORK_LOG_FILE), line, Encoding.UTF8);
-                }
-            }
+            DeviceProcessHelper.WriteWorkLog(_outputDir, WORK_LOG_FILE, _myIp, devInfo.IpAddress, devInfo.ModelName, _category, _filePath, devInfo.Result.ToString("X"), state);
             CallbackChangedExecuteState(devInfo);
         }
 

@@ -15,14 +15,6 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
     /// </summary>
     public class FirmDownloadModel : ProcessBaseModel
     {
-        #region 定数
-
-        /// <summary>詳細: 処理実行中 / エラーなし</summary>
-        private const int DETAIL_RUNNING = 28027;
-        private const int DETAIL_NONE = 0;
-
-        #endregion
-
         #region メンバ変数
 
         /// <summary>ダウンロード先フォルダ</summary>
@@ -61,9 +53,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         {
             TargetDeviceInfo devInfo = (TargetDeviceInfo)threadParm[0];
 
-            devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Normal;
-            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DETAIL_RUNNING);
-            CallbackChangedExecuteState(devInfo);
+            DeviceProcessHelper.StartDevice(devInfo, CallbackChangedExecuteState);
 
             string uri = devInfo.FirmwarePath1;
             string destPath = devInfo.FirmwarePath2;
@@ -95,7 +85,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             if (status == (int)HttpStatusCode.OK)
             {
                 devInfo.FirmwarePath2 = destPath;
-                devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DETAIL_NONE);
+                devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DeviceProcessHelper.DETAIL_NONE);
                 devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Completed;
             }
             else

@@ -32,15 +32,12 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// <summary>作業ログファイル名</summary>
         private const string WORK_LOG_FILE = "FirmVerup.log";
 
-        /// <summary>詳細: 処理実行中 / 送信中 (10%) / 送信完了 (90%) / エラーなし</summary>
-        private const int DETAIL_RUNNING = 28027;
+        /// <summary>詳細: 送信中 (10%) / 送信完了 (90%)</summary>
         private const int DETAIL_SENDING = 28038;
         private const int DETAIL_SENT = 28041;
-        private const int DETAIL_NONE = 0;
 
-        /// <summary>結果クラス・詳細: ファイルなし、応答なし (404, as DeviceCtrl reports a device that does not answer)</summary>
+        /// <summary>結果クラス・詳細: ファイルなし (404)</summary>
         private const int CLASS_NO_FILE = (int)HttpStatusCode.NotFound;
-        private const int CLASS_NO_RESPONSE = (int)HttpStatusCode.NotFound;
 
         /// <summary>PostFile の応答なし</summary>
         internal const int NO_ANSWER = 0;
@@ -48,9 +45,6 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         #endregion
 
         #region メンバ変数
-
-        /// <summary>作業ログの排他 (workers run in parallel)</summary>
-        private static readonly object _logLock = new object();
 
         /// <summary>作業ログ出力先</summary>
         private string _logDir;
@@ -110,19 +104,10 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         {
             TargetDeviceInfo devInfo = (TargetDeviceInfo)threadParm[0];
 
-            devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Normal;
-            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DETAIL_RUNNING);
-            CallbackChangedExecuteState(devInfo);
-
-            if (_checkPing)
+            if (!DeviceProcessHelper.StartDevice(devInfo, CallbackChangedExecuteState, _checkPing ? _pingCtrl : null))
             {
-                // PingDevices writes its outcome into devInfo.Result.
-                _pingCtrl.PingDevices(devInfo);
-                if (!DeviceCtrl.IsSuccess(devInfo.Result))
-                {
-                    EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
-                    return;
-                }
+                EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
+                return;
             }
 
             string firmPath = File.Exists(devInfo.FirmwarePath1) ? devInfo.FirmwarePath1 : devInfo.FirmwarePath2;
@@ -149,10 +134,8 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
             CameraResponseData res = PostFile(baseUrl + FIRM_UPLOAD_CGI + "?TEMP=" + DateTime.Now.Ticks, devInfo.UserName, devInfo.Password,
                                               File.ReadAllBytes(firmPath), DeviceCtrl.TimeoutSendVersionUpFile, _cancelTokenSrc.Token);
-            if (res.code != (int)HttpStatusCode.OK)
+            if (DeviceProcessHelper.SetResultIfFailed(devInfo, res))
             {
-                int status = (res.code == NO_ANSWER) ? CLASS_NO_RESPONSE : res.code;
-                devInfo.Result = DeviceCtrl.MakeDllRetCode(status, status);
                 EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
                 return;
             }
@@ -160,7 +143,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DETAIL_SENT);
             CallbackChangedExecuteState(devInfo);
 
-            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DETAIL_NONE);
+            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DeviceProcessHelper.DETAIL_NONE);
             EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Completed);
         }
 
@@ -180,26 +163,10 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         private void EndDevice(TargetDeviceInfo devInfo, SystemAdmin.eProgressDeviceStates state)
         {
             devInfo.DeviceState = state;
-            WriteWorkLog(devInfo);
+            // 作業ログ (日時, PC, IP, 機種, 現バージョン, 新バージョン, 結果, 状態)
+            DeviceProcessHelper.WriteWorkLog(_logDir, WORK_LOG_FILE, _pcIp, devInfo.IpAddress, devInfo.ModelName, devInfo.Version, devInfo.AfterVersion,
+                                             devInfo.Result.ToString("X"), state);
             CallbackChangedExecuteState(devInfo);
-        }
-
-        /// <summary>
-        /// 作業ログ出力 (日時, PC, IP, 機種, 現バージョン, 新バージョン, 結果)
-        /// </summary>
-        private void WriteWorkLog(TargetDeviceInfo devInfo)
-        {
-            if (string.IsNullOrEmpty(_logDir))
-            {
-                return;
-            }
-            string line = string.Format("{0:yyyy/MM/dd HH:mm:ss}\t{1}\t{2}\t{3}\t{4}\t{5}\t{6:X}\t{7}\r\n",
-                DateTime.Now, _pcIp, devInfo.IpAddress, devInfo.ModelName, devInfo.Version, devInfo.AfterVersion, devInfo.Result, devInfo.DeviceState);
-            lock (_logLock)
-            {
-                Directory.CreateDirectory(_logDir);
-                File.AppendAllText(Path.Combine(_logDir, WORK_LOG_FILE), line, Encoding.UTF8);
-            }
         }
 
         #endregion

@@ -113,9 +113,9 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             {
                 case SORT_IP_ADDRESS:
                     // Unset or unreadable addresses come first, in index order.
-                    return keys.OrderBy(k => (uint)IPAddress.NetworkToHostOrder(ToIpInt(GetText(_devDataDic[k], DevSettingData.DeviceProperty.IpAddr))));
+                    return keys.OrderBy(k => (uint)IPAddress.NetworkToHostOrder(ToIpInt(DeviceProcessHelper.GetText(_devDataDic[k], DevSettingData.DeviceProperty.IpAddr))));
                 case SORT_MAC_ADDRESS:
-                    return keys.OrderBy(k => GetText(_devDataDic[k], DevSettingData.DeviceProperty.MacAddress), StringComparer.OrdinalIgnoreCase);
+                    return keys.OrderBy(k => DeviceProcessHelper.GetText(_devDataDic[k], DevSettingData.DeviceProperty.MacAddress), StringComparer.OrdinalIgnoreCase);
                 default:
                     return keys.ToList();
             }
@@ -126,20 +126,10 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// </summary>
         private static void SetIfChanged(DevSettingData devData, DevSettingData.DeviceProperty prop, string value)
         {
-            if (GetText(devData, prop) != value)
+            if (DeviceProcessHelper.GetText(devData, prop) != value)
             {
                 devData.SetItemValueFlag(prop, value);
             }
-        }
-
-        /// <summary>
-        /// 設定値の文字列 (null: empty)
-        /// </summary>
-        private static string GetText(DevSettingData devData, DevSettingData.DeviceProperty prop)
-        {
-            object value = null;
-            devData.GetItemValue(prop, ref value);
-            return value?.ToString() ?? string.Empty;
         }
 
         /// <summary>

@@ -31,13 +31,6 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// <summary>再検出の間隔 (ms)</summary>
         private const int DETECT_INTERVAL = 1000;
 
-        /// <summary>詳細: 処理実行中 / エラーなし</summary>
-        private const int DETAIL_RUNNING = 28027;
-        private const int DETAIL_NONE = 0;
-
-        /// <summary>結果クラス・詳細: 応答なし (404)</summary>
-        private const int CLASS_NO_RESPONSE = (int)HttpStatusCode.NotFound;
-
         #endregion
 
         #region メンバ変数
@@ -101,23 +94,19 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             TargetDeviceInfo devInfo = (TargetDeviceInfo)threadParm[0];
             DevSettingData setData = (DevSettingData)threadParm[1];
 
-            devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Normal;
-            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DETAIL_RUNNING);
-            CallbackChangedExecuteState(devInfo);
+            DeviceProcessHelper.StartDevice(devInfo, CallbackChangedExecuteState);
 
-            string newIp = GetText(setData, DevSettingData.DeviceProperty.IpAddr);
-            string subnet = GetText(setData, DevSettingData.DeviceProperty.SubNet);
-            string gateway = GetText(setData, DevSettingData.DeviceProperty.GateWay);
-            string httpPort = GetText(setData, DevSettingData.DeviceProperty.PortNoHttp);
+            string newIp = DeviceProcessHelper.GetText(setData, DevSettingData.DeviceProperty.IpAddr);
+            string subnet = DeviceProcessHelper.GetText(setData, DevSettingData.DeviceProperty.SubNet);
+            string gateway = DeviceProcessHelper.GetText(setData, DevSettingData.DeviceProperty.GateWay);
+            string httpPort = DeviceProcessHelper.GetText(setData, DevSettingData.DeviceProperty.PortNoHttp);
 
             string url = string.Format("{0}{1}?IP={2}&NETMASK={3}&GATEWAY={4}&HTTP_PORT={5}&TEMP={6}",
                 FirmVerupModel.MakeBaseUrl(devInfo), NETWORK_SET_CGI, Uri.EscapeDataString(newIp), Uri.EscapeDataString(subnet),
                 Uri.EscapeDataString(gateway), Uri.EscapeDataString(httpPort), DateTime.Now.Ticks);
             CameraResponseData res = HttpHelper.AccessMachine(url, devInfo.UserName, devInfo.Password);
-            if (res.code != (int)HttpStatusCode.OK)
+            if (DeviceProcessHelper.SetResultIfFailed(devInfo, res))
             {
-                int status = (res.code > 0) ? res.code : CLASS_NO_RESPONSE;
-                devInfo.Result = DeviceCtrl.MakeDllRetCode(status, status);
                 EndDevice(devInfo, setData, SystemAdmin.eProgressDeviceStates.Error);
                 return;
             }
@@ -150,7 +139,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 Thread.Sleep(DETECT_INTERVAL);
             }
 
-            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DETAIL_NONE);
+            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DeviceProcessHelper.DETAIL_NONE);
             EndDevice(devInfo, setData, SystemAdmin.eProgressDeviceStates.Completed);
         }
 
@@ -174,16 +163,6 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             devInfo.DeviceState = state;
             setData.SetItemValue(DevSettingData.DeviceProperty.SentFlag, true);
             CallbackChangedExecuteState(devInfo);
-        }
-
-        /// <summary>
-        /// 設定値の文字列 (null: empty)
-        /// </summary>
-        private static string GetText(DevSettingData setData, DevSettingData.DeviceProperty prop)
-        {
-            object value = null;
-            setData.GetItemValue(prop, ref value);
-            return value?.ToString() ?? string.Empty;
         }
 
         #endregion

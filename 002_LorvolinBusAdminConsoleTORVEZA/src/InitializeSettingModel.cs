@@ -2,8 +2,6 @@ using Lorvolin.Bus.AdminConsole.AcCommon;
 using Lorvolin.Bus.AdminConsole.AcForms;
 using Lorvolin.Bus.AdminConsole.AcRecCamCtrl;
 using Lorvolin.Bus.AdminConsole.AcSettingCtrl;
-using MobileNotification.Model;
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
@@ -19,17 +17,6 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
     /// </summary>
     public class InitializeSettingModel : ProcessBaseModel
     {
-        #region 定数
-
-        /// <summary>詳細: 処理実行中 / エラーなし</summary>
-        private const int DETAIL_RUNNING = 28027;
-        private const int DETAIL_NONE = 0;
-
-        /// <summary>結果クラス・詳細: 応答なし (404)</summary>
-        private const int CLASS_NO_RESPONSE = (int)HttpStatusCode.NotFound;
-
-        #endregion
-
         #region メンバ変数
 
         /// <summary>Pingチェック有無</summary>
@@ -85,20 +72,10 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             TargetDeviceInfo devInfo = (TargetDeviceInfo)threadParm[0];
             DevSettingData setData = (DevSettingData)threadParm[1];
 
-            devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Normal;
-            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DETAIL_RUNNING);
-            CallbackChangedExecuteState(devInfo);
-
-            if (_checkPing)
+            if (!DeviceProcessHelper.StartDevice(devInfo, CallbackChangedExecuteState, _checkPing ? _pingCtrl : null))
             {
-                // PingDevices writes its outcome into devInfo.Result.
-                _pingCtrl.PingDevices(devInfo);
-                if (!DeviceCtrl.IsSuccess(devInfo.Result))
-                {
-                    devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Error;
-                    CallbackChangedExecuteState(devInfo);
-                    return;
-                }
+                EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
+                return;
             }
 
             List<string> cgiList = new List<string>();
@@ -111,33 +88,16 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 cgiList.AddRange(File.ReadAllLines(_individualSetPath));
             }
 
-            string baseUrl = FirmVerupModel.MakeBaseUrl(devInfo);
-            foreach (string cgi in cgiList)
+            // キャンセル: the state IsCanceled set; 失敗: Error
+            SystemAdmin.eProgressDeviceStates? endState = DeviceProcessHelper.SendCgiList(cgiList, devInfo, _cancelTokenSrc);
+            if (endState.HasValue)
             {
-                if (cgi.Trim().Length == 0)
-                {
-                    continue;
-                }
-                if (HttpHelper.IsCanceled(_cancelTokenSrc, devInfo))
-                {
-                    CallbackChangedExecuteState(devInfo);
-                    return;
-                }
-                string path = cgi.Trim().StartsWith("/") ? cgi.Trim() : "/" + cgi.Trim();
-                CameraResponseData res = HttpHelper.AccessMachine(baseUrl + path, devInfo.UserName, devInfo.Password);
-                if (res.code != (int)HttpStatusCode.OK)
-                {
-                    int status = (res.code > 0) ? res.code : CLASS_NO_RESPONSE;
-                    devInfo.Result = DeviceCtrl.MakeDllRetCode(status, status);
-                    devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Error;
-                    CallbackChangedExecuteState(devInfo);
-                    return;
-                }
+                EndDevice(devInfo, endState.Value);
+                return;
             }
 
-            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DETAIL_NONE);
-            devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.End;
-            CallbackChangedExecuteState(devInfo);
+            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DeviceProcessHelper.DETAIL_NONE);
+            EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.End);
         }
 
         /// <summary>
@@ -150,6 +110,15 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             // Devices not configured on the camera list screen get an empty DevSettingData.
             DevSettingData setData = _devDataDic.ContainsKey(devInfo.Id) ? _devDataDic[devInfo.Id] : new DevSettingData();
             return new object[] { devInfo, setData };
+        }
+
+        /// <summary>
+        /// 機器の処理終了: state and the callback.
+        /// </summary>
+        private void EndDevice(TargetDeviceInfo devInfo, SystemAdmin.eProgressDeviceStates state)
+        {
+            devInfo.DeviceState = state;
+            CallbackChangedExecuteState(devInfo);
         }
 
         #endregion

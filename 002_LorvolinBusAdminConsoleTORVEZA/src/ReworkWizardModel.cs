@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Text;
 
 namespace Lorvolin.Bus.AdminConsole.TORVEZA
 {
@@ -27,19 +26,9 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// <summary>作業ログファイル名</summary>
         private const string WORK_LOG_FILE = "Rework.log";
 
-        /// <summary>詳細: 処理実行中 / エラーなし</summary>
-        private const int DETAIL_RUNNING = 28027;
-        private const int DETAIL_NONE = 0;
-
-        /// <summary>結果クラス・詳細: 応答なし (404)</summary>
-        private const int CLASS_NO_RESPONSE = (int)HttpStatusCode.NotFound;
-
         #endregion
 
         #region メンバ変数
-
-        /// <summary>作業ログの排他 (workers run in parallel)</summary>
-        private static readonly object _logLock = new object();
 
         /// <summary>対象機器の設定情報 (作業用)</summary>
         private Dictionary<int, DevSettingData> _devDataDic;
@@ -107,53 +96,35 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             TargetDeviceInfo devInfo = (TargetDeviceInfo)threadParm[0];
             DevSettingData setData = (DevSettingData)threadParm[1];
 
-            devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Normal;
-            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DETAIL_RUNNING);
-            CallbackChangedExecuteState(devInfo);
-
-            if (_optionData.PingCheck)
+            if (!DeviceProcessHelper.StartDevice(devInfo, CallbackChangedExecuteState, _optionData.PingCheck ? _pingCtrl : null))
             {
-                // PingDevices writes its outcome into devInfo.Result.
-                _pingCtrl.PingDevices(devInfo);
-                if (!DeviceCtrl.IsSuccess(devInfo.Result))
+                EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
+                return;
+            }
+
+            // ファームウェア
+            string firmPath = FindFirmFile(devInfo.ModelName);
+            if (firmPath.Length > 0)
+            {
+                CameraResponseData res = FirmVerupModel.PostFile(FirmVerupModel.MakeBaseUrl(devInfo) + FirmVerupModel.FIRM_UPLOAD_CGI + "?TEMP=" + DateTime.Now.Ticks,
+                    devInfo.UserName, devInfo.Password, File.ReadAllBytes(firmPath), DeviceCtrl.TimeoutSendVersionUpFile, _cancelTokenSrc.Token);
+                if (DeviceProcessHelper.SetResultIfFailed(devInfo, res))
                 {
                     EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
                     return;
                 }
             }
 
-            string baseUrl = FirmVerupModel.MakeBaseUrl(devInfo);
-
-            // ファームウェア
-            string firmPath = FindFirmFile(devInfo.ModelName);
-            if (firmPath.Length > 0)
-            {
-                CameraResponseData res = FirmVerupModel.PostFile(baseUrl + FirmVerupModel.FIRM_UPLOAD_CGI + "?TEMP=" + DateTime.Now.Ticks,
-                    devInfo.UserName, devInfo.Password, File.ReadAllBytes(firmPath), DeviceCtrl.TimeoutSendVersionUpFile, _cancelTokenSrc.Token);
-                if (!EndIfFailed(devInfo, res))
-                {
-                    return;
-                }
-            }
-
             // 設定
             _cgiCreate.CgiCreateProc(ref setData);
-            foreach (string cgi in (setData.CgiSendTable ?? new List<string>()).Where(c => c.Trim().Length > 0))
+            SystemAdmin.eProgressDeviceStates? endState = DeviceProcessHelper.SendCgiList(setData.CgiSendTable ?? new List<string>(), devInfo, _cancelTokenSrc);
+            if (endState.HasValue)
             {
-                if (HttpHelper.IsCanceled(_cancelTokenSrc, devInfo))
-                {
-                    EndDevice(devInfo, devInfo.DeviceState);
-                    return;
-                }
-                string path = cgi.Trim().StartsWith("/") ? cgi.Trim() : "/" + cgi.Trim();
-                CameraResponseData res = HttpHelper.AccessMachine(baseUrl + path, devInfo.UserName, devInfo.Password);
-                if (!EndIfFailed(devInfo, res))
-                {
-                    return;
-                }
+                EndDevice(devInfo, endState.Value);
+                return;
             }
 
-            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DETAIL_NONE);
+            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DeviceProcessHelper.DETAIL_NONE);
             EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Completed);
         }
 
@@ -189,37 +160,12 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         }
 
         /// <summary>
-        /// 応答が 200 以外なら機器をエラーで終える
-        /// </summary>
-        /// <returns>true: 続行</returns>
-        private bool EndIfFailed(TargetDeviceInfo devInfo, CameraResponseData res)
-        {
-            if (res.code == (int)HttpStatusCode.OK)
-            {
-                return true;
-            }
-            int status = (res.code > 0) ? res.code : CLASS_NO_RESPONSE;
-            devInfo.Result = DeviceCtrl.MakeDllRetCode(status, status);
-            EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
-            return false;
-        }
-
-        /// <summary>
         /// 機器の処理終了: state, work-log line and the callback.
         /// </summary>
         private void EndDevice(TargetDeviceInfo devInfo, SystemAdmin.eProgressDeviceStates state)
         {
             devInfo.DeviceState = state;
-            if (!string.IsNullOrEmpty(_logDir))
-            {
-                string line = string.Format("{0:yyyy/MM/dd HH:mm:ss}\t{1}\t{2}\t{3}\t{4:X}\t{5}\r\n",
-                    DateTime.Now, devInfo.IpAddress, devInfo.ModelName, devInfo.Version, devInfo.Result, state);
-                lock (_logLock)
-                {
-                    Directory.CreateDirectory(_logDir);
-                    File.AppendAllText(Path.Combine(_logDir, WORK_LOG_FILE), line, Encoding.UTF8);
-                }
-            }
+            DeviceProcessHelper.WriteWorkLog(_logDir, WORK_LOG_FILE, devInfo.IpAddress, devInfo.ModelName, devInfo.Version, devInfo.Result.ToString("X"), state);
             CallbackChangedExecuteState(devInfo);
         }
 
