@@ -186,7 +186,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     if ((Password == null || Password.Length == 0) && (RePassword == null || RePassword.Length == 0))
                     {
                         // パスワードが空欄なら、再入力も空欄とみなす。
-                        OkButtonEnable = true;
+                        OkButtonEnable = NotificationToolNameValue != basicSetting.tool_name || (!string.IsNullOrEmpty(RecvMsgPortValue) && RecvMsgPortValue != basicSetting.tool_port);
                     }
                     else
                     {

@@ -1282,7 +1282,6 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             {
                 return;
             }
-            Utility.OpenProgressWindow(11150092, string.Empty);
             AppLog.Write(AppLogCtrl.LogLevel.Info, MethodBase.GetCurrentMethod().DeclaringType.Name, "", MethodBase.GetCurrentMethod().Name, "公開サーバーへ端末データ送信処理", "開始", "", "");
             // Repeated clicks while a send is running return here.
             if (OkProcessing)
@@ -1291,6 +1290,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 return;
             }
             OkProcessing = true;
+            Utility.OpenProgressWindow(11150092, string.Empty);
             var err_code = "";
             var err_msg = "";
             Task<int> task = Task.Run(() =>

@@ -4,6 +4,7 @@ using System.Reflection;
 using System.ServiceProcess;
 using System.Threading;
 using System.Windows;
+using System.Windows.Controls;
 using Lorvolin.Bus.AdminConsole.AcCommon;
 using Lorvolin.Bus.AdminConsole.AcWpfControl;
 using MobileNotification.Model;
@@ -51,6 +52,9 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
         /// <summary>語句ID: オプション画面のタイトル</summary>
         private const int WORD_TITLE_OPTION = 140000010;
+
+        /// <summary>語句ID: OK (オプション画面のボタン)</summary>
+        private const int WORD_OK = (int)WordDefine.Common_OK;
 
         /// <summary>語句ID: 接続不可の通知ツールID表示 (HomeViewModel.IsToolIdValid rejects it)</summary>
         private const int WORD_TOOL_ID_INVALID = 139000015;
@@ -200,6 +204,24 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             _navigationContentVM.NavigationVM = _navigationVM;
             _navigationContentVM.CommandBarVM = _commandBarVM;
             _navigationContentVM.IsHomeSelect = true;
+
+            // The pages get their words (and error titles), the tool ID from the registry and their data:
+            // Home t_terminal, Thumbnail settings t_thumbnail_setting, Area settings t_basic_setting.
+            SetPageWords();
+            UpdateHomeBasicToolId(1);
+            _ = _homeVM.DataBind();
+            _ = _thumbnailSettingsVM.DataBind();
+            _ = _areaSettingVM.DataBind();
+        }
+
+        /// <summary>
+        /// ページの文言設定 (the navigation, command bar and main window refresh their own)
+        /// </summary>
+        private void SetPageWords()
+        {
+            _homeVM.SetWord();
+            _thumbnailSettingsVM.SetWord();
+            _areaSettingVM.SetWord();
         }
 
         #endregion
@@ -342,17 +364,44 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         #region オプション・メンテナンス
 
         /// <summary>
-        /// オプション画面: the version page; its changes are saved and applied (language, theme, network card).
+        /// オプション画面: the version page above the transmission settings page (items 10032 to 10040), with OK
+        /// below. OK saves both pages' items in the options and applies the changes; closing the window keeps them.
         /// </summary>
         private void OpenOptionView()
         {
-            OptionVersionInfoViewModel optionVM = new OptionVersionInfoViewModel();
-            optionVM.SetItemData(_mainModel.GetItemData_OputinVersionInfoData());
-            if (!AcWpfUtility.OpenSimpleWindowView(optionVM, WORD_TITLE_OPTION, null, MainWindow, _mainModel.ThemeLorD, false, false))
+            OptionVersionInfoViewModel versionVM = new OptionVersionInfoViewModel();
+            versionVM.SetItemData(_mainModel.GetItemData_OputinVersionInfoData());
+            OptionTransInfoViewModel transVM = new OptionTransInfoViewModel();
+            transVM.SetItemData(_mainModel.GetItemData_OputinTransInfoData());
+
+            StackPanel pages = new StackPanel();
+            pages.Children.Add(new OptionVersionInfoView { DataContext = versionVM });
+            pages.Children.Add(new OptionTransInfoView { DataContext = transVM });
+            Button okButton = new Button { Content = SharedInstance.Wording.GetWord(WORD_OK), IsDefault = true, MinWidth = 100, Margin = new Thickness(10), HorizontalAlignment = HorizontalAlignment.Right };
+            DockPanel.SetDock(okButton, Dock.Bottom);
+            DockPanel root = new DockPanel();
+            root.Children.Add(okButton);
+            root.Children.Add(new ScrollViewer { Content = pages, VerticalScrollBarVisibility = ScrollBarVisibility.Auto });
+
+            Window window = new Window
+            {
+                Title = SharedInstance.Wording.GetWord(WORD_TITLE_OPTION),
+                Owner = MainWindow,
+                Content = root,
+                Width = MainWindowViewModel.VIEWWIDTHBASE,
+                Height = MainWindowViewModel.VIEWHEIGHTBASE,
+                ShowInTaskbar = false,
+                WindowStartupLocation = WindowStartupLocation.CenterOwner,
+            };
+            okButton.Click += (s, e) => window.DialogResult = true;
+            if (window.ShowDialog() != true)
             {
                 return;
             }
-            _mainModel.SetSaveOptionInfo(optionVM.GetItemData());
+
+            List<ViewItemData> items = versionVM.GetItemData();
+            items.AddRange(transVM.GetItemData());
+            _mainModel.SetSaveOptionInfo(items);
             ApplyOptionChange();
         }
 
@@ -366,6 +415,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 _mainModel.SetupWordEnvironment(_mainModel.OptionData.Language);
                 MainVM.SetWord();
                 _navigationContentVM.SetWord();
+                SetPageWords();
             }
             if (_mainModel.OptionChange_ThemeColor)
             {

@@ -291,9 +291,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 reStartWinMenuItem.Click += new System.EventHandler(ReStartWindow);
                 //Setting
                 ToolStripMenuItem SetUpWinMenuItem = new ToolStripMenuItem(SharedInstance.Wording.GetWord(140000005));
-                // The Setting item starts disabled; other code has to enable it before it can open
-                // settings.
-                SetUpWinMenuItem.Enabled = false;
+                SetUpWinMenuItem.Enabled = true;
                 SetUpWinMenuItem.Click += new System.EventHandler(SetUpWindow);
                 //Exit
                 ToolStripMenuItem exitWinMenuItem = new ToolStripMenuItem(SharedInstance.Wording.GetWord(140000006));

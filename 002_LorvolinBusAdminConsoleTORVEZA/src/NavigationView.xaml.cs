@@ -206,7 +206,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 {
                     // When menuItem is null, viewModel is not null, and the clicked item is not a
                     // parent, this reads MenuID through a null reference.
-                    viewModel.NaviSelectedMenuID = menuItem.MenuID;
+                    viewModel.NaviSelectedIndex = viewModel.MenuItemCollection.IndexOf(menuItem.MenuID);
                     viewModel.NaviSelectedEvent();
                 }
             }

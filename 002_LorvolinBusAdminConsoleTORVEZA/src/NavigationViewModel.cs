@@ -373,10 +373,6 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         #endregion
 
         #region Word
-        /// <summary>
-        /// NavigationContentVM must be assigned before this is called. The constructor leaves it
-        /// unset.
-        /// </summary>
         public override void SetWord()
         {
             WordModel.SetWord();
@@ -386,7 +382,6 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             // Menu names come from NaviMenuData. The notice on MenuItemCollection makes the list
             // redraw with the new names.
             RaisePropertyChanged( "MenuItemCollection" );
-            NavigationContentVM.SetWord( );
         }
         #endregion
 

@@ -471,6 +471,9 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                         // built.
                         this.NetAdapterSelId = SelId;
                         break;
+                    case 10040: // ファームアップデート
+                        this.FirmVerUp = (bool)itemData.Value;
+                        break;
                     case 10152: // TORVEZA 設定Ver0.87 CU980エリア色表示
                         // Values other than the On/OFF constants leave Cu980AreaVisible unchanged.
                         if ((int)itemData.Value == (int)CheckBoxDispItem.Cu980AreaVisibleOn)

@@ -481,6 +481,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         {
             WordModel.SetWord();
             this.RaisePropertyChanged("WordModel");
+            ErrorTitle = WordModel.ErrorTitle;
         }
 
         /// <summary>
@@ -519,6 +520,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             viewItemData.ItemID = (int)Define.ViewItemID.ColumnList;
             viewItemData.Value = this.ColumnList;
             viewItemDataList.Add(viewItemData);
+            viewItemData = new ViewItemData();
             viewItemData.ItemID = (int)Define.ViewItemID.DeviceList;
             viewItemData.Value = this.DeviceDataTable;
             viewItemDataList.Add(viewItemData);
