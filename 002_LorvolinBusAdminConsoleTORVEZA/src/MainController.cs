@@ -326,7 +326,8 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                         _commandBarVM.NotificateNum = _homeVM.DeviceDataList.Count.ToString();
                         break;
                     case EventNoManager.HOME_NOT_ACCESSABLE:
-                        UpdateHomeBasicToolId(-1);
+                        // 接続が無効 (the server answered 3 or 5: maintenance): the maintenance notice is shown.
+                        ShowMaintenanceMessage();
                         break;
                     default:
                         DeviceEventProcess(args);
