@@ -689,6 +689,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 if ((int)HttpStatusCode.OK == cameraResponse.code)
                 {
                     IDictionary<string, string> nameDict = Utility.GetMachineName(cameraResponse.contents, "MAC", "PRODUCT_NAME");
+                    cameraResponse.addr = nameDict["MAC"];
                     cameraResponse.name = nameDict["PRODUCT_NAME"];
                     if (cameraResponse.name.Contains("WJ"))
                     {

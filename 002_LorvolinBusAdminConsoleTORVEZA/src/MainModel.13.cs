@@ -331,7 +331,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 // A non-numeric HTTP port string throws here.
                 devInfo.HttpPort = int.Parse(obj.ToString());
             }
-            devData.GetItemValue(DevSettingData.DeviceProperty.USER_NAME, ref obj);
+            devData.GetItemValue(DevSettingData.DeviceProperty.UserName, ref obj);
             if (!string.IsNullOrEmpty((string)obj))
             {
                 devInfo.UserName = obj.ToString();
@@ -352,7 +352,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 devInfo.SerialNo = obj.ToString();
             }
 
-            devData.GetItemValue(DevSettingData.DeviceProperty.ID, ref obj);
+            devData.GetItemValue(DevSettingData.DeviceProperty.INNER_INDEX, ref obj);
             devInfo.Id = (int)obj;
             devInfo.Https = devData.HttpsState;
             devInfo.FailOverState = devData.FailOverState;							// カメラ-Homebridge 対応追加
@@ -513,7 +513,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                         //MAC欄が空欄の時は空欄で存在しないIDの機体を登録とする
                         if (((string)obj_mac).Length <= 0)
                         {
-                            dd.Value.GetItemValue(DevSettingData.DeviceProperty.ID, ref obj_id);
+                            dd.Value.GetItemValue(DevSettingData.DeviceProperty.INNER_INDEX, ref obj_id);
                             if (_tmpDevDataDic.ContainsKey((int)obj_id)) { continue; }
 
                             devData = dd.Value;
@@ -525,7 +525,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                             //TCP(MAC無し)で取得した場合は、同じIPの機体に登録する
                             if (macAddr.Length <= 0)
                             {
-                                dd.Value.GetItemValue(DevSettingData.DeviceProperty.ID, ref obj_id);
+                                dd.Value.GetItemValue(DevSettingData.DeviceProperty.INNER_INDEX, ref obj_id);
                                 if (_tmpDevDataDic.ContainsKey((int)obj_id)) { continue; }
 
                                 devData = dd.Value;

@@ -175,7 +175,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                                     (string)row["machine_host"]);
                                 objItem.SetItemValue(DevSettingData.DeviceProperty.PORT_NO, 
                                     (string)row["machine_port"]);
-                                objItem.SetItemValue(DevSettingData.DeviceProperty.USER_NAME, 
+                                objItem.SetItemValue(DevSettingData.DeviceProperty.UserName, 
                                     (string)row["machine_user"]);
                                 objItem.SetItemValue(DevSettingData.DeviceProperty.USER_PASSWORD, 
                                     (string)row["machine_password"]);

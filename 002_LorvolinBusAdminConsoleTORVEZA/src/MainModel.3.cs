@@ -181,7 +181,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
             // The IP and HTTP port are read from the device's stored properties; the URL below
             // assumes both came back non-null.
-            devData.GetItemValue(DevSettingData.DeviceProperty.IpAddr, ref ip);
+            devData.GetItemValue(DevSettingData.DeviceProperty.IP_ADDAR, ref ip);
             devData.GetItemValue(DevSettingData.DeviceProperty.Http, ref http);
 
             bool useSSL = devData.HttpsState;

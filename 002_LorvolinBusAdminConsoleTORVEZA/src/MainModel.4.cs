@@ -271,7 +271,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                         break;
                     }
                     devData.SetItemValue(DevSettingData.DeviceProperty.UserName, user);
-                    devData.SetItemValue(DevSettingData.DeviceProperty.Password, password);
+                    devData.SetItemValue(DevSettingData.DeviceProperty.PASSWORD, password);
                 }
             }
 

@@ -106,7 +106,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                         continue;
                     }
                     devData = DevSettingDataInstanceCreate(modelType, modelNo, "");
-                    newIndex = GetMaxNextIndex();
+                    newIndex = GetMaxNextIndex(true);
                     devData.SetItemValueFlag(DevSettingData.DeviceProperty.No, newIndex);
                 }
 
@@ -134,7 +134,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 {
                     // 新規の場合は、登録ユーザ、登録ユーザ パスワードを初期化
                     devData.SetItemValue(DevSettingData.DeviceProperty.User, string.Empty);
-                    devData.SetItemValue(DevSettingData.DeviceProperty.Password, string.Empty);
+                    devData.SetItemValue(DevSettingData.DeviceProperty.PASSWORD, string.Empty);
                     devData.SetItemValueFlag(DevSettingData.DeviceProperty.Regist, true);
                 }
 

@@ -482,7 +482,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     object portHttp = devInfo.HttpPort;
                     object recordUsername = devInfo.UserName; ;
                     object recordPassword = devInfo.Password;
-                    data1 = HttpHelper.GetMachineInfo(devInfo.Https ? "https" : "http", (string)strIpAddr, (string)portHttp, (string)recordUsername, (string)recordPassword);
+                    data1 = HttpHelper.GetMachineInfo(devInfo.Https ? "https" : "http", (string)strIpAddr, portHttp.ToString(), (string)recordUsername, (string)recordPassword);
                     if (data1.code == 200)
                     {
                         Dictionary<string, string> valuePairs = Utility.ParseToDictionary(data1.contents, "=");

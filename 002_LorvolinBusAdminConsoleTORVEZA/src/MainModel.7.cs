@@ -239,7 +239,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                             devData.GetItemValue(DevSettingData.DeviceProperty.OLD_USER, ref userId);
                             devData.GetItemValue(DevSettingData.DeviceProperty.OLD_PASS, ref password);
                             devData.GetItemValue(DevSettingData.DeviceProperty.HTTP_PORT, ref httpPort);
-                            responseData = HttpHelper.GetMachineInfo(devData.HttpsState ? "https" : "http", maker.ToString(), userId.ToString(), password.ToString(), httpPort.ToString());
+                            responseData = HttpHelper.GetMachineInfo(devData.HttpsState ? "https" : "http", maker.ToString(), httpPort.ToString(), userId.ToString(), password.ToString());
                             if ((int)HttpStatusCode.OK == responseData.code)
 	                        {
                                 Dictionary<string, string> details = Utility.ParseToDictionary(responseData.contents, "=");

@@ -501,7 +501,7 @@ namespace MobileNotification.Model
 
                             //REPLACE
                             sSql += $@"REPLACE INTO t_recorders ( [recorder_mac] , [camera_ch], [camera_host], [camera_port], [camera_user], [camera_password], [camera_ssl], [created], [modified])
-VALUES('{EscapeSql(recordAddr)}','{i}','{EscapeSql(cameraIp)}','{EscapeSql(cameraPort)}','{EscapeSql(cameraUser)}','{EscapeSql(cameraPwd)}','{EscapeSql(https)}','{DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss")}','{DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss")}');";
+VALUES('{EscapeSql(recordAddr.Replace("-", ""))}','{i}','{EscapeSql(cameraIp)}','{EscapeSql(cameraPort)}','{EscapeSql(cameraUser)}','{EscapeSql(cameraPwd)}','{EscapeSql(https)}','{DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss")}','{DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss")}');";
 
                         }
                     }
