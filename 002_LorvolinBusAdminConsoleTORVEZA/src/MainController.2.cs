@@ -1,7 +1,11 @@
+using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
 using Lorvolin.Bus.AdminConsole.AcCommon;
+using Lorvolin.Bus.AdminConsole.AcRecCamCtrl;
 using Lorvolin.Bus.AdminConsole.AcWpfControl;
+using MobileNotification.Model;
 
 namespace Lorvolin.Bus.AdminConsole.TORVEZA
 {
@@ -20,10 +24,27 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             switch (args.EventID)
             {
                 case (int)AdminConsoleEvent.Filter:
-                    RefreshDeviceList();
+                    _thumbnailSettingsVM.FilterSet = _mainModel.FilterMgr.MakeFilterSetting(_commandBarVM.FilterColId, _commandBarVM.FilterString ?? string.Empty);
                     break;
                 case (int)AdminConsoleEvent.DeviceDetection:
                     StartDeviceDetection();
+                    break;
+                case (int)AdminConsoleEvent.IPRange:
+                    StartIPRangeSearch();
+                    break;
+                case (int)AdminConsoleEvent.DeviceAdd:
+                    // 手動追加: the template and the address range that the manual-add items last set
+                    _mainModel.ManualAddDevice();
+                    ShowDeviceGrid();
+                    break;
+                case (int)AdminConsoleEvent.UpdateDevData:
+                    StartProcess(_mainModel.MakeSetDataRequestModel(CheckedDevices(false), _cancelTokenSrc, false), _mainModel.SetDataConvert);
+                    break;
+                case (int)AdminConsoleEvent.UserMng:
+                    StartProcess(_mainModel.MakeUserAuthConfigModel(CheckedDevices(false), _cancelTokenSrc), _mainModel.PostProcessUserAuth);
+                    break;
+                case (int)AdminConsoleEvent.DeleteData:
+                    DeleteCheckedDevices();
                     break;
                 case (int)AdminConsoleEvent.UpdateJpeg:
                 case (int)AdminConsoleEvent.Notificate:
@@ -31,12 +52,24 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     break;
                 case (int)Define.EventList.Execute_Browser:
                     // 選択行の機器ページ (the row's Index column is the device's key in DevDataDic)
-                    DataTable table = _thumbnailSettingsVM.DeviceDataTable;
-                    int row = _thumbnailSettingsVM.RowSelectedIndex;
-                    if (table != null && row >= 0 && row < table.DefaultView.Count)
+                    int index = SelectedIndex();
+                    if (index >= 0)
                     {
-                        _mainModel.OpenBrowser((int)table.DefaultView[row][Define.DataGridColumnName.Index]);
+                        _mainModel.OpenBrowser(index);
                     }
+                    break;
+                case (int)Define.EventList.ErrModifySelect:
+                    FixErrorDevices(true);
+                    break;
+                case (int)Define.EventList.ErrModifyAll:
+                    FixErrorDevices(false);
+                    break;
+                case (int)Define.EventList.DataTableUpdateFromView:
+                case (int)Define.EventList.ChkBoxToSelect:
+                    ReflectChecks(false);
+                    break;
+                case (int)Define.EventList.WriteCommand:
+                    StartProcess(_mainModel.MakeSendCameraCGIModel(CheckedDevices(true), _cancelTokenSrc), null);
                     break;
                 default:
                     SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.INFO, GetType().Name, "", MethodBase.GetCurrentMethod().Name, "未処理イベント", args.EventID.ToString());
@@ -44,13 +77,21 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             }
         }
 
-
         /// <summary>
         /// 機器一覧の更新: t_machines with each device's notify state, into the thumbnail settings grid.
         /// </summary>
         private async void RefreshDeviceList()
         {
+            _mainModel.DeleteAllDeviceData();
             await _mainModel.GetDeviceListFromDB();
+            ShowDeviceGrid();
+        }
+
+        /// <summary>
+        /// 機器一覧の表示 (DevDataDic as it is)
+        /// </summary>
+        private void ShowDeviceGrid()
+        {
             _thumbnailSettingsVM.SetItemData(_mainModel.GetDeviceListData());
         }
 
@@ -63,10 +104,117 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             detectModel.DeviceDetectionCompleted += async (s, e) =>
             {
                 _mainModel.SetDetectData(detectModel.DetectDeviceList, false);
-                await _mainModel.SetTmpToOfficialDetect(null);
-                RefreshDeviceList();
+                await _mainModel.SetTmpToOfficialDetect(LogProgress);
+                ShowDeviceGrid();
             };
             detectModel.ProcessStart();
+        }
+
+        /// <summary>
+        /// IP範囲検索 (the range that the IP range items last set): the results are merged and saved.
+        /// </summary>
+        private void StartIPRangeSearch()
+        {
+            IPRangeSearchModel searchModel = _mainModel.MakeIPRangeSearchModel(_mainModel.MakeTargetDeviceListForIPRange(), _cancelTokenSrc);
+            searchModel.IPRangeSearchModelIdentify = _mainModel.ModelIdentify;
+            searchModel.CallbackPingExecute = LogProgress;
+            searchModel.CallbackChangedExecuteState = LogProgress;
+            searchModel.IPRangeSearchCompleted = async (s, e) =>
+            {
+                await _mainModel.SetIPRangeDetectData(searchModel.DetectDeviceList, new System.Collections.Concurrent.ConcurrentQueue<TargetDeviceInfo>(), LogProgress);
+                ShowDeviceGrid();
+            };
+            searchModel.ProcessStart();
+        }
+
+        /// <summary>
+        /// 機器処理の開始: each device's state goes to the log and, when given, to the model's
+        /// per-device step; the grid is shown again when all have ended.
+        /// </summary>
+        private void StartProcess(ProcessBaseModel model, Action<TargetDeviceInfo> eachDone)
+        {
+            model.CallbackChangedExecuteState = devInfo =>
+            {
+                LogProgress(devInfo);
+                if (eachDone != null && devInfo.DeviceState == SystemAdmin.eProgressDeviceStates.Success)
+                {
+                    eachDone(devInfo);
+                }
+            };
+            model.ProcessCompleted += (s, e) => ShowDeviceGrid();
+            model.ProcessStart();
+        }
+
+        /// <summary>
+        /// 進捗のログ (GetProgressMessage)
+        /// </summary>
+        private void LogProgress(TargetDeviceInfo devInfo)
+        {
+            int isStateOk = 0;
+            SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.INFO, GetType().Name, devInfo.IpAddress?.ToString(), "進捗", _mainModel.GetProgressMessage(devInfo, ref isStateOk));
+        }
+
+        /// <summary>
+        /// チェック状態の反映 (grid → DevDataDic and the model's displayed id list)
+        /// </summary>
+        private bool ReflectChecks(bool updateNotice)
+        {
+            return _mainModel.ReflectDevListStatus(_thumbnailSettingsVM.DeviceDataTable, _commandBarVM.FilterString ?? string.Empty,
+                                                   _thumbnailSettingsVM.FilteringUniqueIdList ?? new List<int>(), updateNotice);
+        }
+
+        /// <summary>
+        /// チェックされた機器 (with the grid's notify/thumbnail flags when updateNotice)
+        /// </summary>
+        private List<TargetDeviceInfo> CheckedDevices(bool updateNotice)
+        {
+            ReflectChecks(updateNotice);
+            return _mainModel.MakeTargetDeviceList(false, true, true);
+        }
+
+        /// <summary>
+        /// 選択行の機器 Index (-1: none)
+        /// </summary>
+        private int SelectedIndex()
+        {
+            DataTable table = _thumbnailSettingsVM.DeviceDataTable;
+            int row = _thumbnailSettingsVM.RowSelectedIndex;
+            if (table == null || row < 0 || row >= table.DefaultView.Count)
+            {
+                return -1;
+            }
+            return (int)table.DefaultView[row][Define.DataGridColumnName.Index];
+        }
+
+        /// <summary>
+        /// エラー機器の修正 (選択行 or すべて): the devices in error are authenticated again.
+        /// </summary>
+        private void FixErrorDevices(bool selectOnly)
+        {
+            List<int> targetIDList = new List<int>();
+            int errID = 0;
+            List<int> indexes = selectOnly ? new List<int> { SelectedIndex() } : new List<int>(_mainModel.DevDataDic.Keys);
+            foreach (int index in indexes)
+            {
+                _mainModel.ErrCorrectionDeviceListData(index, selectOnly, ref errID, ref targetIDList);
+            }
+            if (targetIDList.Count > 0)
+            {
+                StartProcess(_mainModel.MakeUserAuthConfigModel(_mainModel.MakeTargetDeviceList(targetIDList), _cancelTokenSrc), _mainModel.PostProcessUserAuth);
+            }
+        }
+
+        /// <summary>
+        /// チェックされた機器の削除 (the list and t_machines)
+        /// </summary>
+        private void DeleteCheckedDevices()
+        {
+            foreach (TargetDeviceInfo devInfo in CheckedDevices(false))
+            {
+                ThumbnailSettingModel.DeleteDevice(devInfo.IpAddress.ToString(), devInfo.HttpPort.ToString());
+            }
+            _mainModel.DeleteDeviceData();
+            ShowDeviceGrid();
         }
 
         #endregion

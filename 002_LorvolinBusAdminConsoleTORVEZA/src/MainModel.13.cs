@@ -389,13 +389,12 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             devData.GetItemValue(DevSettingData.DeviceProperty.NOTICE_MESSAGE_FLAG, ref obj);
             if (obj != null && !string.IsNullOrEmpty(obj.ToString()))
             {
-                // The flag value is cast to int, so a stored string such as "1" would fail here.
-                devInfo.CheckBoxNotify = ((int)obj) == 1 ? true : false;
+                devInfo.CheckBoxNotify = Convert.ToInt32(obj) == 1 ? true : false;
             }
             devData.GetItemValue(DevSettingData.DeviceProperty.TUMBNAIL_DATA_FLAG, ref obj);
             if (obj != null && !string.IsNullOrEmpty(obj.ToString()))
             {
-                devInfo.CheckBoxThumbnail = ((int)obj) == 1 ? true : false;
+                devInfo.CheckBoxThumbnail = Convert.ToInt32(obj) == 1 ? true : false;
             }
             return devInfo;
         }
