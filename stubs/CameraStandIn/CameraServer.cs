@@ -1,6 +1,15 @@
 // Camera/recorder stand-in for trying the receiving service on this machine (not part of the product).
 // Serves GET /cgi-bin/camera (a 640x480 JPEG, Basic credentials required) on 127.0.0.1 over HTTP, and
 // over HTTPS too when given a PFX file; sends alarms in the PSALARM32 replacement's wire format.
+// It also answers the CGIs that the admin console's device jobs send (text answers, one KEY=VALUE or
+// KEY,VALUE line each, as HttpHelper parses them), keeping what is written:
+//   getinfo?FILE=1     MAC=<Mac>, PRODUCT_NAME=<ProductName>        (camera and recorder)
+//   setdata            ORGUSE,ORGPORT,ORGADD1..8,ORGALM1..8 lines   (the alarm target settings)
+//   pana_alm           pana_alm / pana_port -> ORGUSE / ORGPORT
+//   reg_addr           notice<n>_addr / notice<n>_onoff -> ORGADD<n> / ORGALM<n>
+//   start.cgi, ulogin.cgi   UID=<session>                           (recorder)
+//   hdrinfo.cgi        CAM_MODEL/ADD/HPORT/USER/PWD_<nn>CH of RecorderCameras (recorder)
+//   req_secactivate.cgi, logout.cgi   empty answers
 //
 //   mono CameraStandIn.exe <httpPort> <user> <password> [<httpsPort> <pfxFile> <pfxPassword>]
 //   mono CameraStandIn.exe alarm <receiverHost:port> <MAC> <CAMNO hex> <ALMTYPE hex> [EXTEND=00] [CATEGORY=00] [text]
@@ -36,6 +45,22 @@ namespace CameraStandIn
         private readonly List<string> _requests = new List<string>();
         private TcpListener _http;
         private TcpListener _https;
+        private readonly Dictionary<string, string> _settings = new Dictionary<string, string> { { "ORGUSE", "0" }, { "ORGPORT", "0" } };
+
+        /// <summary>MAC text of getinfo (and of this device's alarms), e.g. "008045112233".</summary>
+        public string Mac { get; set; } = "008045112233";
+
+        /// <summary>Model name of getinfo.</summary>
+        public string ProductName { get; set; } = "CAM-STANDIN";
+
+        /// <summary>hdrinfo.cgi channels (recorder): "address:port:user:password" per channel, from 01CH.</summary>
+        public List<string> RecorderCameras { get; } = new List<string>();
+
+        /// <summary>The alarm target settings (setdata keys) as last written.</summary>
+        public Dictionary<string, string> Settings
+        {
+            get { lock (_settings) { return new Dictionary<string, string>(_settings); } }
+        }
 
         /// <summary>Port 0 picks a free port; httpsPort and pfxFile are used only when pfxFile is given.</summary>
         public CameraServer(int httpPort, string user, string password, int httpsPort = 0, string pfxFile = null, string pfxPassword = null)
@@ -169,7 +194,16 @@ namespace CameraStandIn
                         _requests.Add(requestLine);
                     }
                     string[] parts = requestLine.Split(' ');
-                    if (parts.Length != 3 || parts[1].Split('?')[0] != "/cgi-bin/camera")
+                    string cgiAnswer = parts.Length == 3 ? AnswerCgi(parts[1]) : null;
+                    if (cgiAnswer != null && authorization == "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(_user + ":" + _password)))
+                    {
+                        Reply(stream, "200 OK", "text/plain", Encoding.ASCII.GetBytes(cgiAnswer), null);
+                    }
+                    else if (cgiAnswer != null)
+                    {
+                        Reply(stream, "401 Unauthorized", "text/plain", Encoding.ASCII.GetBytes("unauthorized\n"), "WWW-Authenticate: Basic realm=\"camera\"\r\n");
+                    }
+                    else if (parts.Length != 3 || parts[1].Split('?')[0] != "/cgi-bin/camera")
                     {
                         Reply(stream, "404 Not Found", "text/plain", Encoding.ASCII.GetBytes("not found\n"), null);
                     }
@@ -192,6 +226,77 @@ namespace CameraStandIn
             {
                 Console.Error.WriteLine("CameraStandIn: " + ex.Message);
             }
+        }
+
+        /// <summary>
+        /// The answer of a device-job CGI (null for any other path); writes are kept in the settings.
+        /// </summary>
+        private string AnswerCgi(string target)
+        {
+            string[] pathQuery = target.Split(new[] { '?' }, 2);
+            var query = new Dictionary<string, string>();
+            foreach (string pair in (pathQuery.Length > 1 ? pathQuery[1] : string.Empty).Split('&'))
+            {
+                string[] kv = pair.Split(new[] { '=' }, 2);
+                query[kv[0]] = kv.Length > 1 ? Uri.UnescapeDataString(kv[1]) : string.Empty;
+            }
+            var text = new StringBuilder();
+            lock (_settings)
+            {
+                switch (pathQuery[0])
+                {
+                    case "/cgi-bin/getinfo":
+                        text.Append("MAC=").Append(Mac).Append('\n').Append("PRODUCT_NAME=").Append(ProductName).Append('\n');
+                        break;
+                    case "/cgi-bin/setdata":
+                        for (int n = 1; n <= 8; n++)
+                        {
+                            string addr, alm;
+                            _settings.TryGetValue("ORGADD" + n, out addr);
+                            _settings.TryGetValue("ORGALM" + n, out alm);
+                            text.Append("ORGADD").Append(n).Append(',').Append(addr).Append('\n');
+                            text.Append("ORGALM").Append(n).Append(',').Append(alm ?? "0").Append('\n');
+                        }
+                        text.Append("ORGUSE,").Append(_settings["ORGUSE"]).Append('\n').Append("ORGPORT,").Append(_settings["ORGPORT"]).Append('\n');
+                        break;
+                    case "/cgi-bin/pana_alm":
+                        _settings["ORGUSE"] = query.ContainsKey("pana_alm") ? query["pana_alm"] : _settings["ORGUSE"];
+                        _settings["ORGPORT"] = query.ContainsKey("pana_port") ? query["pana_port"] : _settings["ORGPORT"];
+                        break;
+                    case "/cgi-bin/reg_addr":
+                        for (int n = 1; n <= 8; n++)
+                        {
+                            if (query.ContainsKey("notice" + n + "_addr"))
+                            {
+                                _settings["ORGADD" + n] = query["notice" + n + "_addr"];
+                                _settings["ORGALM" + n] = query.ContainsKey("notice" + n + "_onoff") ? query["notice" + n + "_onoff"] : "0";
+                            }
+                        }
+                        break;
+                    case "/cgi-bin/start.cgi":
+                    case "/cgi-bin/ulogin.cgi":
+                        text.Append("UID=").Append(Mac).Append('\n');
+                        break;
+                    case "/cgi-bin/hdrinfo.cgi":
+                        for (int ch = 1; ch <= RecorderCameras.Count; ch++)
+                        {
+                            string[] cam = RecorderCameras[ch - 1].Split(':');
+                            string nn = ch.ToString("D2") + "CH";
+                            text.Append("CAM_MODEL_").Append(nn).Append('=').Append(ProductName).Append('\n');
+                            text.Append("CAM_ADD_").Append(nn).Append('=').Append(cam[0]).Append('\n');
+                            text.Append("CAM_HPORT_").Append(nn).Append('=').Append(cam[1]).Append('\n');
+                            text.Append("CAM_USER_").Append(nn).Append('=').Append(cam[2]).Append('\n');
+                            text.Append("CAM_PWD_").Append(nn).Append('=').Append(cam[3]).Append('\n');
+                        }
+                        break;
+                    case "/cgi-bin/req_secactivate.cgi":
+                    case "/cgi-bin/logout.cgi":
+                        break;
+                    default:
+                        return null;
+                }
+            }
+            return text.ToString();
         }
 
         private static void Reply(Stream stream, string status, string contentType, byte[] body, string extraHeaders)
