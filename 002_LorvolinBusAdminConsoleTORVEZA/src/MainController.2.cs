@@ -47,8 +47,11 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     DeleteCheckedDevices();
                     break;
                 case (int)AdminConsoleEvent.UpdateJpeg:
+                    // スナップショット更新: each checked device's snapshot into the thumbnail folder
+                    StartProcess(_mainModel.MakeThumbnailModel(CheckedDevices(false), _cancelTokenSrc), devInfo => _mainModel.SetCameraJpeg(devInfo));
+                    break;
                 case (int)AdminConsoleEvent.Notificate:
-                    _homeVM.GetDeviceData(false, true, true);
+                    OpenNotices();
                     break;
                 case (int)Define.EventList.Execute_Browser:
                     // 選択行の機器ページ (the row's Index column is the device's key in DevDataDic)

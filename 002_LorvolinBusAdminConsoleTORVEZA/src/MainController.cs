@@ -201,6 +201,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             _navigationVM.SetItemData(_mainModel.GetItemData_NavigationView());
             _commandBarVM.SetItemData(_mainModel.GetItemData_CommandBarView());
 
+            _navigationContentVM.FlyoutMessageVM = new FlyoutMessageViewModel();
             _navigationContentVM.NavigationVM = _navigationVM;
             _navigationContentVM.CommandBarVM = _commandBarVM;
             _navigationContentVM.IsHomeSelect = true;
@@ -322,8 +323,8 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                         MainVM.UpdateTitle();
                         break;
                     case EventNoManager.HOME_GET_MOBILEINFO:
-                        // 端末一覧の更新: the command bar shows the terminal count.
-                        _commandBarVM.NotificateNum = _homeVM.DeviceDataList.Count.ToString();
+                        // 端末データ更新: the server's answer may have brought maintenance notices (t_maintenance).
+                        ShowMaintenanceMessage();
                         break;
                     case EventNoManager.HOME_NOT_ACCESSABLE:
                         // 接続が無効 (the server answered 3 or 5: maintenance): the maintenance notice is shown.
@@ -438,7 +439,21 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// </summary>
         private async void ShowMaintenanceMessage()
         {
-            _navigationContentVM.FlyoutMessageVM?.SetItemData(await _mainModel.GetItemData_FlyoutMessage_Maintenance());
+            _navigationContentVM.FlyoutMessageVM.SetItemData(await _mainModel.GetItemData_FlyoutMessage_Maintenance());
+            // 通知件数 (the command bar's badge)
+            int count = _navigationContentVM.FlyoutMessageVM.MessageList.Count;
+            _commandBarVM.NotificateNum = count > 0 ? count.ToString() : string.Empty;
+        }
+
+        /// <summary>
+        /// 通知一覧の表示 (the command bar's notifications button)
+        /// </summary>
+        private void OpenNotices()
+        {
+            foreach (FlyoutMessageViewModel.MessageItem item in _navigationContentVM.FlyoutMessageVM.MessageList)
+            {
+                ShowMessage(WORD_TITLE_CONFIRM, item.Text, MessageBoxButton.OK, MessageBoxImage.Information);
+            }
         }
 
         #endregion
@@ -501,21 +516,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// </summary>
         public void ServiceRestart(string serviceName)
         {
-            try
-            {
-                using (ServiceController service = new ServiceController(serviceName))
-                {
-                    if (service.Status != ServiceControllerStatus.Stopped)
-                    {
-                        service.Stop();
-                        service.WaitForStatus(ServiceControllerStatus.Stopped, SERVICE_WAIT);
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.ERROR, GetType().Name, "", MethodBase.GetCurrentMethod().Name, serviceName, ex.Message);
-            }
+            Utility.ServiceStop(serviceName);
             ServiceStart(serviceName);
         }
 
