@@ -69,6 +69,8 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     break;
                 case (int)Define.EventList.DataTableUpdateFromView:
                 case (int)Define.EventList.ChkBoxToSelect:
+                case 1025:
+                    // 1025: the device list's checked count changed (DeviceListViewModel)
                     ReflectChecks(false);
                     break;
                 case (int)Define.EventList.WriteCommand:
