@@ -16,11 +16,11 @@ namespace Lorvolin.Bus.AdminConsole.MakeDataFolder
 {
     public static class Program
     {
-        /// <summary>MAC of the sample camera (as the camera stand-in sends it).</summary>
-        public const string CameraMac = "00-80-45-11-22-33";
+        /// <summary>MAC of the sample camera (as the camera stand-in sends it; without dashes, as the admin console stores it).</summary>
+        public const string CameraMac = "008045112233";
 
         /// <summary>MAC of the sample recorder.</summary>
-        public const string RecorderMac = "00-80-45-44-55-66";
+        public const string RecorderMac = "008045445566";
 
         public static int Main(string[] args)
         {
