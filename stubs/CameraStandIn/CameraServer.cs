@@ -10,6 +10,11 @@
 //   start.cgi, ulogin.cgi   UID=<session>                           (recorder)
 //   hdrinfo.cgi        CAM_MODEL/ADD/HPORT/USER/PWD_<nn>CH of RecorderCameras (recorder)
 //   req_secactivate.cgi, logout.cgi   empty answers
+// and the device detection request of AcProtocol.BootpCamera (UDP, wire format at the top of BootpCamera.cs):
+// a responder on 127.0.0.1:<DetectPort> (10670, ProtocolBootP.DETECT_PORT, from the command line) answers
+// "LBDETECT 1" + XID with MAC (Mac, dashed), IP=127.0.0.1, SUBNET, HTTP_PORT, HTTPS=0, MODEL, USERAUTH=1.
+// BootpCamera sends to broadcast addresses from a network card (never loopback), which a responder bound
+// to 127.0.0.1 does not receive: the responder is reached by a request sent to 127.0.0.1 itself.
 //
 //   mono CameraStandIn.exe <httpPort> <user> <password> [<httpsPort> <pfxFile> <pfxPassword>]
 //   mono CameraStandIn.exe alarm <receiverHost:port> <MAC> <CAMNO hex> <ALMTYPE hex> [EXTEND=00] [CATEGORY=00] [text]
@@ -45,6 +50,7 @@ namespace CameraStandIn
         private readonly List<string> _requests = new List<string>();
         private TcpListener _http;
         private TcpListener _https;
+        private UdpClient _detect;
         private readonly Dictionary<string, string> _settings = new Dictionary<string, string> { { "ORGUSE", "0" }, { "ORGPORT", "0" } };
 
         /// <summary>MAC text of getinfo (and of this device's alarms), e.g. "008045112233".</summary>
@@ -73,6 +79,9 @@ namespace CameraStandIn
             _jpeg = MakeJpeg();
         }
 
+        /// <summary>UDP port of the detection responder, started with the HTTP server (0: none; the command line uses 10670).</summary>
+        public int DetectPort { get; set; }
+
         /// <summary>HTTP port (the bound one after Start).</summary>
         public int HttpPort { get; private set; }
 
@@ -95,15 +104,23 @@ namespace CameraStandIn
                 _https = Listen(HttpsPort, true);
                 HttpsPort = ((IPEndPoint)_https.LocalEndpoint).Port;
             }
+            if (DetectPort != 0)
+            {
+                _detect = new UdpClient(new IPEndPoint(IPAddress.Loopback, DetectPort));
+                new Thread(() => AnswerDetection(_detect)) { IsBackground = true, Name = "CameraStandIn detect" }.Start();
+            }
         }
 
         /// <summary>Stops listening.</summary>
         public void Stop()
         {
             TcpListener http = _http, https = _https;
+            UdpClient detect = _detect;
             _http = _https = null;
+            _detect = null;
             http?.Stop();
             https?.Stop();
+            detect?.Close();
         }
 
         public void Dispose()
@@ -162,6 +179,47 @@ namespace CameraStandIn
                 }
             }) { IsBackground = true, Name = "CameraStandIn accept" }.Start();
             return listener;
+        }
+
+        /// <summary>
+        /// Detection responder: answers each "LBDETECT 1" request once, unicast to its sender, with the same XID.
+        /// </summary>
+        private void AnswerDetection(UdpClient udp)
+        {
+            try
+            {
+                while (true)
+                {
+                    IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
+                    string[] lines = Encoding.UTF8.GetString(udp.Receive(ref from)).Replace("\r", "").Split('\n');
+                    if (lines[0].Trim() != "LBDETECT 1" || lines.Length < 2 || !lines[1].StartsWith("XID="))
+                    {
+                        continue;
+                    }
+                    string mac = Mac.Replace("-", "").Replace(":", "");
+                    var text = new StringBuilder();
+                    text.Append("LBDETECT 1 REPLY\n").Append(lines[1].Trim()).Append('\n');
+                    text.Append("MAC=");
+                    for (int i = 0; i + 2 <= mac.Length; i += 2)
+                    {
+                        text.Append(i == 0 ? string.Empty : "-").Append(mac, i, 2);
+                    }
+                    text.Append('\n');
+                    text.Append("IP=127.0.0.1\nSUBNET=255.0.0.0\n");
+                    text.Append("HTTP_PORT=").Append(HttpPort).Append("\nHTTPS=0\n");
+                    text.Append("MODEL=").Append(ProductName).Append('\n');
+                    text.Append("USERAUTH=1\n");
+                    byte[] bytes = Encoding.UTF8.GetBytes(text.ToString());
+                    udp.Send(bytes, bytes.Length, from);
+                }
+            }
+            catch (Exception ex)
+            {
+                if (_detect == udp)
+                {
+                    Console.Error.WriteLine("CameraStandIn: " + ex.Message);
+                }
+            }
         }
 
         private void Serve(TcpClient client, bool tls)

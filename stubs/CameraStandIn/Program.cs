@@ -3,6 +3,7 @@
 //   mono CameraStandIn.exe <httpPort> <user> <password> [<httpsPort> <pfxFile> <pfxPassword>]
 //   mono CameraStandIn.exe alarm <receiverHost:port> <MAC> <CAMNO hex> <ALMTYPE hex> [EXTEND=00] [CATEGORY=00] [text]
 //
+// The server also answers device detection (UDP 127.0.0.1:10670, see CameraServer).
 // The server runs until it reads "quit" on stdin, or until it is stopped (Ctrl+C, kill).
 using System;
 using System.Globalization;
@@ -12,6 +13,9 @@ namespace CameraStandIn
 {
     public static class Program
     {
+        /// <summary>UDP port of device detection (ProtocolBootP.DETECT_PORT).</summary>
+        private const int DetectPort = 10670;
+
         public static int Main(string[] args)
         {
             if (args.Length >= 5 && args[0] == "alarm")
@@ -33,9 +37,11 @@ namespace CameraStandIn
                 ? new CameraServer(int.Parse(args[0]), args[1], args[2], int.Parse(args[3]), args[4], args[5])
                 : new CameraServer(int.Parse(args[0]), args[1], args[2]))
             {
+                server.DetectPort = DetectPort;
                 server.Start();
                 Console.WriteLine("camera on http://127.0.0.1:" + server.HttpPort + "/cgi-bin/camera"
-                    + (args.Length == 6 ? " and https://127.0.0.1:" + server.HttpsPort + "/cgi-bin/camera" : string.Empty));
+                    + (args.Length == 6 ? " and https://127.0.0.1:" + server.HttpsPort + "/cgi-bin/camera" : string.Empty)
+                    + ", detection on udp 127.0.0.1:" + server.DetectPort);
                 string line;
                 while ((line = Console.ReadLine())?.Trim() != "quit")
                 {
