@@ -1,0 +1,158 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using System.Threading.Tasks;
+using CameraStandIn;
+using Lorvolin.Bus.AdminConsole.AcCommon;
+using Lorvolin.Bus.AdminConsole.AcRecCamCtrl;
+using Lorvolin.Bus.AdminConsole.dbAccess;
+using Lorvolin.Bus.AdminConsole.TORVEZA;
+using MobileNotification.Model;
+using Xunit;
+
+namespace MobileNotification.Tests
+{
+    /// <summary>
+    /// The device jobs of the thumbnail settings page (MainController.2.cs) against the camera stand-in on 127.0.0.1.
+    /// The camera write path (HttpHelper.UpdateCameraInfo) reads SingletonHelper.Instance.MainWindow, a WPF type that
+    /// Mono cannot load, so the write job is tested on a recorder. Detection is not tested: BootpCamera sends to
+    /// broadcast addresses from a network card, which the stand-in's responder on 127.0.0.1 does not receive.
+    /// </summary>
+    public class DeviceJobsTests
+    {
+        private static readonly string[] SavedFiles = { "MNT.db", "MNT_Restore.db" };
+
+        /// <summary>Runs the action on a new MNT.db in the tool's data folder; puts back the files that were there.</summary>
+        private static void WithNewMntDb(Action action)
+        {
+            Directory.CreateDirectory(SharedInstance.AppDataPath);
+            var saved = new Dictionary<string, byte[]>();
+            foreach (string name in SavedFiles)
+            {
+                string file = Path.Combine(SharedInstance.AppDataPath, name);
+                if (File.Exists(file))
+                {
+                    saved[name] = File.ReadAllBytes(file);
+                    File.Delete(file);
+                }
+            }
+            try
+            {
+                SharedInstance.AppLog = new AppLogCtrl(Path.GetTempPath(), false);
+                SingletonHelper.Instance.LoginPassWord = "tool-pass-1";
+                new MainModel().InitializeDB();
+                action();
+            }
+            finally
+            {
+                foreach (string name in SavedFiles)
+                {
+                    string file = Path.Combine(SharedInstance.AppDataPath, name);
+                    File.Delete(file);
+                    if (saved.ContainsKey(name))
+                    {
+                        File.WriteAllBytes(file, saved[name]);
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void WriteJobRegistersARecorderThatTheServiceFindsByTheAlarmsMac()
+        {
+            using (var recorder = new CameraServer(0, "admin", "rec-pass") { Mac = "008045445566", ProductName = "REC-STANDIN" })
+            {
+                recorder.RecorderCameras.Add("127.0.0.1:18081:cam1:pw1");
+                recorder.RecorderCameras.Add("127.0.0.1:18082:cam2:pw2");
+                recorder.Start();
+                WithNewMntDb(() =>
+                {
+                    var model = new MainModel();
+                    model.SetupWordEnvironment(0);
+                    var target = new TargetDeviceInfo
+                    {
+                        Id = 1, DevType = (int)DevType.Recorder, ModelName = recorder.ProductName, IpAddress = IPAddress.Loopback,
+                        HttpPort = recorder.HttpPort, UserName = "admin", Password = "rec-pass", CheckBox = true, CheckBoxNotify = true,
+                        CheckBoxThumbnail = true, MacAddr = new byte[] { 0x00, 0x80, 0x45, 0x44, 0x55, 0x66 },
+                    };
+                    var states = new List<SystemAdmin.eProgressDeviceStates>();
+                    var done = new ManualResetEventSlim();
+
+                    // As MainController.StartProcess starts the write command.
+                    ProcessBaseModel job = model.MakeSendCameraCGIModel(new List<TargetDeviceInfo> { target }, new CancellationTokenSource());
+                    job.CallbackChangedExecuteState = devInfo => states.Add(devInfo.DeviceState);
+                    job.ProcessCompleted += (s, e) => done.Set();
+                    job.ProcessStart();
+                    Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+
+                    Assert.Equal(SystemAdmin.eProgressDeviceStates.PHASE_UPDATED, states.Last());
+                    Assert.Equal(DeviceCtrl.MakeDllRetCode((int)Status.NORMALLY, (int)ErrorCodeUpdate.COMPLETE), target.Result);
+                    Assert.Contains(recorder.Requests, r => r.StartsWith("GET /cgi-bin/hdrinfo.cgi?UID="));
+
+                    // The receiving service (003) looks the sender up by the MAC text of its alarm, then the channel's camera.
+                    var db = new DBAccess(Path.Combine(SharedInstance.AppDataPath, "MNT.db"), MobileNotificationRecv.DBPassWord);
+                    db.innerDBOpenReadOnly();
+                    var sql = new SqlHelp(db, new WriteLog(Path.GetTempPath()));
+                    MachinesModel machine = sql.GeviceTypeInfo("008045445566");
+                    string host = null, port = null, user = null, password = null, ssl = null;
+                    // GetCameraByCh reports a hit only through the ref values.
+                    sql.GetCameraByCh("008045445566", 2, ref host, ref port, ref user, ref password, ref ssl);
+                    db.innerDBClose();
+
+                    Assert.NotNull(machine);
+                    Assert.Equal(new[] { "1", "127.0.0.1", recorder.HttpPort.ToString(), "admin", "REC-STANDIN" },
+                                 new[] { machine.deviceType, machine.host, machine.port, machine.user, machine.deviceName });
+                    Assert.Equal(new[] { "127.0.0.1", "18082", "cam2", "pw2" }, new[] { host, port, user, password });
+                });
+            }
+        }
+
+        /// <summary>A job whose worker records how many workers run at once and may cancel the run.</summary>
+        private sealed class CountingJob : ProcessBaseModel
+        {
+            private int _running;
+            public int MaxRunning;
+            public int Started;
+            public CancellationTokenSource CancelAtFirstEnd;
+
+            protected override void ProcessWorker(object[] threadParm)
+            {
+                Interlocked.Increment(ref Started);
+                int running = Interlocked.Increment(ref _running);
+                lock (this)
+                {
+                    MaxRunning = Math.Max(MaxRunning, running);
+                }
+                Thread.Sleep(200);
+                Interlocked.Decrement(ref _running);
+                CancelAtFirstEnd?.Cancel();
+            }
+
+            protected override object[] MakeMethodParam(TargetDeviceInfo devInfo)
+            {
+                return new object[] { devInfo };
+            }
+        }
+
+        [Fact]
+        public async Task AtMostParallelCntWorkersRunAndACancelledTokenStartsNoFurtherWorker()
+        {
+            List<TargetDeviceInfo> devices = Enumerable.Range(1, 6).Select(i => new TargetDeviceInfo { Id = i }).ToList();
+
+            var job = new CountingJob();
+            job.InitializeBasic(devices, 2, new CancellationTokenSource());
+            await job.ProcessAll();
+            Assert.Equal(6, job.Started);
+            Assert.Equal(2, job.MaxRunning);
+
+            var cancel = new CancellationTokenSource();
+            var cancelled = new CountingJob { CancelAtFirstEnd = cancel };
+            cancelled.InitializeBasic(devices, 1, cancel);
+            await cancelled.ProcessAll();
+            Assert.Equal(1, cancelled.Started);
+        }
+    }
+}
