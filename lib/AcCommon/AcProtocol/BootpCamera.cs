@@ -24,7 +24,7 @@ namespace Lorvolin.Bus.AdminConsole.AcProtocol
     /// XID=1A2B3C4D            (as in the request; replies with another XID are dropped)
     /// MAC=00-80-45-11-22-33   (required; '-' or ':' between the bytes)
     /// IP=192.0.2.10           (required)
-    /// SUBNET=255.255.255.0    GATEWAY=192.168.0.1   DHCP=0|1
+    /// SUBNET=255.255.255.0    GATEWAY=192.0.2.1     DHCP=0|1
     /// HTTP_PORT=80            HTTPS=0|1
     /// MODEL=model name        ALT_MODEL=alternative model name
     /// TITLE=camera title      SERIAL=serial number   VERSION=firmware version
