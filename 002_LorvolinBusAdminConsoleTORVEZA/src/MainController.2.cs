@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
+using System.Windows;
 using Lorvolin.Bus.AdminConsole.AcCommon;
 using Lorvolin.Bus.AdminConsole.AcRecCamCtrl;
 using Lorvolin.Bus.AdminConsole.AcWpfControl;
@@ -15,6 +16,12 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
     public partial class MainController
     {
         #region 機器
+
+        /// <summary>語句ID: IP範囲検索画面のタイトル (IP範囲検出)</summary>
+        private const int WORD_TITLE_IP_RANGE = (int)DefineWord.WID_COM_IP_SEARCH;
+
+        /// <summary>語句ID: 手動登録画面のタイトル (機器登録, the command bar's tip)</summary>
+        private const int WORD_TITLE_MANUAL_ADD = (int)WordNoConst.ID_COMMAND_BAR_DEVICE_ADD;
 
         /// <summary>
         /// 機器一覧 (サムネイル設定ページとコマンドバー) のイベント
@@ -30,12 +37,18 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     StartDeviceDetection();
                     break;
                 case (int)AdminConsoleEvent.IPRange:
-                    StartIPRangeSearch();
+                    if (InputIPRange())
+                    {
+                        StartIPRangeSearch();
+                    }
                     break;
                 case (int)AdminConsoleEvent.DeviceAdd:
-                    // 手動追加: the template and the address range that the manual-add items last set
-                    _mainModel.ManualAddDevice();
-                    ShowDeviceGrid();
+                    // 手動追加: the template and the address range entered in the manual-add window
+                    if (InputManualAdd())
+                    {
+                        _mainModel.ManualAddDevice();
+                        ShowDeviceGrid();
+                    }
                     break;
                 case (int)AdminConsoleEvent.UpdateDevData:
                     StartProcess(_mainModel.MakeSetDataRequestModel(CheckedDevices(false), _cancelTokenSrc, false), _mainModel.SetDataConvert);
@@ -116,7 +129,63 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         }
 
         /// <summary>
-        /// IP範囲検索 (the range that the IP range items last set): the results are merged and saved.
+        /// IP範囲検索の入力: the range window; on OK a valid range is parsed and the items are set.
+        /// </summary>
+        /// <returns>true：検索する、false：キャンセルまたは範囲の誤り</returns>
+        private bool InputIPRange()
+        {
+            IpAddrRangeSearchViewModel vm = new IpAddrRangeSearchViewModel();
+            vm.SetItemData(_mainModel.GetitemData_IpAddrRangeSearchView());
+            if (!AcWpfUtility.OpenSimpleWindowView(vm, WORD_TITLE_IP_RANGE, null, MainWindow, _mainModel.ThemeLorD, false, false))
+            {
+                return false;
+            }
+
+            List<ViewItemData> items = vm.GetItemData();
+            int ipAddrCnt = 0;
+            int result;
+            try
+            {
+                result = _mainModel.MakeTargetIPRange(vm.IpRange.Trim(), ref ipAddrCnt);
+            }
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+            {
+                // MakeTargetIPRange parses each octet with int.Parse: text such as "1..2.3" is a format error too.
+                result = 2;
+            }
+            if (result == 1)
+            {
+                ShowMessage(WORD_TITLE_ERROR, string.Format(SharedInstance.Wording.GetWord(IpAddrRangeSearchViewModel.WORD_IP_RANGE_TOO_MANY), ipAddrCnt),
+                            MessageBoxButton.OK, MessageBoxImage.Error);
+                return false;
+            }
+            if (result != 0)
+            {
+                ShowMessage(WORD_TITLE_ERROR, IpAddrRangeSearchViewModel.WORD_IP_FORMAT_ERROR, MessageBoxButton.OK, MessageBoxImage.Error);
+                return false;
+            }
+            _mainModel.SetItemData_IpAddrRangeSearchView(items);
+            return true;
+        }
+
+        /// <summary>
+        /// 手動登録の入力: the manual-add window; on OK its items are set.
+        /// </summary>
+        /// <returns>true：登録する、false：キャンセル</returns>
+        private bool InputManualAdd()
+        {
+            ManualAddViewModel vm = new ManualAddViewModel();
+            vm.SetItemData(_mainModel.GetItemData_ManualAddView());
+            if (!AcWpfUtility.OpenSimpleWindowView(vm, WORD_TITLE_MANUAL_ADD, null, MainWindow, _mainModel.ThemeLorD, false, false))
+            {
+                return false;
+            }
+            _mainModel.SetItemData_ManualAddView(vm.GetItemData());
+            return true;
+        }
+
+        /// <summary>
+        /// IP範囲検索 (the range that InputIPRange set): the results are merged and saved.
         /// </summary>
         private void StartIPRangeSearch()
         {
