@@ -30,7 +30,8 @@ INSERT INTO t_deviceproperty_id (id_deviceproperty, deviceproperty_value, itemty
     (15, 'DeviceProperty::SET_MAINTENANCE_MODE_STREAM', 2),
     (16, 'DeviceProperty::SET_MAINTENANCE_MODE_EASYSETUP', 2),
     (17, 'DeviceProperty::SET_MAINTENANCE_MODE_DISPLAY_CAMERA_VIDEO_THETA', 2),
-    (18, 'DeviceProperty::CHECKBOX', 3);
+    (18, 'DeviceProperty::CHECKBOX', 3),
+    (19, 'DeviceProperty::IS_VALID', 2);
 
 -- チャンネル毎の機器プロパティ
 INSERT INTO t_deviceproperty_ch_id (id_deviceproperty, deviceproperty_value, itemtype) VALUES
@@ -355,6 +356,7 @@ INSERT INTO t_initialdata (id_model, channel, id_deviceproperty, initial_val) VA
     (2, 0, 16, '0'),
     (2, 0, 17, '0'),
     (2, 0, 18, 'False'),
+    (2, 0, 19, '1'),
     (3, 0, 1, 'Camera'),
     (3, 0, 2, '0'),
     (3, 0, 3, '0'),
@@ -373,9 +375,12 @@ INSERT INTO t_initialdata (id_model, channel, id_deviceproperty, initial_val) VA
     (3, 0, 16, '0'),
     (3, 0, 17, '0'),
     (3, 0, 18, 'False'),
+    (3, 0, 19, '1'),
     (4, 0, 2, '0'),
     (4, 0, 3, '0'),
     (4, 0, 6, '0'),
     (4, 0, 7, '0'),
     (4, 0, 18, 'False'),
-    (1, 0, 18, 'False');
+    (4, 0, 19, '1'),
+    (1, 0, 18, 'False'),
+    (1, 0, 19, '1');

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Lorvolin.Bus.AdminConsole.AcProtocol;
 
 namespace Lorvolin.Bus.AdminConsole.AcSettingCtrl
@@ -1242,12 +1243,45 @@ namespace Lorvolin.Bus.AdminConsole.AcSettingCtrl
         }
 
         /// <summary>
+        /// 入力タイプ (SetProperty.InputType) に合わせた値の型変換: Text string, ComboSelect and
+        /// Numeric int, CheckBox bool. An item without a type, or a text that is not a number,
+        /// keeps the value as it is.
+        /// </summary>
+        internal static object ConvertByItemType(object value, Dictionary<int, int> itemTypes, int property)
+        {
+            int itemType;
+            if (value == null || itemTypes == null || !itemTypes.TryGetValue(property, out itemType))
+            {
+                return value;
+            }
+
+            int intValue;
+            switch (itemType)
+            {
+                case (int)SetProperty.InputType.Text:
+                    return Convert.ToString(value, CultureInfo.InvariantCulture);
+                case (int)SetProperty.InputType.ComboSelect:
+                case (int)SetProperty.InputType.Numeric:
+                    return CgiCreate.TryToInt(value, out intValue) ? (object)intValue : value;
+                case (int)SetProperty.InputType.CheckBox:
+                    if (value is string && string.Equals((string)value, "true", StringComparison.OrdinalIgnoreCase))
+                    {
+                        return true;
+                    }
+                    return CgiCreate.TryToInt(value, out intValue) ? (object)(intValue != 0) : value;
+                default:
+                    return value;
+            }
+        }
+
+        /// <summary>
         /// 設定値登録: records the value; the change flag is on while the value differs from the
         /// before-value (null when none was recorded).
         /// </summary>
         public void SetItemValue(DeviceProperty item, object value)
         {
-            this._itemValue[item] = value;
+            // An item of the model DB gets its value as its item type stores it (the DB's defaults are text).
+            this._itemValue[item] = ConvertByItemType(value, this.PropertyDataType, (int)item);
             this.UpdateChangeFlag(item);
         }
 
@@ -1256,7 +1290,7 @@ namespace Lorvolin.Bus.AdminConsole.AcSettingCtrl
         /// </summary>
         public void SetItemValue(DevicePropertyCh item, object value, int chNo)
         {
-            GetChTable(this._itemValueCh, chNo)[item] = value;
+            GetChTable(this._itemValueCh, chNo)[item] = ConvertByItemType(value, this.PropertyDataTypeCh, (int)item);
             this.UpdateChangeFlag(item, chNo);
         }
 

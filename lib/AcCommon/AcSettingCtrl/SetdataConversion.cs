@@ -232,7 +232,7 @@ namespace Lorvolin.Bus.AdminConsole.AcSettingCtrl
                         var key = new KeyValuePair<int, int>(info.DevicePropertyCh, ch);
                         if (matched)
                         {
-                            chValues[key] = ConvertByItemType(value, devData.PropertyDataTypeCh, info.DevicePropertyCh);
+                            chValues[key] = DevSettingData.ConvertByItemType(value, devData.PropertyDataTypeCh, info.DevicePropertyCh);
                         }
                         else if (!chValues.ContainsKey(key))
                         {
@@ -243,7 +243,7 @@ namespace Lorvolin.Bus.AdminConsole.AcSettingCtrl
                     {
                         if (matched)
                         {
-                            devValues[info.DeviceProperty] = ConvertByItemType(value, devData.PropertyDataType, info.DeviceProperty);
+                            devValues[info.DeviceProperty] = DevSettingData.ConvertByItemType(value, devData.PropertyDataType, info.DeviceProperty);
                         }
                         else if (!devValues.ContainsKey(info.DeviceProperty))
                         {
@@ -251,38 +251,6 @@ namespace Lorvolin.Bus.AdminConsole.AcSettingCtrl
                         }
                     }
                 }
-            }
-        }
-
-        /// <summary>
-        /// 入力タイプ (SetProperty.InputType) に合わせた値の型変換: Text string, ComboSelect and
-        /// Numeric int, CheckBox bool. An item without a type, or a text that is not a number,
-        /// keeps the value as it is.
-        /// </summary>
-        private static object ConvertByItemType(object value, Dictionary<int, int> itemTypes, int property)
-        {
-            int itemType;
-            if (value == null || itemTypes == null || !itemTypes.TryGetValue(property, out itemType))
-            {
-                return value;
-            }
-
-            int intValue;
-            switch (itemType)
-            {
-                case (int)SetProperty.InputType.Text:
-                    return Convert.ToString(value, CultureInfo.InvariantCulture);
-                case (int)SetProperty.InputType.ComboSelect:
-                case (int)SetProperty.InputType.Numeric:
-                    return CgiCreate.TryToInt(value, out intValue) ? (object)intValue : value;
-                case (int)SetProperty.InputType.CheckBox:
-                    if (value is string && string.Equals((string)value, "true", StringComparison.OrdinalIgnoreCase))
-                    {
-                        return true;
-                    }
-                    return CgiCreate.TryToInt(value, out intValue) ? (object)(intValue != 0) : value;
-                default:
-                    return value;
             }
         }
 
