@@ -13,8 +13,8 @@
 // and the device detection request of AcProtocol.BootpCamera (UDP, wire format at the top of BootpCamera.cs):
 // a responder on 127.0.0.1:<DetectPort> (10670, ProtocolBootP.DETECT_PORT, from the command line) answers
 // "LBDETECT 1" + XID with MAC (Mac, dashed), IP=127.0.0.1, SUBNET, HTTP_PORT, HTTPS=0, MODEL, USERAUTH=1.
-// BootpCamera sends to broadcast addresses from a network card (never loopback), which a responder bound
-// to 127.0.0.1 does not receive: the responder is reached by a request sent to 127.0.0.1 itself.
+// It receives requests sent to 127.0.0.1 and, on a second socket bound to the loopback broadcast address
+// 127.255.255.255, the broadcasts of BootpCamera on the loopback card; it replies from 127.0.0.1.
 //
 //   mono CameraStandIn.exe <httpPort> <user> <password> [<httpsPort> <pfxFile> <pfxPassword>]
 //   mono CameraStandIn.exe alarm <receiverHost:port> <MAC> <CAMNO hex> <ALMTYPE hex> [EXTEND=00] [CATEGORY=00] [text]
@@ -51,6 +51,7 @@ namespace CameraStandIn
         private TcpListener _http;
         private TcpListener _https;
         private UdpClient _detect;
+        private UdpClient _detectBroadcast;
         private readonly Dictionary<string, string> _settings = new Dictionary<string, string> { { "ORGUSE", "0" }, { "ORGPORT", "0" } };
 
         /// <summary>MAC text of getinfo (and of this device's alarms), e.g. "008045112233".</summary>
@@ -107,7 +108,10 @@ namespace CameraStandIn
             if (DetectPort != 0)
             {
                 _detect = new UdpClient(new IPEndPoint(IPAddress.Loopback, DetectPort));
-                new Thread(() => AnswerDetection(_detect)) { IsBackground = true, Name = "CameraStandIn detect" }.Start();
+                _detectBroadcast = new UdpClient(new IPEndPoint(IPAddress.Parse("127.255.255.255"), DetectPort));
+                UdpClient detect = _detect, detectBroadcast = _detectBroadcast;
+                new Thread(() => AnswerDetection(detect)) { IsBackground = true, Name = "CameraStandIn detect" }.Start();
+                new Thread(() => AnswerDetection(detectBroadcast)) { IsBackground = true, Name = "CameraStandIn detect broadcast" }.Start();
             }
         }
 
@@ -115,12 +119,13 @@ namespace CameraStandIn
         public void Stop()
         {
             TcpListener http = _http, https = _https;
-            UdpClient detect = _detect;
+            UdpClient detect = _detect, detectBroadcast = _detectBroadcast;
             _http = _https = null;
-            _detect = null;
+            _detect = _detectBroadcast = null;
             http?.Stop();
             https?.Stop();
             detect?.Close();
+            detectBroadcast?.Close();
         }
 
         public void Dispose()
@@ -182,7 +187,8 @@ namespace CameraStandIn
         }
 
         /// <summary>
-        /// Detection responder: answers each "LBDETECT 1" request once, unicast to its sender, with the same XID.
+        /// Detection responder: answers each "LBDETECT 1" request received on udp once, unicast from 127.0.0.1
+        /// to its sender, with the same XID.
         /// </summary>
         private void AnswerDetection(UdpClient udp)
         {
@@ -210,12 +216,12 @@ namespace CameraStandIn
                     text.Append("MODEL=").Append(ProductName).Append('\n');
                     text.Append("USERAUTH=1\n");
                     byte[] bytes = Encoding.UTF8.GetBytes(text.ToString());
-                    udp.Send(bytes, bytes.Length, from);
+                    _detect.Send(bytes, bytes.Length, from);
                 }
             }
             catch (Exception ex)
             {
-                if (_detect == udp)
+                if (_detect == udp || _detectBroadcast == udp)
                 {
                     Console.Error.WriteLine("CameraStandIn: " + ex.Message);
                 }

@@ -3,7 +3,7 @@
 //   mono CameraStandIn.exe <httpPort> <user> <password> [<httpsPort> <pfxFile> <pfxPassword>]
 //   mono CameraStandIn.exe alarm <receiverHost:port> <MAC> <CAMNO hex> <ALMTYPE hex> [EXTEND=00] [CATEGORY=00] [text]
 //
-// The server also answers device detection (UDP 127.0.0.1:10670, see CameraServer).
+// The server also answers device detection (UDP 127.0.0.1:10670 and broadcasts to 127.255.255.255:10670, see CameraServer).
 // The server runs until it reads "quit" on stdin, or until it is stopped (Ctrl+C, kill).
 using System;
 using System.Globalization;

@@ -7,7 +7,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using CameraStandIn;
 using Lorvolin.Bus.AdminConsole.AcCommon;
+using Lorvolin.Bus.AdminConsole.AcProtocol;
 using Lorvolin.Bus.AdminConsole.AcRecCamCtrl;
+using Lorvolin.Bus.AdminConsole.AcWpfControl;
 using Lorvolin.Bus.AdminConsole.dbAccess;
 using Lorvolin.Bus.AdminConsole.TORVEZA;
 using MobileNotification.Model;
@@ -18,8 +20,8 @@ namespace MobileNotification.Tests
     /// <summary>
     /// The device jobs of the thumbnail settings page (MainController.2.cs) against the camera stand-in on 127.0.0.1.
     /// The camera write path (HttpHelper.UpdateCameraInfo) reads SingletonHelper.Instance.MainWindow, a WPF type that
-    /// Mono cannot load, so the write job is tested on a recorder. Detection is not tested: BootpCamera sends to
-    /// broadcast addresses from a network card, which the stand-in's responder on 127.0.0.1 does not receive.
+    /// Mono cannot load, so the write job is tested on a recorder. Detection runs on the loopback card, whose subnet
+    /// broadcast 127.255.255.255 the stand-in's responder receives.
     /// </summary>
     public class DeviceJobsTests
     {
@@ -107,6 +109,30 @@ namespace MobileNotification.Tests
                                  new[] { machine.deviceType, machine.host, machine.port, machine.user, machine.deviceName });
                     Assert.Equal(new[] { "127.0.0.1", "18082", "cam2", "pw2" }, new[] { host, port, user, password });
                 });
+            }
+        }
+
+        [Fact]
+        public void DetectionOnTheLoopbackCardFindsTheStandIn()
+        {
+            using (var camera = new CameraServer(0, "admin", "cam-pass") { Mac = "008045778899", DetectPort = ProtocolBootP.DETECT_PORT })
+            {
+                camera.Start();
+                // The loopback card is a virtual card: listed only when SingletonHelper.Virtual is 1.
+                SingletonHelper.Instance.Virtual = 1;
+                NetworkInterfaceInfo loopback = new NetworkCardDataClass().NicList.Single(n => ConvertIp.ToString(n.IPv4Address) == "127.0.0.1");
+                SingletonHelper.Instance.Virtual = 0;
+                Assert.DoesNotContain(new NetworkCardDataClass().NicList, n => n.NicNo == loopback.NicNo);
+                Assert.False(loopback.WiredNicFlg);
+
+                var detect = new DeviceDetectModel(loopback.NicNo) { DetectionTime = 1 };
+                var done = new ManualResetEventSlim();
+                detect.DeviceDetectionCompleted += (s, e) => done.Set();
+                Assert.Equal(0, detect.ProcessStart());
+                Assert.True(done.Wait(TimeSpan.FromSeconds(10)));
+                DetectedDeviceInfoCamera found = detect.DetectDeviceList.Values.Cast<DetectedDeviceInfoCamera>().Single();
+                Assert.Equal(new[] { "00-80-45-77-88-99", "127.0.0.1", camera.HttpPort.ToString(), "CAM-STANDIN" },
+                             new[] { BitConverter.ToString(found.MacAddr), ConvertIp.ToString(found.IpAddr), found.HttpPortNo.ToString(), found.ModelName });
             }
         }
 

@@ -12,19 +12,22 @@ namespace Lorvolin.Bus.AdminConsole.AcProtocol
     public static class Network
     {
         /// <summary>
-        /// ネットワークカード情報取得: every card that is not down, not loopback or tunnel, and has an IPv4 address.
+        /// ネットワークカード情報取得: every card that is not down, not a tunnel, and has an IPv4 address.
+        /// The loopback card comes last, as a virtual card (not wired; Utility.GetAllAddrNic leaves it out, so
+        /// NetworkCardDataClass shows it only when SingletonHelper.Virtual is 1): detection on it reaches devices on 127.0.0.0/8.
         /// </summary>
         /// <param name="nicInfo">ネットワークカード情報 (empty on failure)</param>
         /// <returns>ProtocolCommon.RESULT_SUCCESS (200)：成功、RESULT_ERROR：失敗</returns>
         public static int GetNetworkCardInfo(ref NetworkInterfaceInfo[] nicInfo)
         {
             List<NetworkInterfaceInfo> list = new List<NetworkInterfaceInfo>();
+            List<NetworkInterfaceInfo> loopback = new List<NetworkInterfaceInfo>();
             try
             {
                 foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
                 {
-                    if (nic.NetworkInterfaceType == NetworkInterfaceType.Loopback
-                        || nic.NetworkInterfaceType == NetworkInterfaceType.Tunnel
+                    bool isLoopback = nic.NetworkInterfaceType == NetworkInterfaceType.Loopback;
+                    if (nic.NetworkInterfaceType == NetworkInterfaceType.Tunnel
                         || nic.OperationalStatus == OperationalStatus.Down)
                     {
                         continue;
@@ -46,9 +49,15 @@ namespace Lorvolin.Bus.AdminConsole.AcProtocol
                     }
 
                     NetworkInterfaceInfo info = new NetworkInterfaceInfo();
-                    info.NicNo = GetIPv4Index(props, list.Count + 1);
+                    info.NicNo = GetIPv4Index(props, list.Count + loopback.Count + 1);
                     info.NicName = string.IsNullOrEmpty(nic.Description) ? nic.Name : nic.Description;
                     info.MacAddr = nic.GetPhysicalAddress().GetAddressBytes();
+                    if (isLoopback && info.MacAddr.Length == 0)
+                    {
+                        // The loopback card has no hardware address: 00-00-00-00-00-00 (as Linux shows it) keeps it out
+                        // of NetworkCardDataClass's substring match on Utility.GetAllAddrNic, which an empty MAC passes.
+                        info.MacAddr = new byte[6];
+                    }
                     info.IPv4Address = ToInt(v4.Address);
                     info.SubnetMask = GetMask(v4);
                     info.GatewayAddress = 0;
@@ -60,9 +69,10 @@ namespace Lorvolin.Bus.AdminConsole.AcProtocol
                             break;
                         }
                     }
-                    info.WiredNicFlg = nic.NetworkInterfaceType != NetworkInterfaceType.Wireless80211;
-                    list.Add(info);
+                    info.WiredNicFlg = !isLoopback && nic.NetworkInterfaceType != NetworkInterfaceType.Wireless80211;
+                    (isLoopback ? loopback : list).Add(info);
                 }
+                list.AddRange(loopback);
             }
             catch (NetworkInformationException)
             {
