@@ -136,6 +136,52 @@ namespace MobileNotification.Tests
             }
         }
 
+        /// <summary>
+        /// As MainController.StartIPRangeSearch: the range "127.0.0.1" gives one target, which answers the ping and
+        /// getinfo. The next step (HttpHelper.GetNoticeAlarmOnOff) reads SingletonHelper.Instance.MainWindow, which
+        /// Mono cannot load: the worker's catch puts the device in the retry list, so no device reaches DetectDeviceList here.
+        /// </summary>
+        [Fact]
+        public void IPRangeSearchOverLoopbackIdentifiesTheStandIn()
+        {
+            using (var camera = new CameraServer(0, "admin", "cam-pass") { Mac = "008045778899" })
+            {
+                camera.Start();
+                SharedInstance.AppLog = new AppLogCtrl(Path.GetTempPath(), false);
+                var model = new MainModel();
+                model.SetupWordEnvironment(0);
+                model.InitializeModelDB();
+                // Keeps the credentials out of the tool's data folder.
+                model.OptionData.UseContent = false;
+                var password = new System.Security.SecureString();
+                foreach (char c in "cam-pass")
+                {
+                    password.AppendChar(c);
+                }
+                model.SetItemData_IpAddrRangeSearchView(new List<ViewItemData>
+                {
+                    new ViewItemData { ItemID = 10242, Value = false }, new ViewItemData { ItemID = 10243, Value = camera.HttpPort },
+                    new ViewItemData { ItemID = 10245, Value = "admin" }, new ViewItemData { ItemID = 10246, Value = password },
+                });
+                int count = 0;
+                Assert.Equal(0, model.MakeTargetIPRange("127.0.0.1", ref count));
+                List<TargetDeviceInfo> targets = model.MakeTargetDeviceListForIPRange();
+                Assert.Equal("127.0.0.1:" + camera.HttpPort, targets.Single().IpAddress + ":" + targets[0].HttpPort);
+
+                IPRangeSearchModel search = model.MakeIPRangeSearchModel(targets, new CancellationTokenSource());
+                search.IPRangeSearchModelIdentify = model.ModelIdentify;
+                // The worker calls it without a null check (MainController gives LogProgress).
+                search.CallbackChangedExecuteState = devInfo => { };
+                var done = new ManualResetEventSlim();
+                search.IPRangeSearchCompleted = (s, e) => done.Set();
+                search.ProcessStart();
+                Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+
+                Assert.Contains(camera.Requests, r => r.StartsWith("GET /cgi-bin/getinfo?"));
+                Assert.Equal(new[] { "CAM-STANDIN", "00-80-45-77-88-99" }, new[] { targets[0].ModelName, BitConverter.ToString(targets[0].MacAddr) });
+            }
+        }
+
         /// <summary>A job whose worker records how many workers run at once and may cancel the run.</summary>
         private sealed class CountingJob : ProcessBaseModel
         {
