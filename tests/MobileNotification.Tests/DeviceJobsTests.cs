@@ -7,7 +7,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using CameraStandIn;
 using Lorvolin.Bus.AdminConsole.AcCommon;
+using Lorvolin.Bus.AdminConsole.AcProtocol;
 using Lorvolin.Bus.AdminConsole.AcRecCamCtrl;
+using Lorvolin.Bus.AdminConsole.AcWpfControl;
 using Lorvolin.Bus.AdminConsole.dbAccess;
 using Lorvolin.Bus.AdminConsole.TORVEZA;
 using MobileNotification.Model;
@@ -18,8 +20,8 @@ namespace MobileNotification.Tests
     /// <summary>
     /// The device jobs of the thumbnail settings page (MainController.2.cs) against the camera stand-in on 127.0.0.1.
     /// The camera write path (HttpHelper.UpdateCameraInfo) reads SingletonHelper.Instance.MainWindow, a WPF type that
-    /// Mono cannot load, so the write job is tested on a recorder. Detection is not tested: BootpCamera sends to
-    /// broadcast addresses from a network card, which the stand-in's responder on 127.0.0.1 does not receive.
+    /// Mono cannot load, so the write job is tested on a recorder. Detection runs on the loopback card, whose subnet
+    /// broadcast 127.255.255.255 the stand-in's responder receives.
     /// </summary>
     public class DeviceJobsTests
     {
@@ -107,6 +109,76 @@ namespace MobileNotification.Tests
                                  new[] { machine.deviceType, machine.host, machine.port, machine.user, machine.deviceName });
                     Assert.Equal(new[] { "127.0.0.1", "18082", "cam2", "pw2" }, new[] { host, port, user, password });
                 });
+            }
+        }
+
+        [Fact]
+        public void DetectionOnTheLoopbackCardFindsTheStandIn()
+        {
+            using (var camera = new CameraServer(0, "admin", "cam-pass") { Mac = "008045778899", DetectPort = ProtocolBootP.DETECT_PORT })
+            {
+                camera.Start();
+                // The loopback card is a virtual card: listed only when SingletonHelper.Virtual is 1.
+                SingletonHelper.Instance.Virtual = 1;
+                NetworkInterfaceInfo loopback = new NetworkCardDataClass().NicList.Single(n => ConvertIp.ToString(n.IPv4Address) == "127.0.0.1");
+                SingletonHelper.Instance.Virtual = 0;
+                Assert.DoesNotContain(new NetworkCardDataClass().NicList, n => n.NicNo == loopback.NicNo);
+                Assert.False(loopback.WiredNicFlg);
+
+                var detect = new DeviceDetectModel(loopback.NicNo) { DetectionTime = 1 };
+                var done = new ManualResetEventSlim();
+                detect.DeviceDetectionCompleted += (s, e) => done.Set();
+                Assert.Equal(0, detect.ProcessStart());
+                Assert.True(done.Wait(TimeSpan.FromSeconds(10)));
+                DetectedDeviceInfoCamera found = detect.DetectDeviceList.Values.Cast<DetectedDeviceInfoCamera>().Single();
+                Assert.Equal(new[] { "00-80-45-77-88-99", "127.0.0.1", camera.HttpPort.ToString(), "CAM-STANDIN" },
+                             new[] { BitConverter.ToString(found.MacAddr), ConvertIp.ToString(found.IpAddr), found.HttpPortNo.ToString(), found.ModelName });
+            }
+        }
+
+        /// <summary>
+        /// As MainController.StartIPRangeSearch: the range "127.0.0.1" gives one target, which answers the ping and
+        /// getinfo. The next step (HttpHelper.GetNoticeAlarmOnOff) reads SingletonHelper.Instance.MainWindow, which
+        /// Mono cannot load: the worker's catch puts the device in the retry list, so no device reaches DetectDeviceList here.
+        /// </summary>
+        [Fact]
+        public void IPRangeSearchOverLoopbackIdentifiesTheStandIn()
+        {
+            using (var camera = new CameraServer(0, "admin", "cam-pass") { Mac = "008045778899" })
+            {
+                camera.Start();
+                SharedInstance.AppLog = new AppLogCtrl(Path.GetTempPath(), false);
+                var model = new MainModel();
+                model.SetupWordEnvironment(0);
+                model.InitializeModelDB();
+                // Keeps the credentials out of the tool's data folder.
+                model.OptionData.UseContent = false;
+                var password = new System.Security.SecureString();
+                foreach (char c in "cam-pass")
+                {
+                    password.AppendChar(c);
+                }
+                model.SetItemData_IpAddrRangeSearchView(new List<ViewItemData>
+                {
+                    new ViewItemData { ItemID = 10242, Value = false }, new ViewItemData { ItemID = 10243, Value = camera.HttpPort },
+                    new ViewItemData { ItemID = 10245, Value = "admin" }, new ViewItemData { ItemID = 10246, Value = password },
+                });
+                int count = 0;
+                Assert.Equal(0, model.MakeTargetIPRange("127.0.0.1", ref count));
+                List<TargetDeviceInfo> targets = model.MakeTargetDeviceListForIPRange();
+                Assert.Equal("127.0.0.1:" + camera.HttpPort, targets.Single().IpAddress + ":" + targets[0].HttpPort);
+
+                IPRangeSearchModel search = model.MakeIPRangeSearchModel(targets, new CancellationTokenSource());
+                search.IPRangeSearchModelIdentify = model.ModelIdentify;
+                // The worker calls it without a null check (MainController gives LogProgress).
+                search.CallbackChangedExecuteState = devInfo => { };
+                var done = new ManualResetEventSlim();
+                search.IPRangeSearchCompleted = (s, e) => done.Set();
+                search.ProcessStart();
+                Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+
+                Assert.Contains(camera.Requests, r => r.StartsWith("GET /cgi-bin/getinfo?"));
+                Assert.Equal(new[] { "CAM-STANDIN", "00-80-45-77-88-99" }, new[] { targets[0].ModelName, BitConverter.ToString(targets[0].MacAddr) });
             }
         }
 
