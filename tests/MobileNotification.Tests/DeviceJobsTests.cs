@@ -210,6 +210,38 @@ namespace MobileNotification.Tests
         }
 
         [Fact]
+        public void DeviceGridRowShowsTheDeviceUnderTheNamedColumns()
+        {
+            SharedInstance.AppLog = new AppLogCtrl(Path.GetTempPath(), false);
+            var model = new MainModel();
+            model.SetupWordEnvironment(0);
+            model.InitializeModelDB();
+            int devType = -1, modelNo = -1;
+            DeviceInfoBasic.ChangeModelNo("CAM-1", ref devType, ref modelNo);
+            Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData device = model.DevSettingDataInstanceCreate(devType, modelNo, "");
+            device.SetItemValue(Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData.DeviceProperty.IP_ADDRESS, "127.0.0.1");
+            device.SetItemValue(Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData.DeviceProperty.MODEL_NAME, "CAM-1");
+            device.SetItemValue(Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData.DeviceProperty.MAC_ADDAR, "008045112233");
+            device.SetItemValue(Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData.DeviceProperty.PORT_NO, "8080");
+            model.DevDataDic.Add(1, device);
+            // The state as the device list from t_machines gets it (IS_VALID from the model DB's defaults).
+            model.SetDevDataState();
+
+            List<ViewItemData> items = model.GetDeviceListData();
+            var columns = (List<DataGridCustomColumnData>)items.Single(i => i.ItemID == 10114).Value;
+            var table = (System.Data.DataTable)items.Single(i => i.ItemID == 10115).Value;
+
+            // The thumbnail page reads the notify and thumbnail checks at display positions 2 and 3.
+            List<string> shown = columns.Where(c => c.Type != DataGridCustomColumnData.ColumnType.Hide).Select(c => c.ColumnName).ToList();
+            Assert.Equal(new[] { Define.DataGridColumnName.NotifyAllow, Define.DataGridColumnName.ThumbnailAllow }, shown.Skip(2).Take(2));
+            System.Data.DataRow row = table.Rows.Cast<System.Data.DataRow>().Single();
+            Assert.Equal(1, row[Define.DataGridColumnName.Index]);
+            Assert.Equal("127.0.0.1", row[Define.DataGridColumnName.IPAddr]);
+            Assert.Equal("CAM-1", row[Define.DataGridColumnName.ModelName]);
+            Assert.Equal("8080", row[Define.DataGridColumnName.Http].ToString());
+        }
+
+        [Fact]
         public async Task AtMostParallelCntWorkersRunAndACancelledTokenStartsNoFurtherWorker()
         {
             List<TargetDeviceInfo> devices = Enumerable.Range(1, 6).Select(i => new TargetDeviceInfo { Id = i }).ToList();
