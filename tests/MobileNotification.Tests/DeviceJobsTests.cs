@@ -27,39 +27,15 @@ namespace MobileNotification.Tests
     {
         private static readonly string[] SavedFiles = { "MNT.db", "MNT_Restore.db" };
 
-        /// <summary>Runs the action on a new MNT.db in the tool's data folder; puts back the files that were there.</summary>
+        /// <summary>Runs the action on a new MNT.db in the tool's data folder.</summary>
         private static void WithNewMntDb(Action action)
         {
-            Directory.CreateDirectory(SharedInstance.AppDataPath);
-            var saved = new Dictionary<string, byte[]>();
-            foreach (string name in SavedFiles)
+            ToolDataFolder.Without(SavedFiles, () =>
             {
-                string file = Path.Combine(SharedInstance.AppDataPath, name);
-                if (File.Exists(file))
-                {
-                    saved[name] = File.ReadAllBytes(file);
-                    File.Delete(file);
-                }
-            }
-            try
-            {
-                SharedInstance.AppLog = new AppLogCtrl(Path.GetTempPath(), false);
                 SingletonHelper.Instance.LoginPassWord = "tool-pass-1";
                 new MainModel().InitializeDB();
                 action();
-            }
-            finally
-            {
-                foreach (string name in SavedFiles)
-                {
-                    string file = Path.Combine(SharedInstance.AppDataPath, name);
-                    File.Delete(file);
-                    if (saved.ContainsKey(name))
-                    {
-                        File.WriteAllBytes(file, saved[name]);
-                    }
-                }
-            }
+            });
         }
 
         [Fact]

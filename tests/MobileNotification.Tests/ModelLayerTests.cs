@@ -15,37 +15,10 @@ namespace MobileNotification.Tests
     {
         private static readonly string[] DbFiles = { "MNT.db", "MNT_Restore.db", AuthenticationDataClass.FILENAME };
 
-        /// <summary>Runs the action with no MNT.db, restore copy or auth file in the tool's data folder; puts back what was there.</summary>
+        /// <summary>Runs the action with no MNT.db, restore copy or auth file in the tool's data folder.</summary>
         private static void WithEmptyAppData(Action action)
         {
-            Directory.CreateDirectory(SharedInstance.AppDataPath);
-            var saved = new Dictionary<string, byte[]>();
-            foreach (string name in DbFiles)
-            {
-                string file = Path.Combine(SharedInstance.AppDataPath, name);
-                if (File.Exists(file))
-                {
-                    saved[name] = File.ReadAllBytes(file);
-                    File.Delete(file);
-                }
-            }
-            try
-            {
-                SharedInstance.AppLog = new AppLogCtrl(Path.GetTempPath(), false);
-                action();
-            }
-            finally
-            {
-                foreach (string name in DbFiles)
-                {
-                    string file = Path.Combine(SharedInstance.AppDataPath, name);
-                    File.Delete(file);
-                    if (saved.ContainsKey(name))
-                    {
-                        File.WriteAllBytes(file, saved[name]);
-                    }
-                }
-            }
+            ToolDataFolder.Without(DbFiles, action);
         }
 
         [Fact]

@@ -75,20 +75,8 @@ namespace MobileNotification.Tests
         /// </summary>
         private static void WithToolDb(NotificationServer server, Action action)
         {
-            Directory.CreateDirectory(SharedInstance.AppDataPath);
-            var saved = new Dictionary<string, byte[]>();
-            foreach (string name in SavedFiles)
+            ToolDataFolder.Without(SavedFiles, () =>
             {
-                string file = Path.Combine(SharedInstance.AppDataPath, name);
-                if (File.Exists(file))
-                {
-                    saved[name] = File.ReadAllBytes(file);
-                    File.Delete(file);
-                }
-            }
-            try
-            {
-                SharedInstance.AppLog = new AppLogCtrl(Path.GetTempPath(), false);
                 SingletonHelper.Instance.LoginPassWord = "tool-pass-1";
                 SingletonHelper.Instance.maxDeviceCount = 1000;
                 new MainModel().InitializeDB();
@@ -101,22 +89,7 @@ namespace MobileNotification.Tests
                 Assert.True(BasicSettingModel.UpdateDB(setting));
                 SingletonHelper.Instance.CurrentBasicSetting = BasicSettingModel.GetSetting();
                 action();
-            }
-            finally
-            {
-                SingletonHelper.Instance.ReadOnlyDbAccess?.innerDBClose();
-                SingletonHelper.Instance.ReadOnlyDbAccess = null;
-                SingletonHelper.Instance.CurrentBasicSetting = null;
-                foreach (string name in SavedFiles)
-                {
-                    string file = Path.Combine(SharedInstance.AppDataPath, name);
-                    File.Delete(file);
-                    if (saved.ContainsKey(name))
-                    {
-                        File.WriteAllBytes(file, saved[name]);
-                    }
-                }
-            }
+            });
         }
 
         private const string Terminal1 = "{\"type\":\"ios\",\"device\":\"dev-1\",\"name\":\"Phone 1\",\"id\":\"app-1\",\"permit\":PERMIT,\"thumbnail\":false,\"model\":\"iPhone\",\"os\":\"17\",\"version\":\"6.1.0\",\"datetime\":\"2024/05/01 10:00:00\"}";
