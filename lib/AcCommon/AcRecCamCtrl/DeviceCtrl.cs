@@ -392,20 +392,9 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
         /// <param name="threadParm">送信系スレッド引数 (MethodParamId)</param>
         public static void ThreadSetDataCgiSend(object[] threadParm)
         {
-            TargetDeviceInfo devInfo = (TargetDeviceInfo)threadParm[(int)MethodParamId.DeviceInfo];
-            DevSettingData setData = (DevSettingData)threadParm[(int)MethodParamId.CamData];
-            bool checkPing = (threadParm[(int)MethodParamId.CheckPing] as bool?) ?? false;
-            DelegateCallbackChangedExecuteState callback = threadParm[(int)MethodParamId.Callback] as DelegateCallbackChangedExecuteState;
-            CancellationToken token = GetToken(threadParm[(int)MethodParamId.CancelTokenSrc]);
             string savePath = threadParm[(int)MethodParamId.SavePath] as string;
-
-            try
+            RunSendWork(threadParm, (devInfo, setData, callback, token) =>
             {
-                if (!BeginWork(devInfo, callback, checkPing, token))
-                {
-                    return;
-                }
-
                 byte[] body;
                 int status = HttpRequest(devInfo, METHOD_GET, "/cgi-bin/setdata", null, GetTimeout(TimeoutGetSetdata), token, out body);
                 if (status != (int)HttpStatusCode.OK)
@@ -419,17 +408,9 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
                 setData.SetDataBefore = text;
                 setData.SaveFilePath = savePath;
                 setData.SetDataFileName = fileName;
-                if (!string.IsNullOrEmpty(savePath))
-                {
-                    Directory.CreateDirectory(savePath);
-                    File.WriteAllText(Path.Combine(savePath, fileName), text, Encoding.UTF8);
-                }
+                SaveText(savePath, fileName, text);
                 EndWork(devInfo, callback, ERR_CLASS_OK, ERR_DETAIL_NONE, SystemAdmin.eProgressDeviceStates.operateCompleted_page2);
-            }
-            catch (Exception ex)
-            {
-                EndByException(devInfo, callback, ex);
-            }
+            });
         }
 
         /// <summary>
@@ -440,53 +421,19 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
         /// <param name="threadParm">送信系スレッド引数 (MethodParamId)</param>
         public static void ThreadCGIListCgiSend(object[] threadParm)
         {
-            TargetDeviceInfo devInfo = (TargetDeviceInfo)threadParm[(int)MethodParamId.DeviceInfo];
-            DevSettingData setData = (DevSettingData)threadParm[(int)MethodParamId.CamData];
-            bool checkPing = (threadParm[(int)MethodParamId.CheckPing] as bool?) ?? false;
-            DelegateCallbackChangedExecuteState callback = threadParm[(int)MethodParamId.Callback] as DelegateCallbackChangedExecuteState;
-            CancellationToken token = GetToken(threadParm[(int)MethodParamId.CancelTokenSrc]);
             string savePath = threadParm[(int)MethodParamId.SavePath] as string;
             bool isPost = ((threadParm[(int)MethodParamId.HttpMethods] as int?) ?? 0) == 1;
             bool isSaveResp = ((threadParm[(int)MethodParamId.IsSaveResp] as int?) ?? 0) == 1;
-
-            try
+            RunSendWork(threadParm, (devInfo, setData, callback, token) =>
             {
-                if (!BeginWork(devInfo, callback, checkPing, token))
-                {
-                    return;
-                }
-
                 StringBuilder responses = new StringBuilder();
-                int failedStatus = (int)HttpStatusCode.OK;
-                foreach (string cgi in ToCgiList(setData.CGIList))
+                int status = SendCgiList(devInfo, setData.CGIList, isPost, token, responses);
+                if (isSaveResp)
                 {
-                    byte[] body;
-                    int status = SendCgi(devInfo, cgi, isPost, token, out body);
-                    responses.Append("> ").Append(cgi).Append("\r\n< ").Append(status).Append("\r\n").Append(ToText(body)).Append("\r\n");
-                    if (status != (int)HttpStatusCode.OK)
-                    {
-                        failedStatus = status;
-                        break;
-                    }
+                    SaveText(savePath, MakeFileName(devInfo, "response.txt"), responses.ToString());
                 }
-
-                if (isSaveResp && !string.IsNullOrEmpty(savePath))
-                {
-                    Directory.CreateDirectory(savePath);
-                    File.WriteAllText(Path.Combine(savePath, MakeFileName(devInfo, "response.txt")), responses.ToString(), Encoding.UTF8);
-                }
-
-                if (failedStatus != (int)HttpStatusCode.OK)
-                {
-                    EndByStatus(devInfo, callback, failedStatus, token);
-                    return;
-                }
-                EndWork(devInfo, callback, ERR_CLASS_OK, ERR_DETAIL_NONE, SystemAdmin.eProgressDeviceStates.DevEnd);
-            }
-            catch (Exception ex)
-            {
-                EndByException(devInfo, callback, ex);
-            }
+                EndCgiList(devInfo, callback, status, token, SystemAdmin.eProgressDeviceStates.DevEnd);
+            });
         }
 
         /// <summary>
@@ -496,35 +443,11 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
         /// <param name="threadParm">送信系スレッド引数 (MethodParamId)</param>
         public static void ThreadIEEE802CgiSend(object[] threadParm)
         {
-            TargetDeviceInfo devInfo = (TargetDeviceInfo)threadParm[(int)MethodParamId.DeviceInfo];
-            DevSettingData devData = (DevSettingData)threadParm[(int)MethodParamId.CamData];
-            bool checkPing = (threadParm[(int)MethodParamId.CheckPing] as bool?) ?? false;
-            DelegateCallbackChangedExecuteState callback = threadParm[(int)MethodParamId.Callback] as DelegateCallbackChangedExecuteState;
-            CancellationToken token = GetToken(threadParm[(int)MethodParamId.CancelTokenSrc]);
-
-            try
+            RunSendWork(threadParm, (devInfo, devData, callback, token) =>
             {
-                if (!BeginWork(devInfo, callback, checkPing, token))
-                {
-                    return;
-                }
-
-                foreach (string cgi in ToCgiList(devData.CgiSendTable))
-                {
-                    byte[] body;
-                    int status = SendCgi(devInfo, cgi, false, token, out body);
-                    if (status != (int)HttpStatusCode.OK)
-                    {
-                        EndByStatus(devInfo, callback, status, token);
-                        return;
-                    }
-                }
-                EndWork(devInfo, callback, ERR_CLASS_OK, ERR_DETAIL_NONE, SystemAdmin.eProgressDeviceStates.Success);
-            }
-            catch (Exception ex)
-            {
-                EndByException(devInfo, callback, ex);
-            }
+                int status = SendCgiList(devInfo, devData.CgiSendTable, false, token, null);
+                EndCgiList(devInfo, callback, status, token, SystemAdmin.eProgressDeviceStates.Success);
+            });
         }
 
         /// <summary>
@@ -542,14 +465,8 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
             bool checkPing = (threadParm[(int)LogDownloadParamId.CheckPing] as bool?) ?? false;
             bool getThumbnail = (threadParm[(int)LogDownloadParamId.GetThumbnail] as bool?) ?? false;
             CancellationToken token = GetToken(threadParm[(int)LogDownloadParamId.CancelTokenSrc]);
-
-            try
+            RunWork(devInfo, callback, checkPing, token, () =>
             {
-                if (!BeginWork(devInfo, callback, checkPing, token))
-                {
-                    return;
-                }
-
                 if (getThumbnail)
                 {
                     bool isMulti = TargetDeviceInfo.IsModelMultiChannel((SystemAdmin.ModelCamera)devInfo.ModelNo)
@@ -577,11 +494,7 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
                     }
                 }
                 EndWork(devInfo, callback, ERR_CLASS_OK, ERR_DETAIL_NONE, SystemAdmin.eProgressDeviceStates.DevEnd);
-            }
-            catch (Exception ex)
-            {
-                EndByException(devInfo, callback, ex);
-            }
+            });
         }
 
         /// <summary>
@@ -619,14 +532,8 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
             DelegateCallbackChangedExecuteState callback = threadParm[(int)UserAuthParamId.Callback] as DelegateCallbackChangedExecuteState;
             CancellationToken token = GetToken(threadParm[(int)UserAuthParamId.CancelTokenSrc]);
             DevSettingData setData = (DevSettingData)threadParm[(int)UserAuthParamId.CamData];
-
-            try
+            RunWork(devInfo, callback, false, token, () =>
             {
-                if (!BeginWork(devInfo, callback, false, token))
-                {
-                    return;
-                }
-
                 byte[] body;
                 int status = HttpRequest(devInfo, METHOD_GET, "/cgi-bin/userauth_configuration", null, DEFAULT_TIMEOUT, token, out body);
                 if (status == (int)HttpStatusCode.Unauthorized)
@@ -659,6 +566,37 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
                         EndWork(devInfo, callback, ERR_CLASS_OK, ERR_DETAIL_NONE, SystemAdmin.eProgressDeviceStates.Success);
                     }
                 }
+            });
+        }
+
+        /// <summary>
+        /// 送信系スレッドの処理 (MethodParamId: device, setting data, ping, callback, cancel): RunWork with these slots.
+        /// </summary>
+        /// <param name="threadParm">送信系スレッド引数 (MethodParamId)</param>
+        /// <param name="work">開始後の処理 (device, setting data, callback, cancel); it ends the device itself</param>
+        private static void RunSendWork(object[] threadParm, Action<TargetDeviceInfo, DevSettingData, DelegateCallbackChangedExecuteState, CancellationToken> work)
+        {
+            TargetDeviceInfo devInfo = (TargetDeviceInfo)threadParm[(int)MethodParamId.DeviceInfo];
+            DevSettingData setData = (DevSettingData)threadParm[(int)MethodParamId.CamData];
+            bool checkPing = (threadParm[(int)MethodParamId.CheckPing] as bool?) ?? false;
+            DelegateCallbackChangedExecuteState callback = threadParm[(int)MethodParamId.Callback] as DelegateCallbackChangedExecuteState;
+            CancellationToken token = GetToken(threadParm[(int)MethodParamId.CancelTokenSrc]);
+            RunWork(devInfo, callback, checkPing, token, () => work(devInfo, setData, callback, token));
+        }
+
+        /// <summary>
+        /// スレッドの処理: BeginWork, then the work; an exception ends the device by EndByException.
+        /// </summary>
+        /// <param name="work">開始後の処理 (it ends the device itself)</param>
+        private static void RunWork(TargetDeviceInfo devInfo, DelegateCallbackChangedExecuteState callback, bool checkPing, CancellationToken token, Action work)
+        {
+            try
+            {
+                if (!BeginWork(devInfo, callback, checkPing, token))
+                {
+                    return;
+                }
+                work();
             }
             catch (Exception ex)
             {
@@ -746,6 +684,51 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
             string path = pos < 0 ? pathAndQuery : pathAndQuery.Substring(0, pos);
             string form = pos < 0 ? string.Empty : pathAndQuery.Substring(pos + 1);
             return HttpRequest(devInfo, METHOD_POST, path, form, GetTimeout(TimeoutGetSetdata), token, out body);
+        }
+
+        /// <summary>
+        /// CGIリスト送信: each CGI of the table in turn (SendCgi); stops at the first failure.
+        /// </summary>
+        /// <param name="responses">応答の記録 ("&gt; cgi", "&lt; status", the body), null: not kept</param>
+        /// <returns>HTTP status: OK when all were sent, else the failed one's</returns>
+        private static int SendCgiList(TargetDeviceInfo devInfo, object table, bool isPost, CancellationToken token, StringBuilder responses)
+        {
+            foreach (string cgi in ToCgiList(table))
+            {
+                byte[] body;
+                int status = SendCgi(devInfo, cgi, isPost, token, out body);
+                responses?.Append("> ").Append(cgi).Append("\r\n< ").Append(status).Append("\r\n").Append(ToText(body)).Append("\r\n");
+                if (status != (int)HttpStatusCode.OK)
+                {
+                    return status;
+                }
+            }
+            return (int)HttpStatusCode.OK;
+        }
+
+        /// <summary>
+        /// CGIリスト送信の終了: EndByStatus on a failed status, else the given state with an OK result.
+        /// </summary>
+        private static void EndCgiList(TargetDeviceInfo devInfo, DelegateCallbackChangedExecuteState callback, int status, CancellationToken token, SystemAdmin.eProgressDeviceStates okState)
+        {
+            if (status != (int)HttpStatusCode.OK)
+            {
+                EndByStatus(devInfo, callback, status, token);
+                return;
+            }
+            EndWork(devInfo, callback, ERR_CLASS_OK, ERR_DETAIL_NONE, okState);
+        }
+
+        /// <summary>
+        /// テキスト保存 (UTF-8) under the save path, made when missing; nothing without a save path.
+        /// </summary>
+        private static void SaveText(string savePath, string fileName, string text)
+        {
+            if (!string.IsNullOrEmpty(savePath))
+            {
+                Directory.CreateDirectory(savePath);
+                File.WriteAllText(Path.Combine(savePath, fileName), text, Encoding.UTF8);
+            }
         }
 
         /// <summary>
