@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using System.ServiceProcess;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
@@ -58,9 +57,6 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
         /// <summary>語句ID: 接続不可の通知ツールID表示 (HomeViewModel.IsToolIdValid rejects it)</summary>
         private const int WORD_TOOL_ID_INVALID = 139000015;
-
-        /// <summary>サービスの開始・停止待ち時間</summary>
-        private static readonly TimeSpan SERVICE_WAIT = TimeSpan.FromSeconds(30);
 
         #endregion
 
@@ -491,24 +487,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// <returns>true：実行中になった</returns>
         public bool ServiceStart(string serviceName)
         {
-            try
-            {
-                using (ServiceController service = new ServiceController(serviceName))
-                {
-                    if (service.Status != ServiceControllerStatus.Running)
-                    {
-                        service.Start();
-                        service.WaitForStatus(ServiceControllerStatus.Running, SERVICE_WAIT);
-                    }
-                    return true;
-                }
-            }
-            catch (Exception ex)
-            {
-                SingletonHelper.Instance.ServiceStartErrorMsg = ex.Message;
-                SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.ERROR, GetType().Name, "", MethodBase.GetCurrentMethod().Name, serviceName, ex.Message);
-                return false;
-            }
+            return Utility.ServiceStart(serviceName);
         }
 
         /// <summary>

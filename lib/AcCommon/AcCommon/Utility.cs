@@ -716,7 +716,8 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         /// errors are logged)
         /// </summary>
         /// <param name="serviceName">サービス名</param>
-        public static void ServiceStart(string serviceName)
+        /// <returns>true：実行中</returns>
+        public static bool ServiceStart(string serviceName)
         {
             try
             {
@@ -731,11 +732,14 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
                         sc.Start();
                         sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(SERVICE_WAIT_SECONDS));
                     }
+                    sc.Refresh();
+                    return sc.Status == ServiceControllerStatus.Running;
                 }
             }
             catch (Exception ex)
             {
                 SharedInstance.AppLog?.Write(AppLogCtrl.LogLevel.Error, nameof(Utility), nameof(ServiceStart), serviceName, ex.Message);
+                return false;
             }
         }
 
