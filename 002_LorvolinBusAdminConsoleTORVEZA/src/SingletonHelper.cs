@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Lorvolin.Bus.AdminConsole.AcCommon;
 using Lorvolin.Bus.AdminConsole.dbAccess;
 using MobileNotification.Model;
 
@@ -12,18 +13,6 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
     /// </summary>
     public class SingletonHelper
     {
-        #region 定数
-
-        /// <summary>
-        /// データベース (MNT.db) のパスワード
-        /// Must stay equal to MobileNotificationRecv.DBPassWord (003 src/MobileNotificationRecv.cs):
-        /// the service opens the MNT.db this console creates. 002 does not reference 003's
-        /// assembly, so the same literal is written here.
-        /// </summary>
-        private const string DB_PASSWORD = "YOUR_DB_PASSWORD";
-
-        #endregion
-
         #region シングルトン
 
         /// <summary>
@@ -39,8 +28,14 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
         #region データベース
 
-        /// <summary>データベースのパスワード</summary>
-        public string SqliteDBPassWord { get; } = DB_PASSWORD;
+        /// <summary>
+        /// データベース (MNT.db) のパスワード: the library's (Utility.DBPassWord), which equals the service's
+        /// MobileNotificationRecv.DBPassWord, so the service opens the MNT.db this console creates.
+        /// </summary>
+        public string SqliteDBPassWord
+        {
+            get { return Utility.DBPassWord; }
+        }
 
         /// <summary>起動時にデータベースを新規作成したか</summary>
         public bool IsDbNotExist { get; set; }

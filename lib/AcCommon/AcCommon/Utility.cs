@@ -55,8 +55,8 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         #region データベース
 
         /// <summary>
-        /// データベースのパスワード: MNT.db and its restore copy share it. It must equal the admin console's
-        /// SingletonHelper.SqliteDBPassWord and the service's MobileNotificationRecv.DBPassWord (same value).
+        /// データベースのパスワード: MNT.db and its restore copy share it (the admin console's
+        /// SingletonHelper.SqliteDBPassWord). It must equal the service's MobileNotificationRecv.DBPassWord.
         /// </summary>
         public static string DBPassWord { get; set; } = "YOUR_DB_PASSWORD";
 
