@@ -22,6 +22,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         public DelegateCommand UpdateManualCommand { get; private set; }       //更新要領
         public DelegateCommand NotificateCommand { get; private set; }        //Notifications
         private const int BUTTON_SIZE = 50;
+        private const int ICON_SIZE = 30;
 
         private bool _isColorChange;
 
@@ -276,6 +277,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             //自動設定
             //surface対応のためにspModeEx用のサイズ変更
             BtnSize = BUTTON_SIZE * CalculationWidthScalingRatio();
+            IconSize = ICON_SIZE * CalculationWidthScalingRatio();//アイコンサイズ (アイコンと通知件数)
 
             //ベースの高さ誓願
             SetViewHeight(VIEWHEIGHTBASE);

@@ -86,6 +86,9 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// <summary>実行中の機器処理のキャンセル</summary>
         private CancellationTokenSource _cancelTokenSrc = new CancellationTokenSource();
 
+        /// <summary>進捗画面 (null：閉じている)</summary>
+        private Window _progressWindow;
+
         #endregion
 
         #region プロパティ
@@ -123,6 +126,9 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
             _mainModel.SetupWordEnvironment(_mainModel.OptionData.Language);
             _mainModel.ChangeTheme(_mainModel.OptionData.ThemeColor ?? 0);
+
+            Utility.ProgressWindowOpenRequested += OpenProgressWindow;
+            Utility.ProgressWindowCloseRequested += CloseProgressWindow;
         }
 
         #endregion
@@ -241,8 +247,9 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             SingletonHelper.Instance.FrisView = true;
             try
             {
+                // false: the card combo and Next are shown (true is the return to the initial state)
                 FirstVM = new FirstViewModel((int)MainWindowViewModel.VIEWWIDTHBASE, (int)MainWindowViewModel.VIEWHEIGHTBASE,
-                                             MainWindowViewModel.VIEWWIDTHBASE, MainWindowViewModel.VIEWHEIGHTBASE, isStart);
+                                             MainWindowViewModel.VIEWWIDTHBASE, MainWindowViewModel.VIEWHEIGHTBASE, false);
                 FirstVM.SetItemData(_mainModel.GetItemData_FirstView(Visibility.Visible));
 
                 if (AcWpfUtility.OpenSimpleWindowView(FirstVM, WORD_TITLE_FIRST_VIEW, null, MainWindow, _mainModel.ThemeLorD, false, true))
@@ -251,6 +258,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     if (_mainModel.OptionChange_SelNic)
                     {
                         _mainModel.OptionChange_SelNic = false;
+                        _mainModel.UpdatePCNicData();
                         MainVM.NicIPAddr = _mainModel.GetNicIPSubString();
                     }
                 }
@@ -421,6 +429,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             }
             if (_mainModel.OptionChange_SelNic)
             {
+                _mainModel.UpdatePCNicData();
                 MainVM.NicIPAddr = _mainModel.GetNicIPSubString();
             }
             _mainModel.OptionChange_Language = false;
@@ -431,11 +440,20 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         }
 
         /// <summary>
-        /// メンテナンス通知: the flyout of the page shows the maintenance stored in t_maintenance.
+        /// メンテナンス通知: the flyout of the page shows the maintenance stored in t_maintenance (none: null,
+        /// and the notice shown before goes).
         /// </summary>
         private async void ShowMaintenanceMessage()
         {
-            _navigationContentVM.FlyoutMessageVM.SetItemData(await _mainModel.GetItemData_FlyoutMessage_Maintenance());
+            List<ViewItemData> items = await _mainModel.GetItemData_FlyoutMessage_Maintenance();
+            if (items == null)
+            {
+                _navigationContentVM.FlyoutMessageVM.RemoveMessage(GeneralDefine.FlyoutMessageName.MaintenanceInfo);
+            }
+            else
+            {
+                _navigationContentVM.FlyoutMessageVM.SetItemData(items);
+            }
             // 通知件数 (the command bar's badge)
             int count = _navigationContentVM.FlyoutMessageVM.MessageList.Count;
             _commandBarVM.NotificateNum = count > 0 ? count.ToString() : string.Empty;
@@ -450,6 +468,39 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             {
                 ShowMessage(WORD_TITLE_CONFIRM, item.Text, MessageBoxButton.OK, MessageBoxImage.Information);
             }
+        }
+
+        #endregion
+
+        #region 進捗画面
+
+        /// <summary>
+        /// 進捗画面を開く (Utility.OpenProgressWindow): a small window with the word and the text after it, until
+        /// Utility.CloseProgressWindow.
+        /// </summary>
+        private void OpenProgressWindow(int wordId, string message)
+        {
+            CloseProgressWindow();
+            _progressWindow = new Window
+            {
+                Content = new TextBlock { Text = SharedInstance.Wording.GetWord(wordId) + message, Margin = new Thickness(30, 20, 30, 20) },
+                SizeToContent = SizeToContent.WidthAndHeight,
+                WindowStyle = WindowStyle.ToolWindow,
+                ResizeMode = ResizeMode.NoResize,
+                ShowInTaskbar = false,
+                Topmost = true,
+                WindowStartupLocation = WindowStartupLocation.CenterScreen,
+            };
+            _progressWindow.Show();
+        }
+
+        /// <summary>
+        /// 進捗画面を閉じる
+        /// </summary>
+        private void CloseProgressWindow()
+        {
+            _progressWindow?.Close();
+            _progressWindow = null;
         }
 
         #endregion

@@ -45,7 +45,7 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
         /// <param name="vm">ビューモデル</param>
         /// <param name="titleWordId">タイトルの語句ID</param>
         /// <param name="icon">画面アイコン</param>
-        /// <param name="owner">親画面 (null：なし)</param>
+        /// <param name="owner">親画面 (null：なし; one that is not shown is not used: the window opens centred on the screen)</param>
         /// <param name="theme">テーマ (null：ライト)</param>
         /// <param name="isResizable">サイズ変更可否</param>
         /// <param name="isShowInTaskbar">タスクバー表示有無</param>
@@ -62,6 +62,10 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
 
             var view = (FrameworkElement)Activator.CreateInstance(viewType);
             view.DataContext = vm;
+            if (owner != null && !(owner.IsLoaded && owner.IsVisible))
+            {
+                owner = null;
+            }
 
             var window = new Window
             {

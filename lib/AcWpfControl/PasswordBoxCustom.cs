@@ -120,7 +120,12 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
             _isSyncing = true;
             try
             {
-                _plainBox.Text = _passwordBox.Password;
+                string text = ApplyInputLimit(_passwordBox.Password);
+                if (text != _passwordBox.Password)
+                {
+                    _passwordBox.Password = text;
+                }
+                _plainBox.Text = text;
                 SetCurrentValue(SecureTextProperty, _passwordBox.SecurePassword);
             }
             finally
@@ -142,7 +147,14 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
             _isSyncing = true;
             try
             {
-                _passwordBox.Password = _plainBox.Text;
+                string text = ApplyInputLimit(_plainBox.Text);
+                if (text != _plainBox.Text)
+                {
+                    int caret = System.Math.Max(0, _plainBox.CaretIndex - (_plainBox.Text.Length - text.Length));
+                    _plainBox.Text = text;
+                    _plainBox.CaretIndex = caret;
+                }
+                _passwordBox.Password = text;
                 SetCurrentValue(SecureTextProperty, _passwordBox.SecurePassword);
             }
             finally
@@ -189,6 +201,15 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
             bool isMasked = (bool)e.NewValue;
             box._passwordBox.Visibility = isMasked ? Visibility.Visible : Visibility.Collapsed;
             box._plainBox.Visibility = isMasked ? Visibility.Collapsed : Visibility.Visible;
+        }
+
+        /// <summary>
+        /// 入力制限 (InputLimitEx): typed or pasted text over the limit is cut to it.
+        /// </summary>
+        private string ApplyInputLimit(string text)
+        {
+            InputLimitSettings limit = InputLimitEx;
+            return limit == null || limit.IsAllowed(text) ? text : limit.Limit(text);
         }
 
         /// <summary>

@@ -94,14 +94,16 @@ namespace MobileNotification.Tests
             using (var camera = new CameraServer(0, "admin", "cam-pass") { Mac = "008045778899", DetectPort = ProtocolBootP.DETECT_PORT })
             {
                 camera.Start();
-                // The loopback card is a virtual card: listed only when SingletonHelper.Virtual is 1.
+                // The loopback card is a virtual card: listed only when SingletonHelper.Virtual is 1. The first view saves
+                // its position in the list as the card's number, which BootpCamera looks up.
                 SingletonHelper.Instance.Virtual = 1;
-                NetworkInterfaceInfo loopback = new NetworkCardDataClass().NicList.Single(n => ConvertIp.ToString(n.IPv4Address) == "127.0.0.1");
+                List<NetworkInterfaceInfo> nics = new NetworkCardDataClass().NicList;
+                int nicId = nics.FindIndex(n => ConvertIp.ToString(n.IPv4Address) == "127.0.0.1");
                 SingletonHelper.Instance.Virtual = 0;
-                Assert.DoesNotContain(new NetworkCardDataClass().NicList, n => n.NicNo == loopback.NicNo);
-                Assert.False(loopback.WiredNicFlg);
+                Assert.DoesNotContain(new NetworkCardDataClass().NicList, n => n.NicNo == nicId);
+                Assert.False(nics[nicId].WiredNicFlg);
 
-                var detect = new DeviceDetectModel(loopback.NicNo) { DetectionTime = 1 };
+                var detect = new DeviceDetectModel(nicId) { DetectionTime = 1 };
                 var done = new ManualResetEventSlim();
                 detect.DeviceDetectionCompleted += (s, e) => done.Set();
                 Assert.Equal(0, detect.ProcessStart());

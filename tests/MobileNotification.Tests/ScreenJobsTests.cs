@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using Lorvolin.Bus.AdminConsole.AcCommon;
+using Lorvolin.Bus.AdminConsole.AcProtocol;
 using Lorvolin.Bus.AdminConsole.AcWpfControl;
 using Lorvolin.Bus.AdminConsole.TORVEZA;
 using MobileNotification.Model;
@@ -207,23 +208,61 @@ namespace MobileNotification.Tests
         }
 
         [Fact]
-        public void FirstViewChoiceIsSavedInTheOptions()
+        public void MaintenanceNoticeShowsWhileAWindowIsStoredAndNoneGivesNull()
         {
             WithToolDb(null, () =>
             {
-                // The items of FirstViewModel.GetItemData: NIC index and MAC, detect-at-start, IP, don't-show-again.
-                new MainModel().SetSaveOptionInfo(new List<ViewItemData>
+                // As MainController.ShowMaintenanceMessage reads it on each polling tick: none stored gives null.
+                var model = new MainModel();
+                Func<List<ViewItemData>> notices = () => model.GetItemData_FlyoutMessage_Maintenance().Result;
+                Assert.Null(notices());
+
+                var window = new MaintenanceModel
                 {
-                    new ViewItemData { ItemID = 10018, Value = 1 },
-                    new ViewItemData { ItemID = 10019, Value = "02-00-5E-10-00-01" },
+                    start = DateTime.Now.AddHours(-1).ToString("yyyy/MM/dd HH:mm:ss"), end = DateTime.Now.AddHours(1).ToString("yyyy/MM/dd HH:mm:ss"),
+                    link_jp = "", link_en = "",
+                };
+                Assert.Equal(2, SystemModel.UpdateSystemInfo(new SystemModel { maintenance = new List<MaintenanceModel> { window } }));
+                Assert.Equal(GeneralDefine.FlyoutMessageName.MaintenanceInfo, Assert.IsType<FlyoutMessageCtrl>(Assert.Single(notices()).Value).Name);
+
+                Assert.Equal(1, SystemModel.UpdateSystemInfo(new SystemModel { maintenance = new List<MaintenanceModel>() }));
+                Assert.Null(notices());
+            });
+        }
+
+        [Fact]
+        public void FirstViewChoiceIsSavedInTheOptionsAndShownInTheTitle()
+        {
+            WithToolDb(null, () =>
+            {
+                // The loopback card (a virtual card, last in the list), chosen as FirstViewModel numbers its combo: by
+                // position in NicList, looked up by NicNo.
+                SingletonHelper.Instance.Virtual = 1;
+                List<NetworkInterfaceInfo> nics = new NetworkCardDataClass().NicList;
+                int nicId = nics.FindIndex(n => ConvertIp.ToString(n.IPv4Address) == "127.0.0.1");
+                Assert.Equal(nics.Count - 1, nicId);
+                NetworkCardDataClass cards = new NetworkCardDataClass();
+                Assert.Equal(nics.Select(n => (int?)n.IPv4Address), Enumerable.Range(0, nics.Count).Select(i => cards.GetNicInfo(i)?.IPv4Address));
+
+                // The items of FirstViewModel.GetItemData: NIC index and MAC, detect-at-start, IP, don't-show-again.
+                var model = new MainModel();
+                model.SetSaveOptionInfo(new List<ViewItemData>
+                {
+                    new ViewItemData { ItemID = 10018, Value = nicId },
+                    new ViewItemData { ItemID = 10019, Value = ConvertMAC.ToString(nics[nicId].MacAddr, "-") },
                     new ViewItemData { ItemID = 10022, Value = false },
                     new ViewItemData { ItemID = 10038, Value = "127.0.0.1" },
                     new ViewItemData { ItemID = 10021, Value = true },
                 });
+                // As MainController.DealFirstView applies a changed card: the title shows its address.
+                Assert.True(model.OptionChange_SelNic);
+                model.UpdatePCNicData();
+                SingletonHelper.Instance.Virtual = 0;
+                Assert.Equal("127.0.0.1/8", model.GetNicIPSubString());
 
                 var saved = new OptionDataClass();
                 Assert.True(saved.Load(SharedInstance.AppDataPath));
-                Assert.Equal(new object[] { 1, "02-00-5E-10-00-01", false, true },
+                Assert.Equal(new object[] { nicId, "00-00-00-00-00-00", false, true },
                              new object[] { saved.NicNumber, saved.NicMacAddr, saved.FirstDetect, saved.NoDispFirstView });
             });
         }

@@ -49,7 +49,6 @@ namespace Lorvolin.Bus.AdminConsole.AcProtocol
                     }
 
                     NetworkInterfaceInfo info = new NetworkInterfaceInfo();
-                    info.NicNo = GetIPv4Index(props, list.Count + loopback.Count + 1);
                     info.NicName = string.IsNullOrEmpty(nic.Description) ? nic.Name : nic.Description;
                     info.MacAddr = nic.GetPhysicalAddress().GetAddressBytes();
                     if (isLoopback && info.MacAddr.Length == 0)
@@ -73,6 +72,11 @@ namespace Lorvolin.Bus.AdminConsole.AcProtocol
                     (isLoopback ? loopback : list).Add(info);
                 }
                 list.AddRange(loopback);
+                // NicNo is the card's position in the list: the first view's combo and BootpCamera read it so.
+                for (int i = 0; i < list.Count; i++)
+                {
+                    list[i].NicNo = i;
+                }
             }
             catch (NetworkInformationException)
             {
@@ -98,22 +102,6 @@ namespace Lorvolin.Bus.AdminConsole.AcProtocol
         internal static IPAddress ToIPAddress(int addr)
         {
             return new IPAddress(BitConverter.GetBytes(addr));
-        }
-
-        /// <summary>
-        /// IPv4インターフェイス番号 (the given fallback where the platform gives none)
-        /// </summary>
-        private static int GetIPv4Index(IPInterfaceProperties props, int fallback)
-        {
-            try
-            {
-                IPv4InterfaceProperties v4Props = props.GetIPv4Properties();
-                return v4Props != null ? v4Props.Index : fallback;
-            }
-            catch (Exception)
-            {
-                return fallback;
-            }
         }
 
         /// <summary>
