@@ -324,6 +324,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                         // throws an out-of-range exception.
                         deviceList[0].Command = DetectCommand;  //自動
                         deviceList[1].Command = IPRangeCommand; //IP指定
+                        deviceList.Add(new MenuItem { Header = WordModel.AddTip, Command = DeviceAddCommand }); //手動登録
                         SelectListItemDetectDevice = deviceList;
                         break;
                     case (int)AdminConsoleItem.Menu_Update_Manifest:

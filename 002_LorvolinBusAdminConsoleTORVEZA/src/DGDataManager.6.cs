@@ -375,8 +375,8 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             else if (colName == Define.DataGridColumnName.Http) { value = GetDevValue(devData, DevProp.PORT_NO); }
             else if (colName == Define.DataGridColumnName.ModelNo) { value = devData.ModelNo; }
             else if (colName == Define.DataGridColumnName.DevType) { value = devData.ModelType; }
-            else if (colName == Define.DataGridColumnName.NotifyAllow) { value = GetDevValue(devData, DevProp.NOTICE_MESSAGE_FLAG); }
-            else if (colName == Define.DataGridColumnName.ThumbnailAllow) { value = GetDevValue(devData, DevProp.TUMBNAIL_DATA_FLAG); }
+            else if (colName == Define.DataGridColumnName.NotifyAllow) { value = GetDevValue(devData, DevProp.NOTICE_MESSAGE_FLAG) ?? false; }
+            else if (colName == Define.DataGridColumnName.ThumbnailAllow) { value = GetDevValue(devData, DevProp.TUMBNAIL_DATA_FLAG) ?? false; }
             else if (colName == COL_USER) { value = GetDevValue(devData, DevProp.UserName); }
             else if (colName == COL_PASSWORD) { value = GetDevValue(devData, DevProp.USER_PASSWORD) is string pw && pw.Length > 0 ? "●●●●●" : string.Empty; }
             else if (colName == COL_SUBNET) { value = GetDevValue(devData, DevProp.SubNet); }

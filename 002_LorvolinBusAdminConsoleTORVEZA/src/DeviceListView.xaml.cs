@@ -263,6 +263,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
             if (model != null)
             {
+                model.DrawDataTable = this.dgDeviceList.Items;
                 // The actual sort is left to the DataGrid. Event 1029 is raised only when
                 // DrawDataTable has rows, so DrawDataTable must be assigned before any sort
                 // happens, or Count throws.

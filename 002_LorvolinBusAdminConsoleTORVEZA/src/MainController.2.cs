@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows;
 using Lorvolin.Bus.AdminConsole.AcCommon;
 using Lorvolin.Bus.AdminConsole.AcRecCamCtrl;
@@ -22,6 +23,9 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
         /// <summary>語句ID: 手動登録画面のタイトル (機器登録, the command bar's tip)</summary>
         private const int WORD_TITLE_MANUAL_ADD = (int)WordNoConst.ID_COMMAND_BAR_DEVICE_ADD;
+
+        /// <summary>語句ID: ユーザー管理画面のタイトル (the command bar's tip)</summary>
+        private const int WORD_TITLE_USER_MNG = (int)WordNoConst.ID_COMMAND_BAR_USER_MANAGEMENT;
 
         /// <summary>
         /// 機器一覧 (サムネイル設定ページとコマンドバー) のイベント
@@ -54,7 +58,12 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     StartProcess(_mainModel.MakeSetDataRequestModel(CheckedDevices(false), _cancelTokenSrc, false), _mainModel.SetDataConvert);
                     break;
                 case (int)AdminConsoleEvent.UserMng:
-                    StartProcess(_mainModel.MakeUserAuthConfigModel(CheckedDevices(false), _cancelTokenSrc), _mainModel.PostProcessUserAuth);
+                    // ユーザー管理: the checked devices, those without credentials too, get the credentials entered
+                    List<TargetDeviceInfo> userDevList = CheckedDevices(false, false);
+                    if (InputAdminUser(userDevList))
+                    {
+                        StartProcess(_mainModel.MakeUserAuthConfigModel(_mainModel.MakeTargetDeviceList(false, false, true), _cancelTokenSrc), _mainModel.PostProcessUserAuth);
+                    }
                     break;
                 case (int)AdminConsoleEvent.DeleteData:
                     DeleteCheckedDevices();
@@ -96,13 +105,14 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         }
 
         /// <summary>
-        /// 機器一覧の更新: t_machines with each device's notify state, into the thumbnail settings grid.
+        /// 機器一覧の読み込み (once, at start): t_machines with each device's notify state, into the thumbnail
+        /// settings grid; the command bar's filter then lists the grid's columns.
         /// </summary>
-        private async void RefreshDeviceList()
+        private async Task LoadDeviceList()
         {
-            _mainModel.DeleteAllDeviceData();
             await _mainModel.GetDeviceListFromDB();
             ShowDeviceGrid();
+            _commandBarVM.FilterColItems = _mainModel.FilterMgr.MakeFilterItemList();
         }
 
         /// <summary>
@@ -114,10 +124,12 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         }
 
         /// <summary>
-        /// 機器検出 (選択中のネットワークカード): the results are merged into the device list and saved.
+        /// 機器検出 (選択中のネットワークカード): the results are merged into the device list (loaded first, so that
+        /// known devices are matched) and saved.
         /// </summary>
-        private void StartDeviceDetection()
+        private async void StartDeviceDetection()
         {
+            await _deviceListLoad;
             DeviceDetectModel detectModel = _mainModel.MakeDeviceDetect();
             detectModel.DeviceDetectionCompleted += async (s, e) =>
             {
@@ -185,6 +197,24 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         }
 
         /// <summary>
+        /// ユーザー管理の入力: the credentials window for the devices; on OK the camera and recorder credentials
+        /// are set and given to them.
+        /// </summary>
+        /// <returns>true：設定する、false：キャンセル</returns>
+        private bool InputAdminUser(List<TargetDeviceInfo> devList)
+        {
+            AdminInitialSetViewModel vm = new AdminInitialSetViewModel();
+            vm.SetItemData(_mainModel.GetItemData_AdminInitialSetView(devList));
+            if (!AcWpfUtility.OpenSimpleWindowView(vm, WORD_TITLE_USER_MNG, null, MainWindow, _mainModel.ThemeLorD, false, false))
+            {
+                return false;
+            }
+            _mainModel.SetItemData_AdminInitialSetView(vm.GetItemData());
+            _mainModel.SetAdminUserToData(devList);
+            return true;
+        }
+
+        /// <summary>
         /// IP範囲検索 (the range that InputIPRange set): the results are merged and saved.
         /// </summary>
         private void StartIPRangeSearch()
@@ -238,12 +268,13 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         }
 
         /// <summary>
-        /// チェックされた機器 (with the grid's notify/thumbnail flags when updateNotice)
+        /// チェックされた機器 (with the grid's notify/thumbnail flags when updateNotice; without the devices that
+        /// have no credentials when isNoUserCheck)
         /// </summary>
-        private List<TargetDeviceInfo> CheckedDevices(bool updateNotice)
+        private List<TargetDeviceInfo> CheckedDevices(bool updateNotice, bool isNoUserCheck = true)
         {
             ReflectChecks(updateNotice);
-            return _mainModel.MakeTargetDeviceList(false, true, true);
+            return _mainModel.MakeTargetDeviceList(false, isNoUserCheck, true);
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using Lorvolin.Bus.AdminConsole.AcCommon;
@@ -86,6 +87,9 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// <summary>実行中の機器処理のキャンセル</summary>
         private CancellationTokenSource _cancelTokenSrc = new CancellationTokenSource();
 
+        /// <summary>t_machines の読み込み (Run; the detection waits for it)</summary>
+        private Task _deviceListLoad = Task.CompletedTask;
+
         /// <summary>進捗画面 (null：閉じている)</summary>
         private Window _progressWindow;
 
@@ -161,6 +165,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             _mainModel.Initialize_NaviMenu();
 
             BuildNavigation();
+            _deviceListLoad = LoadDeviceList();
 
             MainVM.NicIPAddr = _mainModel.GetNicIPSubString();
             MainVM.NavigationVM = _navigationContentVM;
@@ -357,7 +362,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     break;
                 case NAVI_MENU_THUMBNAIL_SETTINGS:
                     _navigationContentVM.IsThumbnailSettingsSelect = true;
-                    RefreshDeviceList();
+                    ShowDeviceGrid();
                     break;
                 case NAVI_MENU_AREA_SETTINGS:
                     _navigationContentVM.IsAreaSettingsSelect = true;

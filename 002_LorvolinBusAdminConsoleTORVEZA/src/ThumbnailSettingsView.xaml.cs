@@ -269,6 +269,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             ThumbnailSettingsViewModel thumbnailSettingsViewModel = (ThumbnailSettingsViewModel)this.DataContext;
             if (thumbnailSettingsViewModel != null)
             {
+                thumbnailSettingsViewModel.DrawDataTable = this.dgDeviceList.Items;
                 // The table is reloaded on every header click, including repeated clicks on the
                 // same column, so that the IP Address column is sorted again each time.
                 thumbnailSettingsViewModel.DataTableUpdateFromView();

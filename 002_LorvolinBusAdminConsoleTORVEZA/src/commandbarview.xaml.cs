@@ -39,7 +39,9 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             // enables the device buttons.
             this.filterCtrl.SetBindControl(IsEnabledProperty, "IsDeviceNotifyPage");
             
-            // The detect button has no command bound here, unlike the other action buttons.
+            // The detect button has no command bound here, unlike the other action buttons: its
+            // drop-down lists detection on the same network, on another network, and manual add.
+            this.btnDetect   .SetBindControl(MahApps.Metro.Controls.DropDownButton.ItemsSourceProperty, "SelectListItemDetectDevice");
             this.btnDetect   .SetBindControl(System.Windows.Controls.TextBlock.ToolTipProperty, "WordModel.DetectTip");
             this.btnDetect   .SetBindControl(System.Windows.Controls.TextBlock.WidthProperty,  "BtnSize");
             this.btnDetect   .SetBindControl(System.Windows.Controls.TextBlock.HeightProperty, "BtnSize");
@@ -52,7 +54,8 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             this.btnUpdate   .SetBindControl(System.Windows.Controls.TextBlock.ToolTipProperty, "WordModel.UpdateTip");
             this.btnUpdate   .SetBindControl(System.Windows.Controls.TextBlock.WidthProperty,  "BtnSize");
             this.btnUpdate   .SetBindControl(System.Windows.Controls.TextBlock.HeightProperty, "BtnSize");
-            this.btnUpdate   .SetBindControl(System.Windows.Controls.Primitives.ButtonBase.CommandProperty, "UpdateDevDataCommand");
+            // Its drop-down lists the device data and snapshot updates.
+            this.btnUpdate   .SetBindControl(MahApps.Metro.Controls.DropDownButton.ItemsSourceProperty, "SelectListItemUpdate");
             this.btnUpdate   .SetBindControl(System.Windows.Controls.TextBlock.IsEnabledProperty, "IsDeviceNotifyPage");
             this.contentUpdate.SetBindControl(System.Windows.Controls.TextBlock.HeightProperty, "IconSize");
             this.contentUpdate.SetBindControl(System.Windows.Controls.TextBlock.WidthProperty,  "IconSize");

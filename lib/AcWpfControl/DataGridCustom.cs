@@ -45,6 +45,30 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
             set { SetValue(CheckCountProperty, value); }
         }
 
+        /// <summary>フィルター設定 (null：なし): the rows shown are those it lets through</summary>
+        public static readonly DependencyProperty FilterSetProperty
+            = DependencyProperty.Register("FilterSet", typeof(DataGridCustomFilterSetting), typeof(DataGridCustom),
+                new PropertyMetadata(null, (d, e) => ((DataGridCustom)d).ApplyFilter()));
+
+        /// <summary>フィルター設定 (null：なし): the rows shown are those it lets through</summary>
+        public DataGridCustomFilterSetting FilterSet
+        {
+            get { return (DataGridCustomFilterSetting)GetValue(FilterSetProperty); }
+            set { SetValue(FilterSetProperty, value); }
+        }
+
+        /// <summary>フィルター後の表示行の一意ID (UNIQUE_ID_COLUMN_NAME 列)</summary>
+        public static readonly DependencyProperty FilteringUniqueIdListProperty
+            = DependencyProperty.Register("FilteringUniqueIdList", typeof(List<int>), typeof(DataGridCustom),
+                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        /// <summary>フィルター後の表示行の一意ID (UNIQUE_ID_COLUMN_NAME 列)</summary>
+        public List<int> FilteringUniqueIdList
+        {
+            get { return (List<int>)GetValue(FilteringUniqueIdListProperty); }
+            set { SetValue(FilteringUniqueIdListProperty, value); }
+        }
+
         #endregion
 
         #region イベント
@@ -190,7 +214,19 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
             {
                 _sourceView = null;
             }
+            ApplyFilter();
             UpdateCheckCount();
+        }
+
+        /// <summary>
+        /// フィルター適用 (a FilterSet on a DataView source): the shown rows' ids go to FilteringUniqueIdList.
+        /// </summary>
+        private void ApplyFilter()
+        {
+            if (FilterSet != null && _sourceView != null)
+            {
+                SetCurrentValue(FilteringUniqueIdListProperty, FilterSet.Apply(_sourceView, UNIQUE_ID_COLUMN_NAME));
+            }
         }
 
         /// <summary>
@@ -334,6 +370,9 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
         }
 
         #endregion
+
+        /// <summary>行の一意ID の列 (the device tables' Index column)</summary>
+        public const string UNIQUE_ID_COLUMN_NAME = "Index";
 
         #region セルスタイル (ビットフラグ：列名 + "_CellStyleInfo" の列に格納)
 

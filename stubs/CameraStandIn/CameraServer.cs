@@ -9,6 +9,7 @@
 //   reg_addr           notice<n>_addr / notice<n>_onoff -> ORGADD<n> / ORGALM<n>
 //   start.cgi, ulogin.cgi   UID=<session>                           (recorder)
 //   hdrinfo.cgi        CAM_MODEL/ADD/HPORT/USER/PWD_<nn>CH of RecorderCameras (recorder)
+//   userauth_configuration   USERAUTH=1                            (user authentication is on)
 //   req_secactivate.cgi, logout.cgi   empty answers
 // and the device detection request of AcProtocol.BootpCamera (UDP, wire format at the top of BootpCamera.cs):
 // a responder on 127.0.0.1:<DetectPort> (10670, ProtocolBootP.DETECT_PORT, from the command line) answers
@@ -352,6 +353,9 @@ namespace CameraStandIn
                             text.Append("CAM_USER_").Append(nn).Append('=').Append(cam[2]).Append('\n');
                             text.Append("CAM_PWD_").Append(nn).Append('=').Append(cam[3]).Append('\n');
                         }
+                        break;
+                    case "/cgi-bin/userauth_configuration":
+                        text.Append("USERAUTH=1\n");
                         break;
                     case "/cgi-bin/req_secactivate.cgi":
                     case "/cgi-bin/logout.cgi":

@@ -312,10 +312,23 @@ namespace MahApps.Metro.Controls
     }
 
     /// <summary>
-    /// ドロップダウンボタン: a button (one content child) that opens its ContextMenu below itself when clicked.
+    /// ドロップダウンボタン: a button (one content child) that opens its ContextMenu below itself when clicked; its
+    /// ItemsSource (menu items) fills that menu.
     /// </summary>
     public class DropDownButton : Button
     {
+        /// <summary>メニューの項目</summary>
+        public static readonly DependencyProperty ItemsSourceProperty
+            = DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(DropDownButton),
+                new PropertyMetadata(null, (d, e) => ((DropDownButton)d).ContextMenu = new ContextMenu { ItemsSource = (IEnumerable)e.NewValue }));
+
+        /// <summary>メニューの項目</summary>
+        public IEnumerable ItemsSource
+        {
+            get { return (IEnumerable)GetValue(ItemsSourceProperty); }
+            set { SetValue(ItemsSourceProperty, value); }
+        }
+
         /// <summary>
         /// クリック: opens the drop-down menu, if one is set, then runs the click as a button does.
         /// </summary>

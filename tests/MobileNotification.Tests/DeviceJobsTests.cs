@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -38,10 +39,29 @@ namespace MobileNotification.Tests
             });
         }
 
-        [Fact]
-        public void WriteJobRegistersARecorderThatTheServiceFindsByTheAlarmsMac()
+        /// <summary>Runs a device job as MainController.StartProcess does; gives each device's states.</summary>
+        private static List<SystemAdmin.eProgressDeviceStates> RunJob(ProcessBaseModel job, Action<TargetDeviceInfo> eachDone)
         {
-            using (var recorder = new CameraServer(0, "admin", "rec-pass") { Mac = "008045445566", ProductName = "REC-STANDIN" })
+            var states = new List<SystemAdmin.eProgressDeviceStates>();
+            var done = new ManualResetEventSlim();
+            job.CallbackChangedExecuteState = devInfo =>
+            {
+                states.Add(devInfo.DeviceState);
+                if (eachDone != null && devInfo.DeviceState == SystemAdmin.eProgressDeviceStates.Success)
+                {
+                    eachDone(devInfo);
+                }
+            };
+            job.ProcessCompleted += (s, e) => done.Set();
+            job.ProcessStart();
+            Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+            return states;
+        }
+
+        [Fact]
+        public void DetectedRecorderGetsCredentialsThroughUserManagementAndIsWrittenWhereTheServiceFindsIt()
+        {
+            using (var recorder = new CameraServer(0, "admin", "rec-pass") { Mac = "008045445566", ProductName = "REC-1", DetectPort = ProtocolBootP.DETECT_PORT })
             {
                 recorder.RecorderCameras.Add("127.0.0.1:18081:cam1:pw1");
                 recorder.RecorderCameras.Add("127.0.0.1:18082:cam2:pw2");
@@ -50,40 +70,71 @@ namespace MobileNotification.Tests
                 {
                     var model = new MainModel();
                     model.SetupWordEnvironment(0);
-                    var target = new TargetDeviceInfo
+                    model.InitializeModelDB();
+                    SingletonHelper.Instance.Virtual = 1;
+                    model.OptionData.NicNumber = new NetworkCardDataClass().NicList.FindIndex(n => ConvertIp.ToString(n.IPv4Address) == "127.0.0.1");
+                    SingletonHelper.Instance.Virtual = 0;
+                    var cancel = new CancellationTokenSource();
+
+                    // Detection as MainController.StartDeviceDetection merges it.
+                    DeviceDetectModel detect = model.MakeDeviceDetect();
+                    detect.DetectionTime = 1;
+                    var detected = new ManualResetEventSlim();
+                    detect.DeviceDetectionCompleted += (s, e) => detected.Set();
+                    detect.ProcessStart();
+                    Assert.True(detected.Wait(TimeSpan.FromSeconds(10)));
+                    model.SetDetectData(detect.DetectDeviceList, false);
+                    Assert.True(model.SetTmpToOfficialDetect(devInfo => { }).Result);
+
+                    // The recorder is checked in the thumbnail page's grid table.
+                    var table = (DataTable)model.GetDeviceListData().Single(i => i.ItemID == (int)Define.ViewItemID.DeviceList).Value;
+                    DataRow row = table.Rows.Cast<DataRow>().Single();
+                    Assert.Equal("127.0.0.1", row[Define.DataGridColumnName.IPAddr]);
+                    row[Define.DataGridColumnName.Check] = true;
+                    row[Define.DataGridColumnName.NotifyAllow] = true;
+                    row[Define.DataGridColumnName.ThumbnailAllow] = true;
+
+                    // User management (MainController's UserMng): the device without credentials is a target; the
+                    // credentials window's items go to the devices (GetItemData_AdminInitialSetView, which fills the
+                    // window, gives a WPF Visibility: Mono cannot load it).
+                    model.ReflectDevListStatus(table, string.Empty, new List<int>(), false);
+                    List<TargetDeviceInfo> devList = model.MakeTargetDeviceList(false, false, true);
+                    Assert.Equal(string.Empty, devList.Single().UserName ?? string.Empty);
+                    var password = new System.Security.SecureString();
+                    foreach (char c in "rec-pass")
                     {
-                        Id = 1, DevType = (int)DevType.Recorder, ModelName = recorder.ProductName, IpAddress = IPAddress.Loopback,
-                        HttpPort = recorder.HttpPort, UserName = "admin", Password = "rec-pass", CheckBox = true, CheckBoxNotify = true,
-                        CheckBoxThumbnail = true, MacAddr = new byte[] { 0x00, 0x80, 0x45, 0x44, 0x55, 0x66 },
-                    };
-                    var states = new List<SystemAdmin.eProgressDeviceStates>();
-                    var done = new ManualResetEventSlim();
+                        password.AppendChar(c);
+                    }
+                    model.SetItemData_AdminInitialSetView(new List<ViewItemData>
+                    {
+                        new ViewItemData { ItemID = Define.ItemKey.ADMIN_INIT_REC_ADMIN_USER, Value = "admin" },
+                        new ViewItemData { ItemID = Define.ItemKey.ADMIN_INIT_REC_ADMIN_PASS, Value = password },
+                    });
+                    model.SetAdminUserToData(devList);
+                    Assert.Equal(SystemAdmin.eProgressDeviceStates.Success,
+                                 RunJob(model.MakeUserAuthConfigModel(model.MakeTargetDeviceList(false, false, true), cancel), model.PostProcessUserAuth).Last());
+                    Assert.Contains(recorder.Requests, r => r.StartsWith("GET /cgi-bin/userauth_configuration"));
 
-                    // As MainController.StartProcess starts the write command.
-                    ProcessBaseModel job = model.MakeSendCameraCGIModel(new List<TargetDeviceInfo> { target }, new CancellationTokenSource());
-                    job.CallbackChangedExecuteState = devInfo => states.Add(devInfo.DeviceState);
-                    job.ProcessCompleted += (s, e) => done.Set();
-                    job.ProcessStart();
-                    Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
-
-                    Assert.Equal(SystemAdmin.eProgressDeviceStates.PHASE_UPDATED, states.Last());
+                    // Write (MainController's WriteCommand: the checked devices with their notify flags).
+                    model.ReflectDevListStatus(table, string.Empty, new List<int>(), true);
+                    TargetDeviceInfo target = model.MakeTargetDeviceList(false, true, true).Single();
+                    Assert.Equal(SystemAdmin.eProgressDeviceStates.PHASE_UPDATED, RunJob(model.MakeSendCameraCGIModel(new List<TargetDeviceInfo> { target }, cancel), null).Last());
                     Assert.Equal(DeviceCtrl.MakeDllRetCode((int)Status.NORMALLY, (int)ErrorCodeUpdate.COMPLETE), target.Result);
-                    Assert.Contains(recorder.Requests, r => r.StartsWith("GET /cgi-bin/hdrinfo.cgi?UID="));
 
                     // The receiving service (003) looks the sender up by the MAC text of its alarm, then the channel's camera.
                     var db = new DBAccess(Path.Combine(SharedInstance.AppDataPath, "MNT.db"), MobileNotificationRecv.DBPassWord);
                     db.innerDBOpenReadOnly();
                     var sql = new SqlHelp(db, new WriteLog(Path.GetTempPath()));
                     MachinesModel machine = sql.GeviceTypeInfo("008045445566");
-                    string host = null, port = null, user = null, password = null, ssl = null;
+                    string host = null, port = null, user = null, pass = null, ssl = null;
                     // GetCameraByCh reports a hit only through the ref values.
-                    sql.GetCameraByCh("008045445566", 2, ref host, ref port, ref user, ref password, ref ssl);
+                    sql.GetCameraByCh("008045445566", 2, ref host, ref port, ref user, ref pass, ref ssl);
                     db.innerDBClose();
 
                     Assert.NotNull(machine);
-                    Assert.Equal(new[] { "1", "127.0.0.1", recorder.HttpPort.ToString(), "admin", "REC-STANDIN" },
+                    Assert.Equal(new[] { "1", "127.0.0.1", recorder.HttpPort.ToString(), "admin", "REC-1" },
                                  new[] { machine.deviceType, machine.host, machine.port, machine.user, machine.deviceName });
-                    Assert.Equal(new[] { "127.0.0.1", "18082", "cam2", "pw2" }, new[] { host, port, user, password });
+                    Assert.Equal(new[] { "127.0.0.1", "18082", "cam2", "pw2" }, new[] { host, port, user, pass });
                 });
             }
         }
@@ -188,35 +239,53 @@ namespace MobileNotification.Tests
         }
 
         [Fact]
-        public void DeviceGridRowShowsTheDeviceUnderTheNamedColumns()
+        public void DeviceGridShowsTheDevicesUnderTheNamedColumnsAndTheFilterNarrowsTheTargets()
         {
             SharedInstance.AppLog = new AppLogCtrl(Path.GetTempPath(), false);
             var model = new MainModel();
             model.SetupWordEnvironment(0);
             model.InitializeModelDB();
-            int devType = -1, modelNo = -1;
-            DeviceInfoBasic.ChangeModelNo("CAM-1", ref devType, ref modelNo);
-            Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData device = model.DevSettingDataInstanceCreate(devType, modelNo, "");
-            device.SetItemValue(Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData.DeviceProperty.IP_ADDRESS, "127.0.0.1");
-            device.SetItemValue(Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData.DeviceProperty.MODEL_NAME, "CAM-1");
-            device.SetItemValue(Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData.DeviceProperty.MAC_ADDAR, "008045112233");
-            device.SetItemValue(Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData.DeviceProperty.PORT_NO, "8080");
-            model.DevDataDic.Add(1, device);
+            foreach (string name in new[] { "CAM-1", "REC-1" })
+            {
+                int devType = -1, modelNo = -1;
+                DeviceInfoBasic.ChangeModelNo(name, ref devType, ref modelNo);
+                Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData device = model.DevSettingDataInstanceCreate(devType, modelNo, "");
+                device.SetItemValue(Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData.DeviceProperty.IP_ADDRESS, "127.0.0." + (model.DevDataDic.Count + 1));
+                device.SetItemValue(Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData.DeviceProperty.MODEL_NAME, name);
+                device.SetItemValue(Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData.DeviceProperty.MAC_ADDAR, "00804511223" + model.DevDataDic.Count);
+                device.SetItemValue(Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData.DeviceProperty.PORT_NO, "8080");
+                device.SetItemValue(Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData.DeviceProperty.INNER_INDEX, model.DevDataDic.Count + 1);
+                model.DevDataDic.Add(model.DevDataDic.Count + 1, device);
+            }
             // The state as the device list from t_machines gets it (IS_VALID from the model DB's defaults).
             model.SetDevDataState();
 
             List<ViewItemData> items = model.GetDeviceListData();
             var columns = (List<DataGridCustomColumnData>)items.Single(i => i.ItemID == 10114).Value;
-            var table = (System.Data.DataTable)items.Single(i => i.ItemID == 10115).Value;
+            var table = (DataTable)items.Single(i => i.ItemID == 10115).Value;
 
             // The thumbnail page reads the notify and thumbnail checks at display positions 2 and 3.
             List<string> shown = columns.Where(c => c.Type != DataGridCustomColumnData.ColumnType.Hide).Select(c => c.ColumnName).ToList();
             Assert.Equal(new[] { Define.DataGridColumnName.NotifyAllow, Define.DataGridColumnName.ThumbnailAllow }, shown.Skip(2).Take(2));
-            System.Data.DataRow row = table.Rows.Cast<System.Data.DataRow>().Single();
+            DataRow row = table.Rows[0];
             Assert.Equal(1, row[Define.DataGridColumnName.Index]);
             Assert.Equal("127.0.0.1", row[Define.DataGridColumnName.IPAddr]);
             Assert.Equal("CAM-1", row[Define.DataGridColumnName.ModelName]);
             Assert.Equal("8080", row[Define.DataGridColumnName.Http].ToString());
+
+            // Both checked; the command bar's filter "REC" over all columns (MainController, as DataGridCustom applies
+            // it) leaves the recorder's row, so only it is a target of the jobs.
+            foreach (DataRow checkedRow in table.Rows)
+            {
+                checkedRow[Define.DataGridColumnName.Check] = true;
+            }
+            DataGridCustomFilterSetting filter = model.FilterMgr.MakeFilterSetting(FilterManager.WILDCARD_ID, "REC");
+            List<int> shownIds = filter.Apply(table.DefaultView, DataGridCustom.UNIQUE_ID_COLUMN_NAME);
+            Assert.Equal(new[] { 2 }, shownIds);
+            model.ReflectDevListStatus(table, "REC", shownIds);
+            Assert.Equal(new[] { 2 }, model.MakeTargetDeviceList(false, false, false).Select(d => d.Id));
+            model.ReflectDevListStatus(table, string.Empty, new List<int>());
+            Assert.Equal(new[] { 1, 2 }, model.MakeTargetDeviceList(false, false, false).Select(d => d.Id));
         }
 
         [Fact]

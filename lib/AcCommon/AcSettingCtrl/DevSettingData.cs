@@ -1203,11 +1203,19 @@ namespace Lorvolin.Bus.AdminConsole.AcSettingCtrl
         /// <summary>管理者登録を行う</summary>
         public bool AdminRegistFlag { get; set; }
 
-        /// <summary>初期アカウント設定のユーザー名</summary>
-        public string UserAuth_User { get; set; }
+        /// <summary>初期アカウント設定のユーザー名 (the device's user, DeviceProperty.UserName, which the device jobs read)</summary>
+        public string UserAuth_User
+        {
+            get { object value = null; GetItemValue(DeviceProperty.UserName, ref value); return value as string; }
+            set { SetItemValue(DeviceProperty.UserName, value); }
+        }
 
-        /// <summary>初期アカウント設定のパスワード</summary>
-        public string UserAuth_Password { get; set; }
+        /// <summary>初期アカウント設定のパスワード (the device's password, DeviceProperty.PASSWORD)</summary>
+        public string UserAuth_Password
+        {
+            get { object value = null; GetItemValue(DeviceProperty.PASSWORD, ref value); return value as string; }
+            set { SetItemValue(DeviceProperty.PASSWORD, value); }
+        }
 
         /// <summary>
         /// ナンバー認識結果 (LprResultInfo items; the class is declared in the console, so the
