@@ -69,16 +69,6 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
 
         #endregion
 
-        #region プロパティ
-
-        /// <summary>パスワード (平文)</summary>
-        public string Password
-        {
-            get { return _passwordBox.Password; }
-        }
-
-        #endregion
-
         #region コンストラクタ
 
         /// <summary>

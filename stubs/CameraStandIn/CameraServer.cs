@@ -64,12 +64,6 @@ namespace CameraStandIn
         /// <summary>hdrinfo.cgi channels (recorder): "address:port:user:password" per channel, from 01CH.</summary>
         public List<string> RecorderCameras { get; } = new List<string>();
 
-        /// <summary>The alarm target settings (setdata keys) as last written.</summary>
-        public Dictionary<string, string> Settings
-        {
-            get { lock (_settings) { return new Dictionary<string, string>(_settings); } }
-        }
-
         /// <summary>Port 0 picks a free port; httpsPort and pfxFile are used only when pfxFile is given.</summary>
         public CameraServer(int httpPort, string user, string password, int httpsPort = 0, string pfxFile = null, string pfxPassword = null)
         {
