@@ -22,21 +22,5 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
 
         /// <summary>サブ画面を閉じるイベント</summary>
         public event CloseSubWindowEventHandler CloseSubWindowEvent;
-
-        /// <summary>
-        /// 画面を開く (表示する): the window centres itself by ViewWidth/ViewHeight and shows.
-        /// </summary>
-        public void OpenSubWindow()
-        {
-            OpenSubWindowEvent?.Invoke(this, EventArgs.Empty);
-        }
-
-        /// <summary>
-        /// 画面を閉じる
-        /// </summary>
-        public void CloseSubWindow()
-        {
-            CloseSubWindowEvent?.Invoke(this, EventArgs.Empty);
-        }
     }
 }
