@@ -10,10 +10,5 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         public AdminConsoleException()
         {
         }
-
-        public AdminConsoleException(string message)
-            : base(message)
-        {
-        }
     }
 }

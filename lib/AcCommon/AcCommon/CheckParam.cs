@@ -22,24 +22,6 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
 
         /// <summary>IPアドレス: クラスのネットワークアドレス (host part all zero under the class mask)</summary>
         public const int DEF_RET_CODE_1000001 = 0x1000001;
-        /// <summary>IPアドレス: 0.0.0.0</summary>
-        public const int DEF_RET_CODE_1000002 = 0x1000002;
-        /// <summary>IPアドレス: 255.255.255.255</summary>
-        public const int DEF_RET_CODE_1000004 = 0x1000004;
-        /// <summary>IPアドレス: 先頭オクテット 0</summary>
-        public const int DEF_RET_CODE_1000008 = 0x1000008;
-        /// <summary>IPアドレス: ループバック (127.x.x.x)</summary>
-        public const int DEF_RET_CODE_1000010 = 0x1000010;
-        /// <summary>IPアドレス: クラスD (マルチキャスト)</summary>
-        public const int DEF_RET_CODE_1000020 = 0x1000020;
-        /// <summary>IPアドレス: クラスE</summary>
-        public const int DEF_RET_CODE_1000040 = 0x1000040;
-        /// <summary>IPアドレス: ネットワークアドレス (host part all zero under the given mask)</summary>
-        public const int DEF_RET_CODE_1000100 = 0x1000100;
-        /// <summary>IPアドレス: ブロードキャストアドレス (host part all one under the given mask)</summary>
-        public const int DEF_RET_CODE_1000200 = 0x1000200;
-        /// <summary>IPアドレス: クラスのブロードキャストアドレス (host part all one under the class mask)</summary>
-        public const int DEF_RET_CODE_1000800 = 0x1000800;
 
         /// <summary>サブネットマスク: 1 のビットが連続していない</summary>
         public const int DEF_RET_CODE_2000001 = 0x2000001;

@@ -242,27 +242,6 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         }
 
         /// <summary>
-        /// 検出したバージョン (バイト列: 先頭が主番号、以降が 2 桁の副番号) を "1.23.04" の形式に変換
-        /// </summary>
-        public static string ConvertIPProtocolVer(byte[] version)
-        {
-            if (version == null || version.Length == 0)
-            {
-                return string.Empty;
-            }
-            return version[0].ToString(CultureInfo.InvariantCulture) +
-                string.Concat(version.Skip(1).Select(b => "." + b.ToString("D2", CultureInfo.InvariantCulture)));
-        }
-
-        /// <summary>
-        /// 検出したバージョン (上位バイトが主番号、下位バイトが副番号) を "1.23" の形式に変換
-        /// </summary>
-        public static string ConvertIPProtocolVer(int version)
-        {
-            return string.Format(CultureInfo.InvariantCulture, "{0}.{1:D2}", (version >> 8) & 0xFF, version & 0xFF);
-        }
-
-        /// <summary>
         /// 対象機種か (a camera or recorder model that the tool knows; anything else is not a target)
         /// </summary>
         public static bool IsTargetModel(DevSettingData data)
