@@ -6,12 +6,11 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
     public static class GeneralDefine
     {
         /// <summary>
-        /// 機種区分 (DevSettingData.ModelType と同じ値: レコーダー 0、カメラ 1)
+        /// 機種区分 (DevSettingData.ModelType と同じ値: eDeviceType の値)
         /// </summary>
         public static class ModelType
         {
-            public const int Recorder = 0;
-            public const int Camera = 1;
+            public const int Camera = eDeviceType.Camera;
         }
 
         /// <summary>

@@ -63,8 +63,8 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         /// </summary>
         public enum eSaDeviceKinds
         {
-            Recorder = 0,
-            Camera = 1,
+            Recorder = eDeviceType.Recorder,
+            Camera = eDeviceType.Camera,
             Decoder = 3,
             MNO = 4,
         }
@@ -74,8 +74,8 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         /// </summary>
         public enum DeviceType
         {
-            REC = 0,
-            CAM = 1,
+            REC = eDeviceType.Recorder,
+            CAM = eDeviceType.Camera,
         }
 
         #endregion

@@ -940,14 +940,14 @@ namespace Lorvolin.Bus.AdminConsole.AcSettingCtrl
 
         /// <summary>
         /// 機種種別 (the values of ModelType)
-        /// Recorder = 0 and Camera = 1 as DevSettingDataInstanceCreate reads modelType (3 is a
+        /// Recorder = 0 and Camera = 1 (eDeviceType's) as DevSettingDataInstanceCreate reads modelType (3 is a
         /// decoder, 4 another kind there). Recoder is the other spelling of Recorder;
         /// CameraParametric = 2 is chosen here.
         /// </summary>
         public enum ModelTypeIndex
         {
-            Recorder = 0,
-            Camera = 1,
+            Recorder = AcCommon.eDeviceType.Recorder,
+            Camera = AcCommon.eDeviceType.Camera,
             CameraParametric = 2,
 
             Recoder = Recorder
