@@ -120,17 +120,25 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         }
 
         /// <summary>
+        /// ParseToDictionary の結果の値 (empty when the dictionary is null or lacks the key)
+        /// </summary>
+        public static string GetItem(Dictionary<string, string> items, string key)
+        {
+            string value;
+            return items != null && items.TryGetValue(key, out value) ? value : string.Empty;
+        }
+
+        /// <summary>
         /// 機器情報 (getinfo の "KEY=VALUE" 行) から 2 つの値を取得。Both keys are always present in the result
         /// (empty when the text lacks them).
         /// </summary>
         public static IDictionary<string, string> GetMachineName(string text, string key1, string key2)
         {
-            Dictionary<string, string> parsed = ParseToDictionary(text, "=") ?? new Dictionary<string, string>();
+            Dictionary<string, string> parsed = ParseToDictionary(text, "=");
             var result = new Dictionary<string, string>();
             foreach (string key in new[] { key1, key2 })
             {
-                string value;
-                result[key] = parsed.TryGetValue(key, out value) ? value : string.Empty;
+                result[key] = GetItem(parsed, key);
             }
             return result;
         }
@@ -140,9 +148,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         /// </summary>
         public static string GetErrorNo(string text, string key)
         {
-            Dictionary<string, string> parsed = ParseToDictionary(text, "=");
-            string value;
-            return parsed != null && parsed.TryGetValue(key, out value) ? value : string.Empty;
+            return GetItem(ParseToDictionary(text, "="), key);
         }
 
         /// <summary>

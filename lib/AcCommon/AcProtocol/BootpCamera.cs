@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using Lorvolin.Bus.AdminConsole.AcCommon;
 
 namespace Lorvolin.Bus.AdminConsole.AcProtocol
 {
@@ -156,25 +157,19 @@ namespace Lorvolin.Bus.AdminConsole.AcProtocol
         /// <returns>機器情報 (null：この検出への応答でない、または必須項目なし)</returns>
         private static DetectedDeviceInfoCamera ParseReply(byte[] reply, string xid)
         {
-            string[] lines = Encoding.UTF8.GetString(reply).Replace("\r", "").Split('\n');
+            string text = Encoding.UTF8.GetString(reply);
+            string[] lines = text.Replace("\r", "").Split('\n');
             if (lines.Length == 0 || lines[0].Trim() != REPLY_HEADER)
             {
                 return null;
             }
-            Dictionary<string, string> items = new Dictionary<string, string>();
-            for (int i = 1; i < lines.Length; i++)
-            {
-                int pos = lines[i].IndexOf('=');
-                if (pos > 0)
-                {
-                    items[lines[i].Substring(0, pos).Trim()] = lines[i].Substring(pos + 1).Trim();
-                }
-            }
+            // The header line holds no '=' and is skipped.
+            Dictionary<string, string> items = Utility.ParseToDictionary(text, "=");
 
             IPAddress ip;
-            byte[] mac = ParseMac(GetItem(items, "MAC"));
-            if (GetItem(items, "XID") != xid || mac == null
-                || !IPAddress.TryParse(GetItem(items, "IP"), out ip) || ip.AddressFamily != AddressFamily.InterNetwork)
+            byte[] mac = ParseMac(Utility.GetItem(items, "MAC"));
+            if (Utility.GetItem(items, "XID") != xid || mac == null
+                || !IPAddress.TryParse(Utility.GetItem(items, "IP"), out ip) || ip.AddressFamily != AddressFamily.InterNetwork)
             {
                 return null;
             }
@@ -182,25 +177,19 @@ namespace Lorvolin.Bus.AdminConsole.AcProtocol
             DetectedDeviceInfoCamera device = new DetectedDeviceInfoCamera();
             device.MacAddr = mac;
             device.IpAddr = Network.ToInt(ip);
-            device.SubnetIpAddr = ParseIp(GetItem(items, "SUBNET"));
-            device.GatewayIpAddr = ParseIp(GetItem(items, "GATEWAY"));
-            device.EnableDhcp = GetItem(items, "DHCP") == "1";
-            device.HttpPortNo = ParseInt(GetItem(items, "HTTP_PORT"), 80);
-            device.HttpsState = GetItem(items, "HTTPS") == "1";
-            device.ModelName = GetItem(items, "MODEL");
-            device.AltModelName = GetItem(items, "ALT_MODEL");
-            device.CamTitle = GetItem(items, "TITLE");
-            device.SerialNumber = GetItem(items, "SERIAL");
-            device.CamVersion = GetItem(items, "VERSION");
-            device.UserAuthState = ParseInt(GetItem(items, "USERAUTH"), 3);
+            device.SubnetIpAddr = ParseIp(Utility.GetItem(items, "SUBNET"));
+            device.GatewayIpAddr = ParseIp(Utility.GetItem(items, "GATEWAY"));
+            device.EnableDhcp = Utility.GetItem(items, "DHCP") == "1";
+            device.HttpPortNo = ParseInt(Utility.GetItem(items, "HTTP_PORT"), 80);
+            device.HttpsState = Utility.GetItem(items, "HTTPS") == "1";
+            device.ModelName = Utility.GetItem(items, "MODEL");
+            device.AltModelName = Utility.GetItem(items, "ALT_MODEL");
+            device.CamTitle = Utility.GetItem(items, "TITLE");
+            device.SerialNumber = Utility.GetItem(items, "SERIAL");
+            device.CamVersion = Utility.GetItem(items, "VERSION");
+            device.UserAuthState = ParseInt(Utility.GetItem(items, "USERAUTH"), 3);
             device.ErrorInformation = DetectedDeviceInfoCamera.eErrorInformation.Normality;
             return device;
-        }
-
-        private static string GetItem(Dictionary<string, string> items, string key)
-        {
-            string value;
-            return items.TryGetValue(key, out value) ? value : string.Empty;
         }
 
         private static int ParseInt(string text, int defaultValue)

@@ -286,16 +286,16 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
                 switch (status)
                 {
                     case (int)HttpStatusCode.OK:
-                        Dictionary<string, string> items = ParseKeyValue(ToText(body));
+                        Dictionary<string, string> items = Utility.ParseToDictionary(ToText(body), "=");
                         StGetInfoOutSeg info = new StGetInfoOutSeg();
-                        info.name = GetItem(items, "PRODUCT_NAME");
+                        info.name = Utility.GetItem(items, "PRODUCT_NAME");
                         if (info.name.Length == 0)
                         {
-                            info.name = GetItem(items, "NAME");
+                            info.name = Utility.GetItem(items, "NAME");
                         }
-                        info.mac = GetItem(items, "MAC");
-                        info.ver = GetItem(items, "VERSION");
-                        info.serialNo = GetItem(items, "SERIAL_NO");
+                        info.mac = Utility.GetItem(items, "MAC");
+                        info.ver = Utility.GetItem(items, "VERSION");
+                        info.serialNo = Utility.GetItem(items, "SERIAL_NO");
                         getInfos[i] = info;
                         break;
                     case (int)HttpStatusCode.Unauthorized:
@@ -325,13 +325,13 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
             {
                 return FIRM_UPLOAD_UNKNOWN;
             }
-            Dictionary<string, string> items = ParseKeyValue(ToText(body));
+            Dictionary<string, string> items = Utility.ParseToDictionary(ToText(body), "=");
             int value;
-            if (int.TryParse(GetItem(items, "FREE_SPACE"), out value))
+            if (int.TryParse(Utility.GetItem(items, "FREE_SPACE"), out value))
             {
                 freeSpace = value;
             }
-            if (int.TryParse(GetItem(items, "FIRM_UPLOAD"), out value)
+            if (int.TryParse(Utility.GetItem(items, "FIRM_UPLOAD"), out value)
                 && (value == FIRM_UPLOAD_ONE_STEP || value == FIRM_UPLOAD_TWO_STEP))
             {
                 return value;
@@ -548,8 +548,8 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
                     return;
                 }
 
-                Dictionary<string, string> items = ParseKeyValue(ToText(body));
-                if (GetItem(items, "USERAUTH") == "1")
+                Dictionary<string, string> items = Utility.ParseToDictionary(ToText(body), "=");
+                if (Utility.GetItem(items, "USERAUTH") == "1")
                 {
                     setData.UserAuthState = USER_AUTH_ON;
                     EndWork(devInfo, callback, ERR_CLASS_OK, ERR_DETAIL_NONE, SystemAdmin.eProgressDeviceStates.Success);
@@ -835,29 +835,6 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
                 }
             }
             return list;
-        }
-
-        /// <summary>
-        /// "KEY=VALUE" 行の解析 (lines without '=' are skipped; a later key wins)
-        /// </summary>
-        private static Dictionary<string, string> ParseKeyValue(string text)
-        {
-            Dictionary<string, string> items = new Dictionary<string, string>();
-            foreach (string line in text.Replace("\r", string.Empty).Split('\n'))
-            {
-                int pos = line.IndexOf('=');
-                if (pos > 0)
-                {
-                    items[line.Substring(0, pos).Trim()] = line.Substring(pos + 1).Trim();
-                }
-            }
-            return items;
-        }
-
-        private static string GetItem(Dictionary<string, string> items, string key)
-        {
-            string value;
-            return items.TryGetValue(key, out value) ? value : string.Empty;
         }
 
         private static string ToText(byte[] body)
