@@ -113,7 +113,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             {
                 case SORT_IP_ADDRESS:
                     // Unset or unreadable addresses come first, in index order.
-                    return keys.OrderBy(k => (uint)IPAddress.NetworkToHostOrder(ToIpInt(DeviceProcessHelper.GetText(_devDataDic[k], DevSettingData.DeviceProperty.IpAddr))));
+                    return keys.OrderBy(k => (uint)IPAddress.NetworkToHostOrder(ConvertIp.ToInt(DeviceProcessHelper.GetText(_devDataDic[k], DevSettingData.DeviceProperty.IpAddr))));
                 case SORT_MAC_ADDRESS:
                     return keys.OrderBy(k => DeviceProcessHelper.GetText(_devDataDic[k], DevSettingData.DeviceProperty.MacAddress), StringComparer.OrdinalIgnoreCase);
                 default:
@@ -130,19 +130,6 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             {
                 devData.SetItemValueFlag(prop, value);
             }
-        }
-
-        /// <summary>
-        /// IPアドレス文字列を int (network byte order) に (0 when it is not an IPv4 address)
-        /// </summary>
-        private static int ToIpInt(string ip)
-        {
-            IPAddress address;
-            if (IPAddress.TryParse(ip, out address) && address.GetAddressBytes().Length == 4)
-            {
-                return BitConverter.ToInt32(address.GetAddressBytes(), 0);
-            }
-            return 0;
         }
 
         #endregion

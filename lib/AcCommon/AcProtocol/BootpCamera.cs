@@ -167,8 +167,8 @@ namespace Lorvolin.Bus.AdminConsole.AcProtocol
             Dictionary<string, string> items = Utility.ParseToDictionary(text, "=");
 
             IPAddress ip;
-            byte[] mac = ParseMac(Utility.GetItem(items, "MAC"));
-            if (Utility.GetItem(items, "XID") != xid || mac == null
+            byte[] mac = ConvertMAC.ToByteArry(Utility.GetItem(items, "MAC"));
+            if (Utility.GetItem(items, "XID") != xid || mac.Length != 6
                 || !IPAddress.TryParse(Utility.GetItem(items, "IP"), out ip) || ip.AddressFamily != AddressFamily.InterNetwork)
             {
                 return null;
@@ -176,9 +176,9 @@ namespace Lorvolin.Bus.AdminConsole.AcProtocol
 
             DetectedDeviceInfoCamera device = new DetectedDeviceInfoCamera();
             device.MacAddr = mac;
-            device.IpAddr = Network.ToInt(ip);
-            device.SubnetIpAddr = ParseIp(Utility.GetItem(items, "SUBNET"));
-            device.GatewayIpAddr = ParseIp(Utility.GetItem(items, "GATEWAY"));
+            device.IpAddr = ConvertIp.ToInt(ip);
+            device.SubnetIpAddr = ConvertIp.ToInt(Utility.GetItem(items, "SUBNET"));
+            device.GatewayIpAddr = ConvertIp.ToInt(Utility.GetItem(items, "GATEWAY"));
             device.EnableDhcp = Utility.GetItem(items, "DHCP") == "1";
             device.HttpPortNo = ParseInt(Utility.GetItem(items, "HTTP_PORT"), 80);
             device.HttpsState = Utility.GetItem(items, "HTTPS") == "1";
@@ -196,33 +196,6 @@ namespace Lorvolin.Bus.AdminConsole.AcProtocol
         {
             int value;
             return int.TryParse(text, out value) ? value : defaultValue;
-        }
-
-        private static int ParseIp(string text)
-        {
-            IPAddress ip;
-            return (IPAddress.TryParse(text, out ip) && ip.AddressFamily == AddressFamily.InterNetwork) ? Network.ToInt(ip) : 0;
-        }
-
-        /// <summary>
-        /// MACアドレス文字列 (6 bytes, '-' or ':' between) → bytes; null when malformed
-        /// </summary>
-        private static byte[] ParseMac(string text)
-        {
-            string[] parts = text.Split('-', ':');
-            if (parts.Length != 6)
-            {
-                return null;
-            }
-            byte[] mac = new byte[6];
-            for (int i = 0; i < 6; i++)
-            {
-                if (!byte.TryParse(parts[i], System.Globalization.NumberStyles.HexNumber, null, out mac[i]))
-                {
-                    return null;
-                }
-            }
-            return mac;
         }
     }
 }

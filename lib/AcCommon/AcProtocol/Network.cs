@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
+using Lorvolin.Bus.AdminConsole.AcCommon;
 
 namespace Lorvolin.Bus.AdminConsole.AcProtocol
 {
@@ -58,14 +59,14 @@ namespace Lorvolin.Bus.AdminConsole.AcProtocol
                         // of NetworkCardDataClass's substring match on Utility.GetAllAddrNic, which an empty MAC passes.
                         info.MacAddr = new byte[6];
                     }
-                    info.IPv4Address = ToInt(v4.Address);
+                    info.IPv4Address = ConvertIp.ToInt(v4.Address);
                     info.SubnetMask = GetMask(v4);
                     info.GatewayAddress = 0;
                     foreach (GatewayIPAddressInformation gw in props.GatewayAddresses)
                     {
                         if (gw.Address.AddressFamily == AddressFamily.InterNetwork)
                         {
-                            info.GatewayAddress = ToInt(gw.Address);
+                            info.GatewayAddress = ConvertIp.ToInt(gw.Address);
                             break;
                         }
                     }
@@ -82,14 +83,6 @@ namespace Lorvolin.Bus.AdminConsole.AcProtocol
 
             nicInfo = list.ToArray();
             return ProtocolCommon.RESULT_SUCCESS;
-        }
-
-        /// <summary>
-        /// IPv4アドレス → int (address bytes in network order)
-        /// </summary>
-        internal static int ToInt(IPAddress addr)
-        {
-            return BitConverter.ToInt32(addr.GetAddressBytes(), 0);
         }
 
         /// <summary>
@@ -123,7 +116,7 @@ namespace Lorvolin.Bus.AdminConsole.AcProtocol
         {
             try
             {
-                return v4.IPv4Mask != null ? ToInt(v4.IPv4Mask) : 0;
+                return v4.IPv4Mask != null ? ConvertIp.ToInt(v4.IPv4Mask) : 0;
             }
             catch (Exception)
             {

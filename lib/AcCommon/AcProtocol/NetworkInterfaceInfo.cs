@@ -3,7 +3,7 @@ namespace Lorvolin.Bus.AdminConsole.AcProtocol
     /// <summary>
     /// ネットワークカード情報
     /// IPv4 values are ints holding the address bytes in network order
-    /// (BitConverter.ToInt32(IPAddress.GetAddressBytes(), 0)), as ConvertIp takes them.
+    /// (ConvertIp.ToInt(IPAddress)), as ConvertIp takes them.
     /// </summary>
     public class NetworkInterfaceInfo
     {
