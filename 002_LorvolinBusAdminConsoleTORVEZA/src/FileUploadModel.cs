@@ -129,7 +129,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             TargetDeviceInfo devInfo = (TargetDeviceInfo)threadParm[0];
             DevSettingData setData = (DevSettingData)threadParm[1];
 
-            if (!DeviceProcessHelper.StartDevice(devInfo, CallbackChangedExecuteState, _checkPing ? _pingCtrl : null))
+            if (!DeviceCtrl.BeginWork(devInfo, CallbackChangedExecuteState, _checkPing ? _pingCtrl : null))
             {
                 EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
                 return;
@@ -160,13 +160,13 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
             CameraResponseData res = FirmVerupModel.PostFile(url.ToString(), devInfo.UserName, devInfo.Password, data,
                                                              DeviceCtrl.TimeoutSendVersionUpFile, _cancelTokenSrc.Token);
-            if (DeviceProcessHelper.SetResultIfFailed(devInfo, res))
+            if (DeviceCtrl.SetResultIfFailed(devInfo, res.code))
             {
                 EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
                 return;
             }
 
-            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DeviceProcessHelper.DETAIL_NONE);
+            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DeviceCtrl.ERR_DETAIL_NONE);
             EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Completed);
         }
 

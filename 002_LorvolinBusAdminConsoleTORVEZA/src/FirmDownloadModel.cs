@@ -53,7 +53,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         {
             TargetDeviceInfo devInfo = (TargetDeviceInfo)threadParm[0];
 
-            DeviceProcessHelper.StartDevice(devInfo, CallbackChangedExecuteState);
+            DeviceCtrl.BeginWork(devInfo, CallbackChangedExecuteState);
 
             string uri = devInfo.FirmwarePath1;
             string destPath = devInfo.FirmwarePath2;
@@ -85,7 +85,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             if (status == (int)HttpStatusCode.OK)
             {
                 devInfo.FirmwarePath2 = destPath;
-                devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DeviceProcessHelper.DETAIL_NONE);
+                devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DeviceCtrl.ERR_DETAIL_NONE);
                 devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Completed;
             }
             else

@@ -104,7 +104,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         {
             TargetDeviceInfo devInfo = (TargetDeviceInfo)threadParm[0];
 
-            if (!DeviceProcessHelper.StartDevice(devInfo, CallbackChangedExecuteState, _checkPing ? _pingCtrl : null))
+            if (!DeviceCtrl.BeginWork(devInfo, CallbackChangedExecuteState, _checkPing ? _pingCtrl : null))
             {
                 EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
                 return;
@@ -134,7 +134,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
             CameraResponseData res = PostFile(baseUrl + FIRM_UPLOAD_CGI + "?TEMP=" + DateTime.Now.Ticks, devInfo.UserName, devInfo.Password,
                                               File.ReadAllBytes(firmPath), DeviceCtrl.TimeoutSendVersionUpFile, _cancelTokenSrc.Token);
-            if (DeviceProcessHelper.SetResultIfFailed(devInfo, res))
+            if (DeviceCtrl.SetResultIfFailed(devInfo, res.code))
             {
                 EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
                 return;
@@ -143,7 +143,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DETAIL_SENT);
             CallbackChangedExecuteState(devInfo);
 
-            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DeviceProcessHelper.DETAIL_NONE);
+            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DeviceCtrl.ERR_DETAIL_NONE);
             EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Completed);
         }
 

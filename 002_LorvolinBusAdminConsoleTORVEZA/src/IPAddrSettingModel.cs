@@ -94,7 +94,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             TargetDeviceInfo devInfo = (TargetDeviceInfo)threadParm[0];
             DevSettingData setData = (DevSettingData)threadParm[1];
 
-            DeviceProcessHelper.StartDevice(devInfo, CallbackChangedExecuteState);
+            DeviceCtrl.BeginWork(devInfo, CallbackChangedExecuteState);
 
             string newIp = DeviceProcessHelper.GetText(setData, DevSettingData.DeviceProperty.IpAddr);
             string subnet = DeviceProcessHelper.GetText(setData, DevSettingData.DeviceProperty.SubNet);
@@ -105,7 +105,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 FirmVerupModel.MakeBaseUrl(devInfo), NETWORK_SET_CGI, Uri.EscapeDataString(newIp), Uri.EscapeDataString(subnet),
                 Uri.EscapeDataString(gateway), Uri.EscapeDataString(httpPort), DateTime.Now.Ticks);
             CameraResponseData res = HttpHelper.AccessMachine(url, devInfo.UserName, devInfo.Password);
-            if (DeviceProcessHelper.SetResultIfFailed(devInfo, res))
+            if (DeviceCtrl.SetResultIfFailed(devInfo, res.code))
             {
                 EndDevice(devInfo, setData, SystemAdmin.eProgressDeviceStates.Error);
                 return;
@@ -125,9 +125,8 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             Stopwatch watch = Stopwatch.StartNew();
             while (true)
             {
-                // PingDevices writes its outcome into devInfo.Result.
-                _pingCtrl.PingDevices(devInfo);
-                if (DeviceCtrl.IsSuccess(devInfo.Result))
+                // CheckPing writes its outcome into devInfo.Result.
+                if (DeviceCtrl.CheckPing(devInfo, _pingCtrl))
                 {
                     break;
                 }
@@ -139,7 +138,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 Thread.Sleep(DETECT_INTERVAL);
             }
 
-            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DeviceProcessHelper.DETAIL_NONE);
+            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DeviceCtrl.ERR_DETAIL_NONE);
             EndDevice(devInfo, setData, SystemAdmin.eProgressDeviceStates.Completed);
         }
 

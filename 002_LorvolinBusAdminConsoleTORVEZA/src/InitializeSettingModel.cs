@@ -72,7 +72,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             TargetDeviceInfo devInfo = (TargetDeviceInfo)threadParm[0];
             DevSettingData setData = (DevSettingData)threadParm[1];
 
-            if (!DeviceProcessHelper.StartDevice(devInfo, CallbackChangedExecuteState, _checkPing ? _pingCtrl : null))
+            if (!DeviceCtrl.BeginWork(devInfo, CallbackChangedExecuteState, _checkPing ? _pingCtrl : null))
             {
                 EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
                 return;
@@ -89,14 +89,16 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             }
 
             // キャンセル: the state IsCanceled set; 失敗: Error
-            SystemAdmin.eProgressDeviceStates? endState = DeviceProcessHelper.SendCgiList(cgiList, devInfo, _cancelTokenSrc);
+            SystemAdmin.eProgressDeviceStates? endState = DeviceCtrl.SendCgiList(cgiList, devInfo,
+                cgi => HttpHelper.AccessMachine(FirmVerupModel.MakeBaseUrl(devInfo) + DeviceCtrl.MakeCgiPath(cgi), devInfo.UserName, devInfo.Password).code,
+                () => HttpHelper.IsCanceled(_cancelTokenSrc, devInfo));
             if (endState.HasValue)
             {
                 EndDevice(devInfo, endState.Value);
                 return;
             }
 
-            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DeviceProcessHelper.DETAIL_NONE);
+            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DeviceCtrl.ERR_DETAIL_NONE);
             EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.End);
         }
 

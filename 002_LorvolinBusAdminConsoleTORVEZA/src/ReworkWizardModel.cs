@@ -96,7 +96,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             TargetDeviceInfo devInfo = (TargetDeviceInfo)threadParm[0];
             DevSettingData setData = (DevSettingData)threadParm[1];
 
-            if (!DeviceProcessHelper.StartDevice(devInfo, CallbackChangedExecuteState, _optionData.PingCheck ? _pingCtrl : null))
+            if (!DeviceCtrl.BeginWork(devInfo, CallbackChangedExecuteState, _optionData.PingCheck ? _pingCtrl : null))
             {
                 EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
                 return;
@@ -108,7 +108,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             {
                 CameraResponseData res = FirmVerupModel.PostFile(FirmVerupModel.MakeBaseUrl(devInfo) + FirmVerupModel.FIRM_UPLOAD_CGI + "?TEMP=" + DateTime.Now.Ticks,
                     devInfo.UserName, devInfo.Password, File.ReadAllBytes(firmPath), DeviceCtrl.TimeoutSendVersionUpFile, _cancelTokenSrc.Token);
-                if (DeviceProcessHelper.SetResultIfFailed(devInfo, res))
+                if (DeviceCtrl.SetResultIfFailed(devInfo, res.code))
                 {
                     EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Error);
                     return;
@@ -117,14 +117,16 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
             // 設定
             _cgiCreate.CgiCreateProc(ref setData);
-            SystemAdmin.eProgressDeviceStates? endState = DeviceProcessHelper.SendCgiList(setData.CgiSendTable ?? new List<string>(), devInfo, _cancelTokenSrc);
+            SystemAdmin.eProgressDeviceStates? endState = DeviceCtrl.SendCgiList(setData.CgiSendTable ?? new List<string>(), devInfo,
+                cgi => HttpHelper.AccessMachine(FirmVerupModel.MakeBaseUrl(devInfo) + DeviceCtrl.MakeCgiPath(cgi), devInfo.UserName, devInfo.Password).code,
+                () => HttpHelper.IsCanceled(_cancelTokenSrc, devInfo));
             if (endState.HasValue)
             {
                 EndDevice(devInfo, endState.Value);
                 return;
             }
 
-            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DeviceProcessHelper.DETAIL_NONE);
+            devInfo.Result = DeviceCtrl.MakeDllRetCode((int)HttpStatusCode.OK, DeviceCtrl.ERR_DETAIL_NONE);
             EndDevice(devInfo, SystemAdmin.eProgressDeviceStates.Completed);
         }
 

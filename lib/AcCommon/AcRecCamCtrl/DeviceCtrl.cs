@@ -196,7 +196,7 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
         internal const int ERR_DETAIL_CANCELED = 18001;
 
         /// <summary>詳細：エラーなし</summary>
-        internal const int ERR_DETAIL_NONE = 0;
+        public const int ERR_DETAIL_NONE = 0;
 
         /// <summary>詳細：処理実行中</summary>
         private const int ERR_DETAIL_RUNNING = 28027;
@@ -265,6 +265,32 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
         public static bool IsSuccess(int result)
         {
             return (result >> 16) == ERR_CLASS_OK;
+        }
+
+        /// <summary>
+        /// 応答が 200 以外なら失敗の結果コードを設定 (MakeFailedRetCode)
+        /// </summary>
+        /// <param name="devInfo">対象機器</param>
+        /// <param name="status">HTTPステータス (0 以下: 応答なし)</param>
+        /// <returns>true: 失敗 (devInfo.Result set)</returns>
+        public static bool SetResultIfFailed(TargetDeviceInfo devInfo, int status)
+        {
+            if (status == (int)HttpStatusCode.OK)
+            {
+                return false;
+            }
+            devInfo.Result = MakeFailedRetCode(status);
+            return true;
+        }
+
+        /// <summary>
+        /// 失敗した要求の結果コード: the status as class and detail; 404 / 404 (応答なし) when there was no answer
+        /// (status 0 or below).
+        /// </summary>
+        private static int MakeFailedRetCode(int status)
+        {
+            int resultClass = status > 0 ? status : ERR_CLASS_NO_RESPONSE;
+            return MakeDllRetCode(resultClass, resultClass);
         }
 
         #endregion
@@ -427,12 +453,18 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
             RunSendWork(threadParm, (devInfo, setData, callback, token) =>
             {
                 StringBuilder responses = new StringBuilder();
-                int status = SendCgiList(devInfo, setData.CGIList, isPost, token, responses);
+                SystemAdmin.eProgressDeviceStates? endState = SendCgiList(setData.CGIList, devInfo, cgi =>
+                {
+                    byte[] body;
+                    int status = SendCgi(devInfo, cgi, isPost, token, out body);
+                    responses.Append("> ").Append(cgi).Append("\r\n< ").Append(status).Append("\r\n").Append(ToText(body)).Append("\r\n");
+                    return status;
+                }, null);
                 if (isSaveResp)
                 {
                     SaveText(savePath, MakeFileName(devInfo, "response.txt"), responses.ToString());
                 }
-                EndCgiList(devInfo, callback, status, token, SystemAdmin.eProgressDeviceStates.DevEnd);
+                EndCgiList(devInfo, callback, endState, token, SystemAdmin.eProgressDeviceStates.DevEnd);
             });
         }
 
@@ -445,8 +477,12 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
         {
             RunSendWork(threadParm, (devInfo, devData, callback, token) =>
             {
-                int status = SendCgiList(devInfo, devData.CgiSendTable, false, token, null);
-                EndCgiList(devInfo, callback, status, token, SystemAdmin.eProgressDeviceStates.Success);
+                SystemAdmin.eProgressDeviceStates? endState = SendCgiList(devData.CgiSendTable, devInfo, cgi =>
+                {
+                    byte[] body;
+                    return SendCgi(devInfo, cgi, false, token, out body);
+                }, null);
+                EndCgiList(devInfo, callback, endState, token, SystemAdmin.eProgressDeviceStates.Success);
             });
         }
 
@@ -515,6 +551,72 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
         public static void ThreadUserAuthConfiguration(object[] threadParm)
         {
             ReadUserAuthConfiguration(threadParm, true);
+        }
+
+        #endregion
+
+        #region 機器処理の手順
+
+        /// <summary>
+        /// 処理開始 (状態: Normal, 結果: 処理実行中 200 / 28027, the callback); with a PingControl, then the ping check.
+        /// </summary>
+        /// <param name="devInfo">対象機器</param>
+        /// <param name="callback">状態変更の通知</param>
+        /// <param name="pingCtrl">Pingチェック処理 (null: Pingチェックなし)</param>
+        /// <returns>true: 続行, false: Ping失敗 (see CheckPing)</returns>
+        public static bool BeginWork(TargetDeviceInfo devInfo, DelegateCallbackChangedExecuteState callback, PingControl pingCtrl = null)
+        {
+            devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Normal;
+            devInfo.Result = MakeDllRetCode(ERR_CLASS_OK, ERR_DETAIL_RUNNING);
+            callback?.Invoke(devInfo);
+            return pingCtrl == null || CheckPing(devInfo, pingCtrl);
+        }
+
+        /// <summary>
+        /// Pingチェック (PingDevices writes its outcome into devInfo.Result)
+        /// </summary>
+        /// <param name="devInfo">対象機器</param>
+        /// <param name="pingCtrl">Pingチェック処理</param>
+        /// <returns>true: 応答あり</returns>
+        public static bool CheckPing(TargetDeviceInfo devInfo, PingControl pingCtrl)
+        {
+            pingCtrl.PingDevices(devInfo);
+            return IsSuccess(devInfo.Result);
+        }
+
+        /// <summary>
+        /// CGIのパス ("/" put before a CGI without it)
+        /// </summary>
+        /// <param name="cgi">CGI ("cgi-bin/..." or "/cgi-bin/...", with or without a query)</param>
+        /// <returns>"/cgi-bin/..."</returns>
+        public static string MakeCgiPath(string cgi)
+        {
+            return cgi.StartsWith("/") ? cgi : "/" + cgi;
+        }
+
+        /// <summary>
+        /// CGIリスト送信: each CGI of the table in turn (trimmed, blank ones left out) through send; stops at the first
+        /// that is not answered with OK (devInfo.Result: SetResultIfFailed) or, before a CGI, when isCanceled says so.
+        /// </summary>
+        /// <param name="table">CGI一覧 (a string, the values of a dictionary or the items of a list)</param>
+        /// <param name="devInfo">対象機器</param>
+        /// <param name="send">1つのCGI送信 (the CGI as listed → HTTP status, 0 or below: no answer)</param>
+        /// <param name="isCanceled">キャンセル確認 (null: none); it sets the device's state when it says true</param>
+        /// <returns>null: 全て送信, それ以外: 機器の終了状態 (canceled: the state isCanceled set; refused: Error)</returns>
+        public static SystemAdmin.eProgressDeviceStates? SendCgiList(object table, TargetDeviceInfo devInfo, Func<string, int> send, Func<bool> isCanceled)
+        {
+            foreach (string cgi in ToCgiList(table))
+            {
+                if (isCanceled != null && isCanceled())
+                {
+                    return devInfo.DeviceState;
+                }
+                if (SetResultIfFailed(devInfo, send(cgi)))
+                {
+                    return SystemAdmin.eProgressDeviceStates.Error;
+                }
+            }
+            return null;
         }
 
         #endregion
@@ -605,28 +707,22 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
         }
 
         /// <summary>
-        /// 処理開始: running state and callback; ends the device (false) when cancelled or when the ping fails.
+        /// スレッドの処理開始: BeginWork; ends the device (false) when cancelled or when the ping fails.
         /// </summary>
         private static bool BeginWork(TargetDeviceInfo devInfo, DelegateCallbackChangedExecuteState callback, bool checkPing, CancellationToken token)
         {
-            devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Normal;
-            devInfo.Result = MakeDllRetCode(ERR_CLASS_OK, ERR_DETAIL_RUNNING);
-            callback?.Invoke(devInfo);
+            BeginWork(devInfo, callback);
 
             if (token.IsCancellationRequested)
             {
                 EndWork(devInfo, callback, ERR_CLASS_CANCELED, ERR_DETAIL_CANCELED, SystemAdmin.eProgressDeviceStates.Error);
                 return false;
             }
-            if (checkPing)
+            if (checkPing && !CheckPing(devInfo, new PingControl()))
             {
-                new PingControl().PingDevices(devInfo);
-                if (!IsSuccess(devInfo.Result))
-                {
-                    devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Error;
-                    callback?.Invoke(devInfo);
-                    return false;
-                }
+                devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Error;
+                callback?.Invoke(devInfo);
+                return false;
             }
             return true;
         }
@@ -642,23 +738,26 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
         }
 
         /// <summary>
-        /// HTTPの失敗による終了: cancel code when cancelled, no-response code when the device gave no answer,
-        /// else the HTTP status as class and detail.
+        /// HTTPの失敗による終了: the result of the status (MakeFailedRetCode), see EndByFailure.
         /// </summary>
         private static void EndByStatus(TargetDeviceInfo devInfo, DelegateCallbackChangedExecuteState callback, int status, CancellationToken token)
+        {
+            devInfo.Result = MakeFailedRetCode(status);
+            EndByFailure(devInfo, callback, token);
+        }
+
+        /// <summary>
+        /// 失敗による終了: state Error with the failure in devInfo.Result; when cancelled, the cancel code instead.
+        /// </summary>
+        private static void EndByFailure(TargetDeviceInfo devInfo, DelegateCallbackChangedExecuteState callback, CancellationToken token)
         {
             if (token.IsCancellationRequested)
             {
                 EndWork(devInfo, callback, ERR_CLASS_CANCELED, ERR_DETAIL_CANCELED, SystemAdmin.eProgressDeviceStates.Error);
+                return;
             }
-            else if (status == 0)
-            {
-                EndWork(devInfo, callback, ERR_CLASS_NO_RESPONSE, ERR_DETAIL_NO_RESPONSE, SystemAdmin.eProgressDeviceStates.Error);
-            }
-            else
-            {
-                EndWork(devInfo, callback, status, status, SystemAdmin.eProgressDeviceStates.Error);
-            }
+            devInfo.DeviceState = SystemAdmin.eProgressDeviceStates.Error;
+            callback?.Invoke(devInfo);
         }
 
         /// <summary>
@@ -675,7 +774,7 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
         /// </summary>
         private static int SendCgi(TargetDeviceInfo devInfo, string cgi, bool isPost, CancellationToken token, out byte[] body)
         {
-            string pathAndQuery = cgi.StartsWith("/") ? cgi : "/" + cgi;
+            string pathAndQuery = MakeCgiPath(cgi);
             if (!isPost)
             {
                 return HttpRequest(devInfo, METHOD_GET, pathAndQuery, null, GetTimeout(TimeoutGetSetdata), token, out body);
@@ -687,33 +786,13 @@ namespace Lorvolin.Bus.AdminConsole.AcRecCamCtrl
         }
 
         /// <summary>
-        /// CGIリスト送信: each CGI of the table in turn (SendCgi); stops at the first failure.
+        /// CGIリスト送信の終了: EndByFailure when the list stopped, else the given state with an OK result.
         /// </summary>
-        /// <param name="responses">応答の記録 ("&gt; cgi", "&lt; status", the body), null: not kept</param>
-        /// <returns>HTTP status: OK when all were sent, else the failed one's</returns>
-        private static int SendCgiList(TargetDeviceInfo devInfo, object table, bool isPost, CancellationToken token, StringBuilder responses)
+        private static void EndCgiList(TargetDeviceInfo devInfo, DelegateCallbackChangedExecuteState callback, SystemAdmin.eProgressDeviceStates? endState, CancellationToken token, SystemAdmin.eProgressDeviceStates okState)
         {
-            foreach (string cgi in ToCgiList(table))
+            if (endState.HasValue)
             {
-                byte[] body;
-                int status = SendCgi(devInfo, cgi, isPost, token, out body);
-                responses?.Append("> ").Append(cgi).Append("\r\n< ").Append(status).Append("\r\n").Append(ToText(body)).Append("\r\n");
-                if (status != (int)HttpStatusCode.OK)
-                {
-                    return status;
-                }
-            }
-            return (int)HttpStatusCode.OK;
-        }
-
-        /// <summary>
-        /// CGIリスト送信の終了: EndByStatus on a failed status, else the given state with an OK result.
-        /// </summary>
-        private static void EndCgiList(TargetDeviceInfo devInfo, DelegateCallbackChangedExecuteState callback, int status, CancellationToken token, SystemAdmin.eProgressDeviceStates okState)
-        {
-            if (status != (int)HttpStatusCode.OK)
-            {
-                EndByStatus(devInfo, callback, status, token);
+                EndByFailure(devInfo, callback, token);
                 return;
             }
             EndWork(devInfo, callback, ERR_CLASS_OK, ERR_DETAIL_NONE, okState);
