@@ -1,3 +1,4 @@
+// Replacement for the ControlzEx package, which NuGet does not serve here (see WpfPackages.cs).
 // ControlzEx's BadgedEx, the base of MaterialDesignThemes' Badged.
 using System.Windows;
 using System.Windows.Controls;

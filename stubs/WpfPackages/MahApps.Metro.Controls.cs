@@ -1,3 +1,4 @@
+// Replacement for the MahApps.Metro package, which NuGet does not serve here (see WpfPackages.cs).
 // MahApps.Metro controls used by the admin console (002): MetroWindow with RightWindowCommands,
 // WindowCommands, HamburgerMenu (items list, content, ItemClick), its item classes and DropDownButton.
 // Each is the plainest working control: templates are built in code, without the package's looks.

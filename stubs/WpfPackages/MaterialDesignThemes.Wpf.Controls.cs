@@ -1,3 +1,4 @@
+// Replacement for the MaterialDesignThemes package, which NuGet does not serve here (see WpfPackages.cs).
 // MaterialDesignThemes controls used by the admin console (002): Card, Badged (over ControlzEx's BadgedEx)
 // and HintAssist. Looks are taken from the theme resources that PaletteHelper sets (MaterialDesignPaper,
 // SecondaryHueMidBrush).

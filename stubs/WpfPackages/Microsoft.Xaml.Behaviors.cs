@@ -1,3 +1,4 @@
+// Replacement for the Microsoft.Xaml.Behaviors.Wpf package, which NuGet does not serve here (see WpfPackages.cs).
 // Microsoft.Xaml.Behaviors: the attached behavior collection (Interaction.Behaviors) and the Behavior
 // base classes. A behavior added to an element's collection is attached to that element (OnAttached)
 // and detached (OnDetaching) when it is removed.
