@@ -120,17 +120,25 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         }
 
         /// <summary>
+        /// ParseToDictionary の結果の値 (empty when the dictionary is null or lacks the key)
+        /// </summary>
+        public static string GetItem(Dictionary<string, string> items, string key)
+        {
+            string value;
+            return items != null && items.TryGetValue(key, out value) ? value : string.Empty;
+        }
+
+        /// <summary>
         /// 機器情報 (getinfo の "KEY=VALUE" 行) から 2 つの値を取得。Both keys are always present in the result
         /// (empty when the text lacks them).
         /// </summary>
         public static IDictionary<string, string> GetMachineName(string text, string key1, string key2)
         {
-            Dictionary<string, string> parsed = ParseToDictionary(text, "=") ?? new Dictionary<string, string>();
+            Dictionary<string, string> parsed = ParseToDictionary(text, "=");
             var result = new Dictionary<string, string>();
             foreach (string key in new[] { key1, key2 })
             {
-                string value;
-                result[key] = parsed.TryGetValue(key, out value) ? value : string.Empty;
+                result[key] = GetItem(parsed, key);
             }
             return result;
         }
@@ -140,9 +148,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         /// </summary>
         public static string GetErrorNo(string text, string key)
         {
-            Dictionary<string, string> parsed = ParseToDictionary(text, "=");
-            string value;
-            return parsed != null && parsed.TryGetValue(key, out value) ? value : string.Empty;
+            return GetItem(ParseToDictionary(text, "="), key);
         }
 
         /// <summary>
@@ -239,27 +245,6 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         public static string ConvertIPProtocolVer(string version)
         {
             return (version ?? string.Empty).Trim();
-        }
-
-        /// <summary>
-        /// 検出したバージョン (バイト列: 先頭が主番号、以降が 2 桁の副番号) を "1.23.04" の形式に変換
-        /// </summary>
-        public static string ConvertIPProtocolVer(byte[] version)
-        {
-            if (version == null || version.Length == 0)
-            {
-                return string.Empty;
-            }
-            return version[0].ToString(CultureInfo.InvariantCulture) +
-                string.Concat(version.Skip(1).Select(b => "." + b.ToString("D2", CultureInfo.InvariantCulture)));
-        }
-
-        /// <summary>
-        /// 検出したバージョン (上位バイトが主番号、下位バイトが副番号) を "1.23" の形式に変換
-        /// </summary>
-        public static string ConvertIPProtocolVer(int version)
-        {
-            return string.Format(CultureInfo.InvariantCulture, "{0}.{1:D2}", (version >> 8) & 0xFF, version & 0xFF);
         }
 
         /// <summary>
