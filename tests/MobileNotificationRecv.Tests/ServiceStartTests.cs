@@ -1,3 +1,4 @@
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -32,13 +33,15 @@ namespace MobileNotificationRecv.Tests
             using (var rig = new ServiceRig())
             {
                 // A connection reset by the sender.
+                long logLength = new FileInfo(rig.LogFile).Length;
                 var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 socket.Connect(IPAddress.Loopback, rig.ToolPort);
                 socket.Send(new byte[] { 80, 83 });
                 Thread.Sleep(300);
                 socket.LingerState = new LingerOption(true, 0);
                 socket.Close();
-                Assert.True(TestData.WaitFor(() => rig.Log.Contains("onError[errorCode]")));
+                Assert.True(TestData.WaitFor(() => new FileInfo(rig.LogFile).Length > logLength));
+                Assert.Contains("onError[errorCode]", rig.Log);
                 Assert.True(TestData.WaitFor(() =>
                 {
                     try

@@ -92,15 +92,30 @@ namespace MobileNotificationRecv.Tests
             Service.RunStart();
         }
 
+        public string LogFile => Path.Combine(Data, "MobileNotificationRecv_" + DateTime.Now.ToString("yyyyMMdd") + ".log");
+
         public string Log
         {
             get
             {
-                // Shared read: the service may be writing the file at the same time.
-                using (var stream = new FileStream(Path.Combine(Data, "MobileNotificationRecv_" + DateTime.Now.ToString("yyyyMMdd") + ".log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                using (var reader = new StreamReader(stream))
+                // Shared read; the service may be writing the file at that moment (Mono then
+                // reports a sharing violation on one side), so the read is tried again. A line
+                // that the service writes while the file is open here can be lost under Mono:
+                // to wait for a line, poll the file's size, then read.
+                for (int attempt = 1; ; attempt++)
                 {
-                    return reader.ReadToEnd();
+                    try
+                    {
+                        using (var stream = new FileStream(LogFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                        using (var reader = new StreamReader(stream))
+                        {
+                            return reader.ReadToEnd();
+                        }
+                    }
+                    catch (IOException) when (attempt < 20)
+                    {
+                        Thread.Sleep(50);
+                    }
                 }
             }
         }
