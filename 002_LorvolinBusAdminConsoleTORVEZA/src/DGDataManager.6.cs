@@ -15,7 +15,8 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
     /// データグリッド表示の管理クラス (列定義の作成、DataTable の列作成、デバイス設定情報の行展開)
     /// Every grid column is one DataTable column named by DataGridCustomColumnData.ColumnName; a column
     /// with IsCellStyle also has an int column ColumnName + "_CellStyleInfo", and the IPAddr column an
-    /// int column IPAddr + "_Sort" (host-order address). The hidden Index column (int) always exists.
+    /// int column IPAddr + "_Sort" (host-order address), the NotifyAllow and ThumbnailAllow columns a bool column
+    /// + "_OrgInfo" (the value as loaded). The hidden Index column (int) always exists.
     /// </summary>
     public partial class DGDataManager
     {
@@ -26,6 +27,9 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
         /// <summary>ソート用列の接尾辞</summary>
         private const string SORTCOL = "_Sort";
+
+        /// <summary>読み込み時の値の列の接尾辞 (NotifyAllow, ThumbnailAllow: the thumbnail page compares and resets the checks with it)</summary>
+        private const string ORGINFOCOL = "_OrgInfo";
 
         // Column names of the columns that Define.DataGridColumnName has no name for (chosen here).
         private const string COL_SUBNET = "Subnet";
@@ -267,6 +271,10 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 {
                     AddTableColumn(dt, colData.ColumnName + SORTCOL, typeof(int));
                 }
+                if (colData.ColumnName == Define.DataGridColumnName.NotifyAllow || colData.ColumnName == Define.DataGridColumnName.ThumbnailAllow)
+                {
+                    AddTableColumn(dt, colData.ColumnName + ORGINFOCOL, typeof(bool));
+                }
             }
         }
 
@@ -325,6 +333,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             if (TryGetNamedColumnValue(colName, devData, out value))
             {
                 SetCellValue(row, colName, value);
+                SetCellValue(row, colName + ORGINFOCOL, value);
                 if (colData.IsCellStyle)
                 {
                     SetCellValue(row, colName + CELLSTYLECOL, DataGridCustom.CELLSTYLE_NORMAL);

@@ -249,13 +249,13 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     setData.ModelType = devInfo.DevType;
                     devType = devInfo.DevType;
                     setData.SetItemValue(DevSettingData.DeviceProperty.IP_ADDRESS_CORRECTION, true);
-                    setData.SetItemValue(DevSettingData.DeviceProperty.MODEL, getInfo.name);
+                    setData.SetItemValue(DevSettingData.DeviceProperty.MODEL_NAME, getInfo.name);
                     setData.SetItemValue(DevSettingData.DeviceProperty.IPV4_ADDRESS, ConvertIp.ToString(devInfo.IpAddress.GetAddressBytes()));
                     setData.SetItemValue(DevSettingData.DeviceProperty.MAC_ADDRESS, getInfo.mac);
                     setData.SetItemValue(DevSettingData.DeviceProperty.VERSION, devInfo.Version);
                     setData.SetItemValue(DevSettingData.DeviceProperty.SERIAL_NO, devInfo.SerialNo);
                     setData.SetItemValue(DevSettingData.DeviceProperty.HTTP_PORT, devInfo.HttpPort.ToString());
-                    setData.SetItemValue(DevSettingData.DeviceProperty.USER_NAME, devInfo.UserName);
+                    setData.SetItemValue(DevSettingData.DeviceProperty.UserName, devInfo.UserName);
                     setData.SetItemValue(DevSettingData.DeviceProperty.PASSWORD, devInfo.Password);
 
                     setData.HttpsState = devInfo.Https;
@@ -490,13 +490,13 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     setData.ModelType = devInfo.DevType;
                     devType = devInfo.DevType;
                     setData.SetItemValue(DevSettingData.DeviceProperty.IP_ADDRESS_CORRECTION, true);
-                    setData.SetItemValue(DevSettingData.DeviceProperty.MODEL, getInfo.name);
+                    setData.SetItemValue(DevSettingData.DeviceProperty.MODEL_NAME, getInfo.name);
                     setData.SetItemValue(DevSettingData.DeviceProperty.IPV4_ADDRESS, ConvertIp.ToString(devInfo.IpAddress.GetAddressBytes()));
                     setData.SetItemValue(DevSettingData.DeviceProperty.MAC_ADDRESS, getInfo.mac);
                     setData.SetItemValue(DevSettingData.DeviceProperty.VERSION, devInfo.Version);
                     setData.SetItemValue(DevSettingData.DeviceProperty.SERIAL_NO, devInfo.SerialNo);
                     setData.SetItemValue(DevSettingData.DeviceProperty.HTTP_PORT, devInfo.HttpPort.ToString());
-                    setData.SetItemValue(DevSettingData.DeviceProperty.USER_NAME, devInfo.UserName);
+                    setData.SetItemValue(DevSettingData.DeviceProperty.UserName, devInfo.UserName);
                     setData.SetItemValue(DevSettingData.DeviceProperty.PASSWORD, devInfo.Password);
                     setData.HttpsState = devInfo.Https;
 

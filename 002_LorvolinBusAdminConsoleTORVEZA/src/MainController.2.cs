@@ -4,6 +4,7 @@ using System.Data;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows;
+using System.Windows.Controls;
 using Lorvolin.Bus.AdminConsole.AcCommon;
 using Lorvolin.Bus.AdminConsole.AcRecCamCtrl;
 using Lorvolin.Bus.AdminConsole.AcWpfControl;
@@ -26,6 +27,9 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
         /// <summary>語句ID: ユーザー管理画面のタイトル (the command bar's tip)</summary>
         private const int WORD_TITLE_USER_MNG = (int)WordNoConst.ID_COMMAND_BAR_USER_MANAGEMENT;
+
+        /// <summary>語句ID: スナップショット画面のタイトル (静止画, the update drop-down's entry)</summary>
+        private const int WORD_TITLE_SNAPSHOTS = 13210001;
 
         /// <summary>
         /// 機器一覧 (サムネイル設定ページとコマンドバー) のイベント
@@ -69,8 +73,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     DeleteCheckedDevices();
                     break;
                 case (int)AdminConsoleEvent.UpdateJpeg:
-                    // スナップショット更新: each checked device's snapshot into the thumbnail folder
-                    StartProcess(_mainModel.MakeThumbnailModel(CheckedDevices(false), _cancelTokenSrc), devInfo => _mainModel.SetCameraJpeg(devInfo));
+                    UpdateSnapshots();
                     break;
                 case (int)AdminConsoleEvent.Notificate:
                     OpenNotices();
@@ -232,6 +235,50 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         }
 
         /// <summary>
+        /// スナップショット更新: the thumbnail list of the devices is made, each checked device's snapshot goes into
+        /// the thumbnail folder, and the snapshots taken are shown when all have ended.
+        /// </summary>
+        private void UpdateSnapshots()
+        {
+            _mainModel.GetItemData_ThumbnailView();
+            List<ThumbnailDataClass> snapshots = new List<ThumbnailDataClass>();
+            ThumbnailModel model = _mainModel.MakeThumbnailModel(CheckedDevices(false), _cancelTokenSrc);
+            model.ProcessCompleted += (s, e) => ShowSnapshots(snapshots);
+            StartProcess(model, devInfo =>
+            {
+                List<ThumbnailDataClass> taken = _mainModel.SetCameraJpeg(devInfo);
+                lock (snapshots)
+                {
+                    snapshots.AddRange(taken);
+                }
+            });
+        }
+
+        /// <summary>
+        /// スナップショットの表示: one window with each snapshot's title, image and time.
+        /// </summary>
+        private void ShowSnapshots(List<ThumbnailDataClass> snapshots)
+        {
+            WrapPanel panel = new WrapPanel();
+            foreach (ThumbnailDataClass snapshot in snapshots)
+            {
+                StackPanel tile = new StackPanel { Width = 320, Margin = new Thickness(10) };
+                tile.Children.Add(new TextBlock { Text = snapshot.Title });
+                tile.Children.Add(_mainModel.ReadJpegFile(snapshot) ?? snapshot.Img);
+                tile.Children.Add(new TextBlock { Text = snapshot.ImgGetTimeStr });
+                panel.Children.Add(tile);
+            }
+            new Window
+            {
+                Title = SharedInstance.Wording.GetWord(WORD_TITLE_SNAPSHOTS),
+                Content = new ScrollViewer { Content = panel },
+                Width = 720,
+                Height = 540,
+                WindowStartupLocation = WindowStartupLocation.CenterScreen,
+            }.Show();
+        }
+
+        /// <summary>
         /// 機器処理の開始: each device's state goes to the log and, when given, to the model's
         /// per-device step; the grid is shown again when all have ended.
         /// </summary>
@@ -310,11 +357,13 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         }
 
         /// <summary>
-        /// チェックされた機器の削除 (the list and t_machines)
+        /// チェックされた機器の削除 (the list and t_machines: every checked device, those without credentials or with a
+        /// shared IP too)
         /// </summary>
         private void DeleteCheckedDevices()
         {
-            foreach (TargetDeviceInfo devInfo in CheckedDevices(false))
+            ReflectChecks(false);
+            foreach (TargetDeviceInfo devInfo in _mainModel.MakeTargetDeviceList(false, false, false))
             {
                 ThumbnailSettingModel.DeleteDevice(devInfo.IpAddress.ToString(), devInfo.HttpPort.ToString());
             }

@@ -510,7 +510,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     {
                         dd.Value.GetItemValue(DevSettingData.DeviceProperty.MAC_ADDAR, ref obj_mac);
                         //MAC欄が空欄の時は空欄で存在しないIDの機体を登録とする
-                        if (((string)obj_mac).Length <= 0)
+                        if (string.IsNullOrEmpty((string)obj_mac))
                         {
                             dd.Value.GetItemValue(DevSettingData.DeviceProperty.INNER_INDEX, ref obj_id);
                             if (_tmpDevDataDic.ContainsKey((int)obj_id)) { continue; }

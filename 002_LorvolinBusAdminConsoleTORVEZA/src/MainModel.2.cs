@@ -179,6 +179,8 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                                     (string)row["machine_user"]);
                                 objItem.SetItemValue(DevSettingData.DeviceProperty.USER_PASSWORD, 
                                     (string)row["machine_password"]);
+                                objItem.SetItemValue(DevSettingData.DeviceProperty.MAC_ADDAR, 
+                                    row["machine_mac"].ToString());
                                 // Every device loaded here starts with auth state 3 and HTTPS off,
                                 // whatever machine_ssl says; machine_ssl is used only for the
                                 // notification request below.

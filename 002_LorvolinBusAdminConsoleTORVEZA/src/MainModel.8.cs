@@ -60,7 +60,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 ThumbnailDataClass typeData = new ThumbnailDataClass();
 
                 // 用意したデータをデータテーブルに入れ込んでいく
-                data.GetItemValue(DevSettingData.DeviceProperty.ModelName, ref nullModelNameValue);
+                data.GetItemValue(DevSettingData.DeviceProperty.MODEL_NAME, ref nullModelNameValue);
                 data.GetItemValue(DevSettingData.DeviceProperty.IpAddress, ref nullIPAddressValue);
                 data.GetItemValue(DevSettingData.DeviceProperty.MacAddress, ref nullMACAddressValue);
                 data.GetItemValue(DevSettingData.DeviceProperty.CameraTitle, ref nullCamTitleValue);
@@ -805,7 +805,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     // モデルが変わっていることで発生した新バージョン
                     // ①装置機能テーブル（*.PTBL）か装置関連テーブル（*.DTBL）は存在するか
                     object oldModelObj = null;
-                    data.GetItemValue(DevSettingData.DeviceProperty.ModelName, ref oldModelObj);
+                    data.GetItemValue(DevSettingData.DeviceProperty.MODEL_NAME, ref oldModelObj);
                     string oldModelName = _objDeviceModel.ChangeModelName(oldModelObj.ToString());
 
                     // ②装置機能テーブル（*.PTBL）の定義モデルを機種Noに変換する
@@ -829,7 +829,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                         target.SetItemValue(DevSettingData.DeviceProperty.Id, devInfo.Id);
                         target.SetItemValue(DevSettingData.DeviceProperty.IpAddress, ConvertIp.ToString(devInfo.IpAddress.GetAddressBytes()));
                         target.SetItemValue(DevSettingData.DeviceProperty.MacAddress, ConvertMAC.ToString(devInfo.MacAddr, "-"));
-                        target.SetItemValue(DevSettingData.DeviceProperty.ModelName, devInfo.ModelName);
+                        target.SetItemValue(DevSettingData.DeviceProperty.MODEL_NAME, devInfo.ModelName);
                         target.SetItemValue(DevSettingData.DeviceProperty.PortNo, devInfo.HttpPort.ToString());
                         target.SetItemValue(DevSettingData.DeviceProperty.UserName, devInfo.UserName);
                         target.SetItemValue(DevSettingData.DeviceProperty.UserPw, devInfo.Password);

@@ -275,12 +275,14 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
         }
 
         /// <summary>
-        /// 編集開始: after the handlers ran, editing a check-box cell is cancelled while IsReadOnlyCheckBox is set.
+        /// 編集開始: after the handlers ran, editing a check-box cell is cancelled while IsReadOnlyCheckBox is set
+        /// (the views set it for the cells of their check-box columns; the selection column stays editable).
         /// </summary>
         protected override void OnBeginningEdit(DataGridBeginningEditEventArgs e)
         {
             base.OnBeginningEdit(e);
-            if (IsReadOnlyCheckBox && e.Column is DataGridCheckBoxColumn)
+            if (IsReadOnlyCheckBox && e.Column is DataGridCheckBoxColumn
+                && !_shownColumns.Exists(shown => shown.Key == e.Column && shown.Value.Type == ColumnType.Check))
             {
                 e.Cancel = true;
             }

@@ -10,6 +10,7 @@ using CameraStandIn;
 using Lorvolin.Bus.AdminConsole.AcCommon;
 using Lorvolin.Bus.AdminConsole.AcProtocol;
 using Lorvolin.Bus.AdminConsole.AcRecCamCtrl;
+using Lorvolin.Bus.AdminConsole.AcSettingCtrl;
 using Lorvolin.Bus.AdminConsole.AcWpfControl;
 using Lorvolin.Bus.AdminConsole.dbAccess;
 using Lorvolin.Bus.AdminConsole.TORVEZA;
@@ -59,7 +60,7 @@ namespace MobileNotification.Tests
         }
 
         [Fact]
-        public void DetectedRecorderGetsCredentialsThroughUserManagementAndIsWrittenWhereTheServiceFindsIt()
+        public void DetectedRecorderGetsCredentialsThroughUserManagementItsDeviceDataAndIsWrittenWhereTheServiceFindsIt()
         {
             using (var recorder = new CameraServer(0, "admin", "rec-pass") { Mac = "008045445566", ProductName = "REC-1", DetectPort = ProtocolBootP.DETECT_PORT })
             {
@@ -115,6 +116,13 @@ namespace MobileNotification.Tests
                                  RunJob(model.MakeUserAuthConfigModel(model.MakeTargetDeviceList(false, false, true), cancel), model.PostProcessUserAuth).Last());
                     Assert.Contains(recorder.Requests, r => r.StartsWith("GET /cgi-bin/userauth_configuration"));
 
+                    // Device data (the update drop-down): the device's setdata answer becomes its data (SetDataConvert
+                    // takes it as the comparison base: no pending change is left).
+                    Assert.True(model.DevDataDic.Values.Single().CheckChangeItem());
+                    Assert.Equal(SystemAdmin.eProgressDeviceStates.Success,
+                                 RunJob(model.MakeSetDataRequestModel(model.MakeTargetDeviceList(false, true, true), cancel, false), model.SetDataConvert).Last());
+                    Assert.False(model.DevDataDic.Values.Single().CheckChangeItem());
+
                     // Write (MainController's WriteCommand: the checked devices with their notify flags).
                     model.ReflectDevListStatus(table, string.Empty, new List<int>(), true);
                     TargetDeviceInfo target = model.MakeTargetDeviceList(false, true, true).Single();
@@ -168,12 +176,13 @@ namespace MobileNotification.Tests
         /// <summary>
         /// As MainController.StartIPRangeSearch: the range "127.0.0.1" gives one target, which answers the ping and
         /// getinfo. The next step (HttpHelper.GetNoticeAlarmOnOff) reads SingletonHelper.Instance.MainWindow, which
-        /// Mono cannot load: the worker's catch puts the device in the retry list, so no device reaches DetectDeviceList here.
+        /// Mono cannot load: the worker's catch puts the device in the retry list, so the test goes on after it with the
+        /// found device's data as the worker stores it, its user-auth check and the merge of the search's completion.
         /// </summary>
         [Fact]
-        public void IPRangeSearchOverLoopbackIdentifiesTheStandIn()
+        public void IPRangeSearchOverLoopbackIdentifiesTheStandInAndMergesItWithIpMacAndModel()
         {
-            using (var camera = new CameraServer(0, "admin", "cam-pass") { Mac = "008045778899" })
+            using (var camera = new CameraServer(0, "admin", "cam-pass") { Mac = "008045778899", ProductName = "CAM-1" })
             {
                 camera.Start();
                 SharedInstance.AppLog = new AppLogCtrl(Path.GetTempPath(), false);
@@ -207,7 +216,29 @@ namespace MobileNotification.Tests
                 Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
 
                 Assert.Contains(camera.Requests, r => r.StartsWith("GET /cgi-bin/getinfo?"));
-                Assert.Equal(new[] { "CAM-STANDIN", "00-80-45-77-88-99" }, new[] { targets[0].ModelName, BitConverter.ToString(targets[0].MacAddr) });
+                TargetDeviceInfo found = targets[0];
+                Assert.Equal(new[] { "CAM-1", "00-80-45-77-88-99" }, new[] { found.ModelName, BitConverter.ToString(found.MacAddr) });
+
+                int devType = -1, modelNo = -1;
+                DevSettingData setData = model.ModelIdentify(found.ModelName, ref devType, ref modelNo);
+                setData.ModelType = found.DevType;
+                setData.SetItemValue(DevSettingData.DeviceProperty.MODEL_NAME, found.ModelName);
+                setData.SetItemValue(DevSettingData.DeviceProperty.IPV4_ADDRESS, ConvertIp.ToString(found.IpAddress.GetAddressBytes()));
+                setData.SetItemValue(DevSettingData.DeviceProperty.MAC_ADDRESS, camera.Mac);
+                setData.SetItemValue(DevSettingData.DeviceProperty.HTTP_PORT, found.HttpPort.ToString());
+                setData.SetItemValue(DevSettingData.DeviceProperty.UserName, found.UserName);
+                setData.SetItemValue(DevSettingData.DeviceProperty.PASSWORD, found.Password);
+                DeviceCtrl.ThreadResolveUserAuthConfiguration(new object[] { found, search.CallbackChangedExecuteState, new CancellationTokenSource(), setData });
+                Assert.True(model.SetIPRangeDetectData(new System.Collections.Hashtable { { found.Id.ToString(), setData } },
+                                                       new System.Collections.Concurrent.ConcurrentQueue<TargetDeviceInfo>(), devInfo => { }).Result);
+
+                // The merged device is a row of the grid and, checked, a target of the jobs with its IP, MAC and model.
+                var table = (DataTable)model.GetDeviceListData().Single(i => i.ItemID == (int)Define.ViewItemID.DeviceList).Value;
+                table.Rows.Cast<DataRow>().Single()[Define.DataGridColumnName.Check] = true;
+                model.ReflectDevListStatus(table, string.Empty, new List<int>());
+                TargetDeviceInfo merged = model.MakeTargetDeviceList(false, false, false).Single();
+                Assert.Equal(new[] { "127.0.0.1", "00-80-45-77-88-99", "CAM-1" },
+                             new[] { merged.IpAddress.ToString(), BitConverter.ToString(merged.MacAddr), merged.ModelName });
             }
         }
 
@@ -249,12 +280,14 @@ namespace MobileNotification.Tests
             {
                 int devType = -1, modelNo = -1;
                 DeviceInfoBasic.ChangeModelNo(name, ref devType, ref modelNo);
-                Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData device = model.DevSettingDataInstanceCreate(devType, modelNo, "");
-                device.SetItemValue(Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData.DeviceProperty.IP_ADDRESS, "127.0.0." + (model.DevDataDic.Count + 1));
-                device.SetItemValue(Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData.DeviceProperty.MODEL_NAME, name);
-                device.SetItemValue(Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData.DeviceProperty.MAC_ADDAR, "00804511223" + model.DevDataDic.Count);
-                device.SetItemValue(Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData.DeviceProperty.PORT_NO, "8080");
-                device.SetItemValue(Lorvolin.Bus.AdminConsole.AcSettingCtrl.DevSettingData.DeviceProperty.INNER_INDEX, model.DevDataDic.Count + 1);
+                DevSettingData device = model.DevSettingDataInstanceCreate(devType, modelNo, "");
+                device.SetItemValue(DevSettingData.DeviceProperty.IP_ADDRESS, "127.0.0." + (model.DevDataDic.Count + 1));
+                device.SetItemValue(DevSettingData.DeviceProperty.MODEL_NAME, name);
+                device.SetItemValue(DevSettingData.DeviceProperty.MAC_ADDAR, "00804511223" + model.DevDataDic.Count);
+                device.SetItemValue(DevSettingData.DeviceProperty.PORT_NO, "8080");
+                device.SetItemValue(DevSettingData.DeviceProperty.INNER_INDEX, model.DevDataDic.Count + 1);
+                // The notify state as GetDeviceListFromDB stores what the device reports: the camera's on, the recorder's off.
+                device.SetItemValue(DevSettingData.DeviceProperty.REMOTE_NOTIFICATION, name == "CAM-1" ? 1 : 0);
                 model.DevDataDic.Add(model.DevDataDic.Count + 1, device);
             }
             // The state as the device list from t_machines gets it (IS_VALID from the model DB's defaults).
@@ -272,6 +305,7 @@ namespace MobileNotification.Tests
             Assert.Equal("127.0.0.1", row[Define.DataGridColumnName.IPAddr]);
             Assert.Equal("CAM-1", row[Define.DataGridColumnName.ModelName]);
             Assert.Equal("8080", row[Define.DataGridColumnName.Http].ToString());
+            Assert.Equal(new object[] { true, false }, table.Rows.Cast<DataRow>().Select(r => r[Define.DataGridColumnName.NotifyAllow]));
 
             // Both checked; the command bar's filter "REC" over all columns (MainController, as DataGridCustom applies
             // it) leaves the recorder's row, so only it is a target of the jobs.

@@ -28,7 +28,7 @@ namespace Lorvolin.Bus.AdminConsole.AcSettingCtrl
         /// write and read for one datum share a value (e.g. IP = IP_ADDAR), so that the reader gets what
         /// the writer set: index INNER_INDEX, IP IP_ADDAR, HTTP port HTTP_PORT_NO, MAC MAC_ADDAR (SERIAL
         /// is the recorder MAC there), model MACHINE_NAME, user UserName, password PASSWORD, serial
-        /// SERIAL_NO, version FIRM_VERSION_MAIN.
+        /// SERIAL_NO, version FIRM_VERSION_MAIN, camera title CAM_TITLE, notify flag NOTICE_MESSAGE_FLAG.
         /// </summary>
         public enum DeviceProperty
         {
@@ -661,7 +661,7 @@ namespace Lorvolin.Bus.AdminConsole.AcSettingCtrl
             PT_STEREO_CAM_IP = 606,
             ELE_DOOR_LINE_METHOD = 607,
             INNER_INDEX = 608,
-            REMOTE_NOTIFICATION = 609,
+            REMOTE_NOTIFICATION = NOTICE_MESSAGE_FLAG,
             REMOTE_NOTIFICATION_ORG = 610,
             REMOTE_NOTIFICATION_BUP = 611,
             REMOTE_NOTIFICATION_BUP_ORG = 612,
@@ -673,7 +673,7 @@ namespace Lorvolin.Bus.AdminConsole.AcSettingCtrl
             IP = IP_ADDAR,
             MAC = MAC_ADDAR,
             HttpPort = HTTP_PORT_NO,
-            Title = 621,
+            Title = CAM_TITLE,
             CarmeraVersion = FIRM_VERSION_MAIN,
             SerialNumber = SERIAL_NO,
             User = UserName,
@@ -722,7 +722,7 @@ namespace Lorvolin.Bus.AdminConsole.AcSettingCtrl
             EXT = 667,
             IpAddress = IP_ADDAR,
             MacAddress = MAC_ADDAR,
-            CameraTitle = 670,
+            CameraTitle = CAM_TITLE,
             Version = FIRM_VERSION_MAIN,
             Id = INNER_INDEX,
             PortNo = HTTP_PORT_NO,
@@ -797,9 +797,9 @@ namespace Lorvolin.Bus.AdminConsole.AcSettingCtrl
             Index = INNER_INDEX,
             ExtApp = 743,
             IP_ADDRESS_CORRECTION = 744,
-            IPV4_ADDRESS = 745,
-            MAC_ADDRESS = 746,
-            VERSION = 747,
+            IPV4_ADDRESS = IP_ADDAR,
+            MAC_ADDRESS = MAC_ADDAR,
+            VERSION = FIRM_VERSION_MAIN,
             CAM_TITLE = 748,
             CA_ALARM_ONOFF = 749,
             CA_ALARM_ONOFF_BACKUP = 750,
@@ -1125,8 +1125,12 @@ namespace Lorvolin.Bus.AdminConsole.AcSettingCtrl
         /// <summary>機器エラー状態 (DevErrState_Index and the other codes the callers give)</summary>
         public int DeviceError { get; set; }
 
-        /// <summary>ユーザー認証状態</summary>
-        public int UserAuthState { get; set; }
+        /// <summary>ユーザー認証状態 (DeviceProperty.DEVCTRL_LABEL_USER_AUTH_STATE, which the IP range merge reads; 0 when unset)</summary>
+        public int UserAuthState
+        {
+            get { object value = null; GetItemValue(DeviceProperty.DEVCTRL_LABEL_USER_AUTH_STATE, ref value); return value == null ? 0 : Convert.ToInt32(value); }
+            set { SetItemValue(DeviceProperty.DEVCTRL_LABEL_USER_AUTH_STATE, value); }
+        }
 
         /// <summary>フェールオーバー状態</summary>
         public int FailOverState { get; set; }
