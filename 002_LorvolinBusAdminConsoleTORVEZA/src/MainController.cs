@@ -560,13 +560,15 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         #region 終了
 
         /// <summary>
-        /// アプリケーション終了: running device processes are cancelled; the tray's Exit is the only way here.
+        /// アプリケーション終了: running device processes are cancelled and the tool ends there and then (the tray's
+        /// Exit after its one confirmation, Run's login-data error): Application.Shutdown would only be posted, and
+        /// its closing of the main window would ask for the confirmation again.
         /// </summary>
         public void CloseApp()
         {
             SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.INFO, GetType().Name, "", MethodBase.GetCurrentMethod().Name, "終了");
             _cancelTokenSrc.Cancel();
-            Application.Current.Shutdown();
+            Environment.Exit(0);
         }
 
         #endregion
