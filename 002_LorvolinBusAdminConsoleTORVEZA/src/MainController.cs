@@ -465,13 +465,50 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         }
 
         /// <summary>
-        /// 通知一覧の表示 (the command bar's notifications button)
+        /// 通知一覧の表示 (the command bar's notifications button): each notice in a plain window with its text, its
+        /// link (MainModel.OpenMaintenanceURL) and its "Do not show again" box (MainModel.MessageUnShow); the notices
+        /// are read again when one was hidden.
         /// </summary>
         private void OpenNotices()
         {
-            foreach (FlyoutMessageViewModel.MessageItem item in _navigationContentVM.FlyoutMessageVM.MessageList)
+            bool isUnShown = false;
+            foreach (FlyoutMessageViewModel.MessageItem item in new List<FlyoutMessageViewModel.MessageItem>(_navigationContentVM.FlyoutMessageVM.MessageList))
             {
-                ShowMessage(WORD_TITLE_CONFIRM, item.Text, MessageBoxButton.OK, MessageBoxImage.Information);
+                StackPanel panel = new StackPanel { Margin = new Thickness(30, 20, 30, 20) };
+                panel.Children.Add(new TextBlock { Text = item.Text });
+                if (!string.IsNullOrEmpty(item.Ctrl.LinkUrl))
+                {
+                    Button linkButton = new Button { Content = item.ControlText, Margin = new Thickness(0, 10, 0, 0), HorizontalAlignment = HorizontalAlignment.Left };
+                    linkButton.Click += (s, e) => _mainModel.OpenMaintenanceURL(item.Ctrl.LinkUrl);
+                    panel.Children.Add(linkButton);
+                }
+                CheckBox unShowBox = new CheckBox { Content = item.CheckBoxText, Margin = new Thickness(0, 10, 0, 0), Visibility = string.IsNullOrEmpty(item.CheckBoxText) ? Visibility.Collapsed : Visibility.Visible };
+                panel.Children.Add(unShowBox);
+                Button okButton = new Button { Content = SharedInstance.Wording.GetWord(WORD_OK), IsDefault = true, MinWidth = 100, Margin = new Thickness(0, 10, 0, 0), HorizontalAlignment = HorizontalAlignment.Right };
+                panel.Children.Add(okButton);
+
+                Window window = new Window
+                {
+                    Title = SharedInstance.Wording.GetWord(WORD_TITLE_CONFIRM),
+                    Owner = MainWindow,
+                    Content = panel,
+                    SizeToContent = SizeToContent.WidthAndHeight,
+                    ResizeMode = ResizeMode.NoResize,
+                    ShowInTaskbar = false,
+                    WindowStartupLocation = WindowStartupLocation.CenterOwner,
+                };
+                okButton.Click += (s, e) => window.DialogResult = true;
+                window.ShowDialog();
+                if (unShowBox.IsChecked == true)
+                {
+                    _mainModel.MessageUnShow(item.Ctrl.MaintenanceID);
+                    isUnShown = true;
+                }
+            }
+            // 通知の再表示 (the hidden notice goes, the badge follows)
+            if (isUnShown)
+            {
+                ShowMaintenanceMessage();
             }
         }
 
