@@ -723,7 +723,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             /// </summary>
             public string LvlNetAdapterHeader { get; set; }
             /// <summary>
-            /// 有線
+            /// 無線LANアダプターを使用する (word 13200013, chosen here; checked: every card is listed, not only the wired ones)
             /// </summary>
             public string ChkNetAdapter { get; set; }
             /// <summary>
@@ -755,6 +755,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 ChkPingBootCheck = SharedInstance.Wording.GetWord((int)WORD_ID.WORD_13200010);
                 LvlNetAdapterTitle = SharedInstance.Wording.GetWord((int)WORD_ID.WORD_13200011);
                 LvlNetAdapterHeader = SharedInstance.Wording.GetWord((int)WORD_ID.WORD_13200012);
+                ChkNetAdapter = SharedInstance.Wording.GetWord(13200013);
                 LvlFirmUpdateTitle = SharedInstance.Wording.GetWord((int)WORD_ID.WORD_13200014);
                 ChkFirmUpdate = SharedInstance.Wording.GetWord((int)WORD_ID.WORD_13200015);
             }
