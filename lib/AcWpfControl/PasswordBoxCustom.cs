@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.Security;
 using System.Windows;
 using System.Windows.Controls;
@@ -114,6 +115,10 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
                 if (text != _passwordBox.Password)
                 {
                     _passwordBox.Password = text;
+                    // Setting Password puts the caret at the start: it goes back after the password (PasswordBox's
+                    // private Select(start, length)), so that what is typed next goes after what was kept.
+                    typeof(PasswordBox).GetMethod("Select", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(int), typeof(int) }, null)
+                        .Invoke(_passwordBox, new object[] { text.Length, 0 });
                 }
                 _plainBox.Text = text;
                 SetCurrentValue(SecureTextProperty, _passwordBox.SecurePassword);
