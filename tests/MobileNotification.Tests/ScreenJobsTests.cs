@@ -231,6 +231,25 @@ namespace MobileNotification.Tests
         }
 
         [Fact]
+        public void MaintenanceNoticeMarkedDoNotShowAgainIsNotListedAgain()
+        {
+            WithToolDb(null, () =>
+            {
+                // As MainController.OpenNotices hides a notice: MessageUnShow with its MaintenanceID; the server's next
+                // listing of the same window does not bring it back.
+                var model = new MainModel();
+                var system = new SystemModel { maintenance = new List<MaintenanceModel> { new MaintenanceModel
+                {
+                    start = DateTime.Now.AddHours(-1).ToString("yyyy/MM/dd HH:mm:ss"), end = DateTime.Now.AddHours(1).ToString("yyyy/MM/dd HH:mm:ss"),
+                } } };
+                Assert.Equal(2, SystemModel.UpdateSystemInfo(system));
+                model.MessageUnShow(Assert.IsType<FlyoutMessageCtrl>(Assert.Single(model.GetItemData_FlyoutMessage_Maintenance().Result).Value).MaintenanceID);
+                Assert.Equal(2, SystemModel.UpdateSystemInfo(system));
+                Assert.Null(model.GetItemData_FlyoutMessage_Maintenance().Result);
+            });
+        }
+
+        [Fact]
         public void FirstViewChoiceIsSavedInTheOptionsAndShownInTheTitle()
         {
             WithToolDb(null, () =>
