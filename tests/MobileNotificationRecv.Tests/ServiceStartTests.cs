@@ -1,4 +1,3 @@
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -32,15 +31,30 @@ namespace MobileNotificationRecv.Tests
         {
             using (var rig = new ServiceRig())
             {
+                // An idle connection to the receiver: its Close drops it, and only then
+                // does the service open the new receiver on the same port.
+                var probe = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                probe.Connect(IPAddress.Loopback, rig.ToolPort);
                 // A connection reset by the sender.
-                long logLength = new FileInfo(rig.LogFile).Length;
                 var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 socket.Connect(IPAddress.Loopback, rig.ToolPort);
                 socket.Send(new byte[] { 80, 83 });
                 Thread.Sleep(300);
                 socket.LingerState = new LingerOption(true, 0);
                 socket.Close();
-                Assert.True(TestData.WaitFor(() => new FileInfo(rig.LogFile).Length > logLength));
+                // The old receiver is closed (the probe is dropped); the error was logged before.
+                Assert.True(TestData.WaitFor(() =>
+                {
+                    try
+                    {
+                        return probe.Poll(0, SelectMode.SelectRead) && probe.Receive(new byte[1]) == 0;
+                    }
+                    catch (SocketException)
+                    {
+                        return true;
+                    }
+                }));
+                probe.Close();
                 Assert.Contains("onError[errorCode]", rig.Log);
                 Assert.True(TestData.WaitFor(() =>
                 {
