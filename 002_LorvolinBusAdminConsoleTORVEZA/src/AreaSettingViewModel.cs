@@ -371,6 +371,13 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
             // データベースに保存されている値を取得　差分比較するのに使う
             BasicSetting = BasicSettingModel.GetSetting();
+            if (BasicSetting == null)
+            {
+                Utility.CloseProgressWindow();
+                OkProcessing = false;
+                SharedInstance.AppLog.Write(LogLevel.ERROR, System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, string.Empty, System.Reflection.MethodBase.GetCurrentMethod().Name, "基本設定更新", "設定取得失敗");
+                return;
+            }
 
             string csPassword = SecureStringEx.ConvertToString(Password);
 
