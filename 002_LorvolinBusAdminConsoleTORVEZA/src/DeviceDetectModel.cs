@@ -116,17 +116,19 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             //コールバックからUIスレッドへ通知する為、現在のSynchronizationContextを保存する
             this._context = SynchronizationContext.Current;
 
+            //ipSet開始
+            this.IsBusy = true;
+
             //ListenTimeを基に機器検出実行
             int ret = this._cameraBootP.DetectDevices(detectionTime,
                                                     method, null, null);
 
-            // On failure IsBusy stays false, so the caller can start again.
+            // On failure IsBusy is cleared, so the caller can start again.
             if (!_cameraBootP.IsSuccess(ret))
             {
+                this.IsBusy = false;
                 return -1;
             }
-            //ipSet開始
-            this.IsBusy = true;
             return 0;
         }
 
