@@ -157,7 +157,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     //ヘッダ部分を除く
                     sr.ReadLine();
                     // The encrypted payload is the source text minus its header. That matters
-                    // because AplRestrictMatchingCheck starts scanning at index 1.
+                    // because AplRestrictMatchingCheck treats index 0 as a data row.
                     targetStr = sr.ReadToEnd();
                 }
 
@@ -331,10 +331,10 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             double doubleCamVerUpper = double.NaN;
             double doubleAplVerUpper = double.NaN;
 
-            // Row 0 is never consulted, and a table holding a single row matches nothing.
-            if (this._AppRestrictDataList != null && this._AppRestrictDataList.Count > 1)
+            // Every row is consulted, starting from row 0.
+            if (this._AppRestrictDataList != null && this._AppRestrictDataList.Count > 0)
             {
-                for (int i = 1; i < this._AppRestrictDataList.Count; i++)
+                for (int i = 0; i < this._AppRestrictDataList.Count; i++)
                 {
                     // The test is substring and case-insensitive. AplType "abc" matches
                     // installAplName "MyABCApp", so a short AplType can catch names meant for
@@ -386,7 +386,10 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             // TryParse uses the current culture. Under a culture with a decimal comma, "1.5" may
             // fail to parse or read as a different number, which turns into a NaN mismatch.
             double parseNum = double.NaN;
-            double.TryParse(targetNum, out parseNum);
+            if (!double.TryParse(targetNum, out parseNum))
+            {
+                parseNum = double.NaN;
+            }
             return parseNum;
         }
 
