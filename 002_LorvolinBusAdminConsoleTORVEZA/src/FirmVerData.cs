@@ -166,9 +166,8 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             {
                 foreach (var name in model.ModelList)
                 {
-                    // This is a substring match, so a short name such as "X1" also matches "X10";
-                    // the first model containing it wins.
-                    if (name.IndexOf(modelName) >= 0)
+                    // The model name must match a listed name exactly; the first model listing it wins.
+                    if (name == modelName)
                     {
                         verData = model;
                         break;
