@@ -888,6 +888,11 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                         err_msg = ex.Message;
                         return -100;
                     }
+                    catch (Exception ex)
+                    {
+                        err_msg = ex.Message;
+                        return -1;
+                    }
                 });
                 await task;
                 if (manual)
@@ -980,8 +985,8 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                         msg_box_param.OpenMessageBox();
                     }
 
-                    // Cleared only on the manual path. If an exception other than ServerException
-                    // escapes, the flag stays set and later manual refreshes are ignored.
+                    // Cleared only on the manual path. The catch blocks below also clear it when
+                    // an exception escapes.
                     ManualProcessing = false;
                 }
             }
@@ -1001,6 +1006,15 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     };
                     msg_box_param.OpenMessageBox();
 
+                    ManualProcessing = false;
+                }
+                return;
+            }
+            catch (Exception ex)
+            {
+                AppLog.Write(AppLogCtrl.LogLevel.Err, MethodBase.GetCurrentMethod().DeclaringType.Name, "", MethodBase.GetCurrentMethod().Name, "公開サーバーから端末データ取得処理異常発生", ex.Message, ex.StackTrace, "");
+                if (manual)
+                {
                     ManualProcessing = false;
                 }
                 return;
@@ -1242,8 +1256,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             {
                 RemoveRows();
                 DataChanged = true;
-                // OK is enabled directly here because CheckOkBtnEnable compares only the flags and
-                // does not notice removed rows.
+                // OK is enabled directly here, since rows are now pending deletion.
                 this.OkButtonEnable = true;
             }
         }
@@ -1255,6 +1268,10 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         public bool CheckOkCommand()
         {
             //サムネイル20台制限対応
+            if (TerminalsDataTable != null)
+            {
+                this.ThumbnailCount = TerminalsDataTable.Rows.Cast<DataRow>().Count(r => Convert.ToBoolean(r["permit_flg"].ToString()) && Convert.ToBoolean(r["thumbnail_flg"].ToString()));
+            }
             if (this.ThumbnailCount > 20)
             {
                 MessageBoxManager msg_box_param = new MessageBoxManager
@@ -1375,7 +1392,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 return;
             }
 
-            OkButtonEnable = false;
+            OkButtonEnable = DeletedDataList.Count > 0;
             foreach (DataRow dataRow in TerminalsDataTable.Rows)
             {
                 if (Convert.ToBoolean(dataRow["permit_flg"].ToString()) != Convert.ToBoolean(dataRow["org_permit_flg"].ToString())
