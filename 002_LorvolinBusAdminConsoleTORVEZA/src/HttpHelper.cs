@@ -156,7 +156,14 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                         requestError = new StreamReader(response.GetResponseStream(), System.Text.Encoding.UTF8).ReadToEnd();
                     }
                     requestError = ReplaceHyphen(requestError);
-                    ResponseData requstErrorData = JsonConvert.DeserializeObject<ResponseData>(requestError);
+                    ResponseData requstErrorData = null;
+                    try
+                    {
+                        requstErrorData = JsonConvert.DeserializeObject<ResponseData>(requestError);
+                    }
+                    catch (JsonException)
+                    {
+                    }
                     if (requstErrorData == null)
                     {
                         requstErrorData = new ResponseData(data.version, data.tool_id, data.operation, ex.Message, "error");
@@ -335,6 +342,11 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     {
                         chkDate = true;
                     }
+                    if ((status.Status & ~X509ChainStatusFlags.NotTimeValid) != X509ChainStatusFlags.NoError)
+                    {
+                        chkDate = false;
+                        break;
+                    }
                 }
 
                 //チェーンの証明書検証を行った結果が空でない配列を返されまして、有効期限のみがエラーではない場合
@@ -351,6 +363,13 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             else
             {
                 caCertResult.bTrustedChain = true;
+            }
+
+            // 証明書名の不一致
+            if ((sslPolicyErrors & SslPolicyErrors.RemoteCertificateNameMismatch) == SslPolicyErrors.RemoteCertificateNameMismatch)
+            {
+                caCertResult.bTrustedChain = false;
+                caResult = false;
             }
 
             // 証明書が利用できない
@@ -477,6 +496,11 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
                 var req = new HttpRequestMessage(HttpMethod.Get, url);
                 var res = httpClient.SendAsync(req).Result;
+                if (!res.IsSuccessStatusCode)
+                {
+                    SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.ERROR, MethodBase.GetCurrentMethod().DeclaringType.Name, "",MethodBase.GetCurrentMethod().Name, "機器検証", "失敗", ((int)res.StatusCode).ToString(), "");
+                    return false;
+                }
                 var contentbyte = res.Content.ReadAsByteArrayAsync().Result;
                 var contents = Encoding.UTF8.GetString(contentbyte);
                 SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.TRACE, MethodBase.GetCurrentMethod().DeclaringType.Name, "",MethodBase.GetCurrentMethod().Name, "機器検証", "成功", contents, "");
@@ -1085,6 +1109,11 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     {
                         SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.ERROR, MethodBase.GetCurrentMethod().DeclaringType.Name, "",MethodBase.GetCurrentMethod().Name, "レコーダの設定変更", "DB更新失敗", "", "");
                         dBAccess.innerRollback();
+                        dBAccess.innerDBClose();
+                        devInfo.DeviceState = DevicePhase.PHASE_UPDATED;
+                        devInfo.Result = DeviceCtrl.MakeDllRetCode((int)Status.SYSTEM_ERROR, (int)ErrorCodeUpdate.ERR_DB_OPERATION);
+                        callback(devInfo);
+                        return cameraResponse;
                     }
                     
                     dBAccess.innerDBClose();
@@ -1205,6 +1234,9 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 catch (Exception ex)
                 {
                     SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.ERROR, MethodBase.GetCurrentMethod().DeclaringType.Name, "",MethodBase.GetCurrentMethod().Name, "レコード情報処理の時異常発生", ex.Message, ex.StackTrace, "");
+                    devInfo.DeviceState = DevicePhase.PHASE_UPDATED;
+                    devInfo.Result = DeviceCtrl.MakeDllRetCode((int)Status.SYSTEM_ERROR, (int)ErrorCodeUpdate.ERR_DB_OPERATION);
+                    callback(devInfo);
                     return cameraResponse;
                 }
                 
