@@ -41,7 +41,7 @@ namespace NetFwTypeLib
     /// <summary>The firewall policy: whether each profile is on, and its rules.</summary>
     public interface INetFwPolicy2
     {
-        bool this[NET_FW_PROFILE_TYPE2_ profileType] { get; }
+        bool get_FirewallEnabled(NET_FW_PROFILE_TYPE2_ profileType);
         INetFwRules Rules { get; }
     }
 }

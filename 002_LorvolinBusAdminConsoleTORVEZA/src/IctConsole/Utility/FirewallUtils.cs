@@ -23,9 +23,9 @@ namespace IctConsole.Utility
 
 				// When the firewall is off in all three profiles, nothing is added, yet success is
 				// reported.
-				if (policyC[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_PUBLIC]  == false &&
-					policyC[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_PRIVATE] == false &&
-					policyC[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_DOMAIN]  == false)
+				if (policyC.get_FirewallEnabled(NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_PUBLIC)  == false &&
+					policyC.get_FirewallEnabled(NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_PRIVATE) == false &&
+					policyC.get_FirewallEnabled(NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_DOMAIN)  == false)
 				{
 					return true;
 				}
