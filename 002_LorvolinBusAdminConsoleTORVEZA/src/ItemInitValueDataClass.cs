@@ -500,6 +500,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// <summary>
         /// IP範囲指定　IP検索リスト
         /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
         public Int32[,] SearchIPAddress;
         /// <summary>
         /// リトライ用IPリスト
@@ -620,6 +621,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// <summary>
         /// レコーダ設定　バージョンコンボ
         /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
         public Dictionary<Int32, List<Lorvolin.Bus.AdminConsole.AcWpfControl.ComboItemInfo>> RecVerCmbDic;
 
         /// <summary>
@@ -630,6 +632,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// <summary>
         /// パラメータエディタの引数　設定内容から必要そうなデータを抜き出しておきたい
         /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
         public Dictionary<Int32, string[]> PropEditerArgDic;
 
         #endregion
@@ -987,7 +990,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             // byte order mark at the head of the file.
             System.IO.StreamWriter sw = new System.IO.StreamWriter(new System.IO.FileStream(System.IO.Path.Combine(path, FILENAME), System.IO.FileMode.Create), System.Text.Encoding.UTF8);
             System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(ItemInitValueDataClass));
-            // Every public property and public field is serialized, including the login names and
+            // Every public property and public field not marked XmlIgnore is serialized, including the login names and
             // passwords, and the file's root element is ItemInitValue.
             serializer.Serialize(sw, this);
             sw.Flush();
