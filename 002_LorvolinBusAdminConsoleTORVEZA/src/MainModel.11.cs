@@ -529,6 +529,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             // entry is in State 2 or 3.
             string saveDir = GetFirmDownloadPath();
             Dictionary<string, TargetDeviceInfo> nameAndVer = new Dictionary<string, TargetDeviceInfo>();
+            Dictionary<string, TargetDeviceInfo> middleFwDic = new Dictionary<string, TargetDeviceInfo>();
             TargetDeviceInfo newTargetDevInfo = null;
 
             //ダウンロードフォルダのファイルを全て検索する
@@ -638,7 +639,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                                             //リストに追加する
                                             string key2 = string.Format("{0}{1}", targetDev.ModelName, info.FwVersion);
 
-                                            if (nameAndVer.ContainsKey(key2) == false)
+                                            if (middleFwDic.ContainsKey(key2) == false)
                                             {
                                                 TargetDeviceInfo tempDevInfo = new TargetDeviceInfo();
                                                 tempDevInfo.ModelName = targetDev.ModelName;
@@ -651,11 +652,11 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                                                 tempDevInfo.State = 3;
                                                 tempDevInfo.Message = WordCtrl.GetWord(13150008);
                                                 list.Add(tempDevInfo);
-                                                nameAndVer.Add(key2, tempDevInfo);
+                                                middleFwDic.Add(key2, tempDevInfo);
                                             }
                                             else
                                             {
-                                                nameAndVer[key2].Quantity += 1;
+                                                middleFwDic[key2].Quantity += 1;
                                             }
                                         }
                                     }
