@@ -50,8 +50,8 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
             FlyoutMessageCtrl flyout = new FlyoutMessageCtrl(eMessageType.Attention);
             flyout.Name = GeneralDefine.FlyoutMessageName.NewexistenceToolDownload;
-            // This appends the language-specific tool message onto the stored word for
-            // NewexistenceToolDownload; each call appends again, so repeated calls grow the text.
+            // This appends the language-specific tool message onto the loaded word for
+            // NewexistenceToolDownload; repeated calls reuse the loaded text, so it does not grow.
             UpdateNewToolVersionNotification();
             Dictionary<int, object[]> ctrlMsgIdDic = new Dictionary<int, object[]>();
             ctrlMsgIdDic.Add(Define.WordID.NewexistenceToolDownload, message);
@@ -94,6 +94,9 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             }
         }
 
+        private string _newToolWordBase = null;
+        private string _newToolWordSet = null;
+
         /// <summary>
         /// 新バージョン情報取得
         /// </summary>
@@ -122,9 +125,16 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     break;
             }
 
-            // The stored word is read, extended and written back, so the result depends on how
-            // many times this method has run since the word file was loaded.
-            SetWord(Define.WordID.NewexistenceToolDownload, GetWord(Define.WordID.NewexistenceToolDownload) + ret);
+            // The loaded word is extended and written back; when the stored word is still the one
+            // written here, the earlier loaded text is reused so the message is added only once.
+            string baseWord = GetWord(Define.WordID.NewexistenceToolDownload);
+            if (_newToolWordSet != null && baseWord == _newToolWordSet)
+            {
+                baseWord = _newToolWordBase;
+            }
+            _newToolWordBase = baseWord;
+            _newToolWordSet = baseWord + ret;
+            SetWord(Define.WordID.NewexistenceToolDownload, _newToolWordSet);
             return ret;
         }
 
