@@ -91,8 +91,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             DevSettingData tDevSettingData = DevDataDic[devInfo.Id];
 
             // This reverts whichever mode was last stored by SetMaintenanceMode, so a different
-            // mode set in between makes this clear the wrong flag. Mode 6 has no case here, so its
-            // flag is left at 1.
+            // mode set in between makes this clear the wrong flag.
             switch (_itemValue.InitSetMode)
             {
                 case 0: //LAN1
@@ -112,6 +111,9 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     break;
                 case 5: //Esaky
                     tDevSettingData.SetItemValue(DevSettingData.DeviceProperty.SET_MAINTENANCE_MODE_EASYSETUP, 0);
+                    break;
+                case 6: //theta
+                    tDevSettingData.SetItemValue(DevSettingData.DeviceProperty.SET_MAINTENANCE_MODE_DISPLAY_CAMERA_VIDEO_THETA, 0);
                     break;
             }
         }
