@@ -566,7 +566,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             try
             {
                 DataTable deviceDataTable = new DataTable();
-                ((SQLiteAccess)SingletonHelper.Instance.ReadOnlyDbAccess).SelectDB(deviceDataTable, "select *  from t_machines where macAdress =" + mac);
+                ((SQLiteAccess)SingletonHelper.Instance.ReadOnlyDbAccess).SelectDB(deviceDataTable, "select *  from t_machines where macAdress = '" + mac.Replace("'", "''") + "'");
                 return deviceDataTable;
             }
             catch (Exception ex)
