@@ -143,7 +143,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         {
             // The whole load runs on a thread-pool thread. Every row in the table is read and
             // added there, and its network calls are made there too.
-            await System.Threading.Tasks.Task.Run(() =>
+            int result = await System.Threading.Tasks.Task.Run(() =>
             {
                 try
                 {
@@ -267,7 +267,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 }
             });
 
-            return 1;
+            return result;
         }
 
         /// <summary>
