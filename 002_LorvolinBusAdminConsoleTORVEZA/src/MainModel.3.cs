@@ -588,9 +588,8 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
                     try
                     {
-                        // UpdateUserPwd is async void, so it returns at its first await. The
-                        // progress window closes and "OK" is logged before the update finishes,
-                        // and an exception thrown after the await does not reach this catch.
+                        // UpdateUserPwd waits for the update to finish, so the progress window
+                        // closes afterward and a server exception reaches this catch.
                         UpdateUserPwd(basicSetting);
                     }
                     catch (ServerException)
@@ -611,14 +610,13 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// <summary>
         /// 基本設定の更新
         /// </summary>
-        private async void UpdateUserPwd(BasicSettingModel basicMode)
+        private void UpdateUserPwd(BasicSettingModel basicMode)
         {
             System.Threading.Tasks.Task<int> task = Task.Run(() => BasicSettingModel.UpdateSetting(basicMode));
-            await task;
 
             // A negative result means a communication failure; it is only logged, and the local
             // basic setting is left unchanged.
-            int result = task.Result;
+            int result = task.GetAwaiter().GetResult();
             if (result < 0)
             {
                 SharedInstance.AppLog.Write(LogLevel.OPERATION, MethodBase.GetCurrentMethod().DeclaringType.Name, "", MethodBase.GetCurrentMethod().Name, "基本設定更新", "通信エラー", result.ToString(), "");
