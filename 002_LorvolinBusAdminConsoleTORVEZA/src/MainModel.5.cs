@@ -229,7 +229,12 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                                         flgInvalName = true;
                                         break;
                                     }
-                                    int tmpInt = int.Parse(ipOctetStr[ipCount]);
+                                    int tmpInt;
+                                    if (!int.TryParse(ipOctetStr[ipCount], out tmpInt))
+                                    {
+                                        flgInvalName = true;
+                                        break;
+                                    }
                                     if (tmpInt > 255)
                                     {
                                         flgInvalName = true;
@@ -244,7 +249,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                                     // 省略記号、区切り記号は先頭・終端にあってはならない。
                                     int intervallLocation = ipOctetStr[ipCount].IndexOf('-');
                                     // A '-' at the start or end is rejected here. This also
-                                    // catches negative numbers such as "-5" before int.Parse sees
+                                    // catches negative numbers such as "-5" before int.TryParse sees
                                     // them.
                                     if ((intervallLocation == 0) || (intervallLocation == ipOctetStr[ipCount].Length - 1))
                                     {
@@ -255,7 +260,12 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                                     // 区切り記号が含まれない場合
                                     if (-1 == intervallLocation)
                                     {
-                                        int tmpInt = int.Parse(ipOctetStr[ipCount]);
+                                        int tmpInt;
+                                        if (!int.TryParse(ipOctetStr[ipCount], out tmpInt))
+                                        {
+                                            flgInvalName = true;
+                                            break;
+                                        }
                                         if (tmpInt > 255)
                                         {
                                             flgInvalName = true;
@@ -273,8 +283,14 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                                             break;
                                         }
 
-                                        int tmpInt1 = int.Parse(ipOctetStr[ipCount].Substring(0, intervallLocation));
-                                        int tmpInt2 = int.Parse(ipOctetStr[ipCount].Substring(intervallLocation + 1));
+                                        int tmpInt1;
+                                        int tmpInt2;
+                                        if (!int.TryParse(ipOctetStr[ipCount].Substring(0, intervallLocation), out tmpInt1) ||
+                                            !int.TryParse(ipOctetStr[ipCount].Substring(intervallLocation + 1), out tmpInt2))
+                                        {
+                                            flgInvalName = true;
+                                            break;
+                                        }
 
                                         // A span must be strictly ascending, so "10-10" and
                                         // "20-10" are both invalid. Use a plain number for a

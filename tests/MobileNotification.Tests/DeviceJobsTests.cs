@@ -202,6 +202,10 @@ namespace MobileNotification.Tests
                     new ViewItemData { ItemID = 10245, Value = "admin" }, new ViewItemData { ItemID = 10246, Value = password },
                 });
                 int count = 0;
+                // A typed octet that is no number is a format error (2), as an empty one is.
+                Assert.Equal(2, model.MakeTargetIPRange("x.0.0.1", ref count));
+                Assert.Equal(2, model.MakeTargetIPRange("127.0.0.x", ref count));
+                Assert.Equal(2, model.MakeTargetIPRange("127.0.1-x.1", ref count));
                 Assert.Equal(0, model.MakeTargetIPRange("127.0.0.1", ref count));
                 List<TargetDeviceInfo> targets = model.MakeTargetDeviceListForIPRange();
                 Assert.Equal("127.0.0.1:" + camera.HttpPort, targets.Single().IpAddress + ":" + targets[0].HttpPort);
