@@ -250,9 +250,13 @@ namespace MobileNotification.Model
                 RequestData r = new RequestData(model.tool_id , model.tool_pass, model.tool_name);
                 r.operation = "setup-basic";
                 r.registration = model.registration;
-                // Unlike UpdateSetting, tool_pass itself is sent as the new password;
-                // tool_pass_new is not read here.
-                if (model.password_changed && !string.IsNullOrEmpty(model.tool_pass))
+                // tool_pass_new is sent as the new password when set, matching what UpdateDB
+                // stores; otherwise tool_pass itself is sent as the new password.
+                if (model.password_changed && !string.IsNullOrEmpty(model.tool_pass_new))
+                {
+                    r.tool_pass_new = model.tool_pass_new;
+                }
+                else if (model.password_changed && !string.IsNullOrEmpty(model.tool_pass))
                 {
                     r.tool_pass_new = model.tool_pass ;
                 }
