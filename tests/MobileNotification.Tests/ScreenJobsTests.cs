@@ -152,6 +152,25 @@ namespace MobileNotification.Tests
         }
 
         [Fact]
+        public void HomePollSendsAStoredTerminalThatHasNoTime()
+        {
+            using (var server = new NotificationServer(
+                "{\"result\":\"success\",\"terminals\":[" + Terminal1.Replace("PERMIT", "false").Replace("2024/05/01 10:00:00", "") + "]}",
+                "{\"result\":\"success\"}"))
+            {
+                WithToolDb(server, () =>
+                {
+                    Assert.Equal(1, DeviceModel.GetDataFromServer(15, true));
+                    // The home timer's poll lists the stored terminals; one without cur_time goes without datetime.
+                    Assert.True(DeviceModel.GetDataFromServer(15, false) >= 0);
+                    JToken sent = server.Requests[1]["terminals"].Single();
+                    Assert.Equal("dev-1", (string)sent["device"]);
+                    Assert.Null(sent["datetime"]);
+                });
+            }
+        }
+
+        [Fact]
         public void AreaSettingsAreSentAndStoredAndARefusalChangesNothing()
         {
             using (var server = new NotificationServer("{\"result\":\"success\"}", "{\"result\":\"refused\",\"error-code\":\"E003\"}"))

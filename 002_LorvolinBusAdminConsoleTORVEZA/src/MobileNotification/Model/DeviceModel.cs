@@ -133,13 +133,15 @@ namespace MobileNotification.Model
                             device.type = dr["device_type"].ToString();
                             device.device = dr["device_code"].ToString();
                             device.id = dr["notify_id"].ToString();
-                            // This throws when cur_time is empty or cannot be parsed. The outer
-                            // catch then turns that into -1, and nothing is sent to the server.
-                            var dtuse = Convert.ToDateTime(dr["cur_time"].ToString()).Date;
+                            // An empty or unparseable cur_time leaves datetime unset for this
+                            // terminal, and the terminal is still sent to the server.
+                            DateTime parsedTime;
+                            bool hasTime = DateTime.TryParse(dr["cur_time"].ToString(), out parsedTime);
+                            var dtuse = parsedTime.Date;
                             // This compares the current date and time with a midnight date, so it
                             // only matches exactly at midnight. In practice cur_time is almost
                             // always sent, including for devices seen today.
-                            if (dateTimeNow.CompareTo(dtuse) != 0)
+                            if (hasTime && dateTimeNow.CompareTo(dtuse) != 0)
                             {
                                 device.datetime = dr["cur_time"].ToString();
                             }
