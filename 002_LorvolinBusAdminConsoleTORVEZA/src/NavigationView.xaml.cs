@@ -186,9 +186,8 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 // 親メニュー再作成
                 foreach (HamburgerMenuIconItemCustom rangeItem in MenuItemList)
                 {
-                    // Folding drops only the children of the clicked parent. Opening adds back
-                    // every entry, including children of other parents that are still folded.
-                    if (!menuItem.IsOpen && NaviMenuDataClass.IsMenuChild(rangeItem.MenuID, menuItem.MenuID))
+                    // Child entries are added only when a parent they belong to is open.
+                    if (NaviMenuDataClass.IsMenuChild(rangeItem.MenuID, -1) && !IsParentOpen(rangeItem.MenuID))
                     {
                         // 展開を閉じる場合で子メニューの場合は追加を行わない
                     }
@@ -210,6 +209,21 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     viewModel.NaviSelectedEvent();
                 }
             }
+        }
+
+        /// <summary>
+        /// 子メニューの親が開いているかどうか
+        /// </summary>
+        private bool IsParentOpen(int childID)
+        {
+            foreach (HamburgerMenuIconItemCustom parentItem in MenuItemList)
+            {
+                if (parentItem.IsOpen && NaviMenuDataClass.IsMenuParent(parentItem.MenuID) && NaviMenuDataClass.IsMenuChild(childID, parentItem.MenuID))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>
