@@ -88,16 +88,21 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
             // The flag is cleared here, so this block runs once per setting object, and
             // CgiSendTable ends up holding the same table it started with.
+            bool adminSend = false;
             if (setData.AdminRegistFlag == true)
             {
                 setData.CgiSendTable_Next = setData.CgiSendTable;                    // 通常の映像管理に飛ばすデータを退避する
                 setData.CgiSendTable = setData.AdminCgiSendTable;                    // 映像管理に飛ばすデータをセットする
                 setData.AdminRegistFlag = false;
-                setData.CgiSendTable = setData.CgiSendTable_Next;                // 飛ばすデータを通常に戻す
+                adminSend = true;
             }
             // The whole parameter array is passed on, so the slot order built in MakeMethodParam
             // must match what UpdateMachineInfo reads.
             HttpHelper.UpdateMachineInfo(threadParm);
+            if (adminSend)
+            {
+                setData.CgiSendTable = setData.CgiSendTable_Next;                    // 飛ばすデータを通常に戻す
+            }
         }
 
         /// <summary>
