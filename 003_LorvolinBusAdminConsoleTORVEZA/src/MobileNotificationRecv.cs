@@ -483,12 +483,12 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             //信頼された証明機関チェック
             if ((sslPolicyErrors & SslPolicyErrors.RemoteCertificateChainErrors) == SslPolicyErrors.RemoteCertificateChainErrors)
             {
-                bool bOnlyTimeValidError = false;
+                bool bOnlyTimeValidError = chain.ChainStatus.Length > 0;
                 foreach (X509ChainStatus chainStatus in chain.ChainStatus)
                 {
-                    if ((chainStatus.Status & X509ChainStatusFlags.NotTimeValid) == X509ChainStatusFlags.NotTimeValid)
+                    if ((chainStatus.Status & ~X509ChainStatusFlags.NotTimeValid) != X509ChainStatusFlags.NoError)
                     {
-                        bOnlyTimeValidError = true;
+                        bOnlyTimeValidError = false;
                     }
                 }
                 if (bOnlyTimeValidError == false)
@@ -504,6 +504,12 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             else
             {
                 certInfo.bTrustedChain = true;
+            }
+            //ホスト名チェック
+            if ((sslPolicyErrors & SslPolicyErrors.RemoteCertificateNameMismatch) == SslPolicyErrors.RemoteCertificateNameMismatch)
+            {
+                writeLog.WriteLogFile("Error", "証明書チェック", "証明書のホスト名が一致しません。");
+                validationResult = false;
             }
             //証明書が破棄されていないか検証チェック
             if ((sslPolicyErrors & SslPolicyErrors.RemoteCertificateNotAvailable) == SslPolicyErrors.RemoteCertificateNotAvailable)
