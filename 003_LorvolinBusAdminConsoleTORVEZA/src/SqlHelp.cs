@@ -201,8 +201,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 string sqlQuery = "select recorder_mac,camera_host,camera_port,camera_user,camera_password,camera_ch,camera_ssl from " + tblName
                                       + " Where  recorder_mac ='" + recMac?.Replace("'", "''") + "'" + " And camera_ch = " + cameraCh;
                 dbAccess.SelectDB(dtData, sqlQuery);
-                // Only the ref values report a hit; the bool result stays false on every path, so
-                // callers must check whether the strings changed.
+                // A hit fills the ref values and returns true; otherwise the result stays false.
                 if (dtData != null && dtData.Rows.Count > 0)
                 {
                     host = dtData.Rows[0]["camera_host"].ToString();
@@ -210,6 +209,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                     user = dtData.Rows[0]["camera_user"].ToString();
                     passWd = dtData.Rows[0]["camera_password"].ToString();
                     ssl = dtData.Rows[0]["camera_ssl"].ToString();
+                    cameraInfo = true;
                 }
             }
             catch (System.Exception e)

@@ -135,8 +135,7 @@ namespace MobileNotification.Tests
                     var sql = new SqlHelp(db, new WriteLog(Path.GetTempPath()));
                     MachinesModel machine = sql.GeviceTypeInfo("008045445566");
                     string host = null, port = null, user = null, pass = null, ssl = null;
-                    // GetCameraByCh reports a hit only through the ref values.
-                    sql.GetCameraByCh("008045445566", 2, ref host, ref port, ref user, ref pass, ref ssl);
+                    Assert.True(sql.GetCameraByCh("008045445566", 2, ref host, ref port, ref user, ref pass, ref ssl));
                     db.innerDBClose();
 
                     Assert.NotNull(machine);
