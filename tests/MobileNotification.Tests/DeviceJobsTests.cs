@@ -135,8 +135,7 @@ namespace MobileNotification.Tests
                     var sql = new SqlHelp(db, new WriteLog(Path.GetTempPath()));
                     MachinesModel machine = sql.GeviceTypeInfo("008045445566");
                     string host = null, port = null, user = null, pass = null, ssl = null;
-                    // GetCameraByCh reports a hit only through the ref values.
-                    sql.GetCameraByCh("008045445566", 2, ref host, ref port, ref user, ref pass, ref ssl);
+                    Assert.True(sql.GetCameraByCh("008045445566", 2, ref host, ref port, ref user, ref pass, ref ssl));
                     db.innerDBClose();
 
                     Assert.NotNull(machine);
@@ -202,6 +201,10 @@ namespace MobileNotification.Tests
                     new ViewItemData { ItemID = 10245, Value = "admin" }, new ViewItemData { ItemID = 10246, Value = password },
                 });
                 int count = 0;
+                // A typed octet that is no number is a format error (2), as an empty one is.
+                Assert.Equal(2, model.MakeTargetIPRange("x.0.0.1", ref count));
+                Assert.Equal(2, model.MakeTargetIPRange("127.0.0.x", ref count));
+                Assert.Equal(2, model.MakeTargetIPRange("127.0.1-x.1", ref count));
                 Assert.Equal(0, model.MakeTargetIPRange("127.0.0.1", ref count));
                 List<TargetDeviceInfo> targets = model.MakeTargetDeviceListForIPRange();
                 Assert.Equal("127.0.0.1:" + camera.HttpPort, targets.Single().IpAddress + ":" + targets[0].HttpPort);
