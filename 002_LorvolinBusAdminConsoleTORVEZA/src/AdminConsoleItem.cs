@@ -3,7 +3,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
     /// <summary>
     /// コマンドバーの画面項目ID (ViewItemData.ItemID)
     /// 10003, 10005 and 10006 are the IDs MainModel sends for the filter columns, the detection menu and
-    /// the update menu (MainModel.3.cs); 10007 and 10008 are chosen here.
+    /// the update menu (MainModel.MenuLoginOptions.cs); 10007 and 10008 are chosen here.
     /// </summary>
     public enum AdminConsoleItem
     {

@@ -9,7 +9,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// 機種情報 (camera/recorder/decoder model helper of MainModel)
         /// Nested in MainModel so that it does not clash with MobileNotification.Model.DeviceModel
         /// (the terminal record). MainModel fills the support levels and the firmware-combination
-        /// tables from the model DB (MainModel.16) and reads them when it builds settings (MainModel.17).
+        /// tables from the model DB (MainModel.ModelDBTables.cs) and reads them when it builds settings (MainModel.ModelDBWords.cs).
         /// </summary>
         public class DeviceModel
         {

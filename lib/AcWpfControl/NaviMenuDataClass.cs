@@ -7,7 +7,7 @@ namespace Lorvolin.Bus.AdminConsole.AcWpfControl
     /// <summary>
     /// ナビゲーションメニュー情報 (メニューIDごとの名称・ツールチップ・アイコン・親子関係)
     /// Menu ids 2-11 follow the navigation ids of the first view (FirstViewModel), 16-20 are the
-    /// extension-app menus (DGDataManager.3/.4), 0 is Home and 1/13 the rework-wizard pages
+    /// extension-app menus (DGDataManager.ExtAppColumnList.cs, DGDataManager.ExtAppDataTable.cs), 0 is Home and 1/13 the rework-wizard pages
     /// (MainModel.Initialize_NaviMenu). The word ids of 2-11 and 15 are those the first view uses for
     /// the same functions; the others (0, 1, 13, 16-22 and their tooltips) and the parent id 15 of the
     /// extension-app menus are chosen here.

@@ -20,7 +20,7 @@ using Xunit;
 namespace MobileNotification.Tests
 {
     /// <summary>
-    /// The device jobs of the thumbnail settings page (MainController.2.cs) against the camera stand-in on 127.0.0.1.
+    /// The device jobs of the thumbnail settings page (MainController.DeviceJobs.cs) against the camera stand-in on 127.0.0.1.
     /// The camera write path (HttpHelper.UpdateCameraInfo) reads SingletonHelper.Instance.MainWindow, a WPF type that
     /// Mono cannot load, so the write job is tested on a recorder. Detection runs on the loopback card, whose subnet
     /// broadcast 127.255.255.255 the stand-in's responder receives.

@@ -1,6 +1,6 @@
 -- ICT_Create.sql: schema of the in-memory model DB (MainModel.InitializeModelDB loads this file,
--- then ICT_Insert.sql). Read by MainModel.DBfromTableCreate (MainModel.16.cs) and
--- MainModel.DBfromWordsTableCreate / DevSettingDataInstanceCreate (MainModel.17.cs).
+-- then ICT_Insert.sql). Read by MainModel.DBfromTableCreate (MainModel.ModelDBTables.cs) and
+-- MainModel.DBfromWordsTableCreate / DevSettingDataInstanceCreate (MainModel.ModelDBWords.cs).
 -- "Class::Member" columns hold words that MainModel.ConvertWordToEnumValue resolves by simple
 -- type name in the AcCommon assembly; 'NONE' gives -1 and '' gives -2 (AcSettingCtrl.CgiParamInfo.RAW_VALUE).
 

@@ -40,7 +40,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
 
         /// <summary>
         /// 鍵番号の名前 (indexes into KEYS): user codes (user names in the camera settings list) use 3, camera
-        /// shared keys (passwords in the list) use 4, as MainModel.18.cs writes them.
+        /// shared keys (passwords in the list) use 4, as MainModel.CameraListSave.cs writes them.
         /// </summary>
         public enum eEncryptionKey
         {

@@ -6,7 +6,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
     /// <summary>
     /// IPアドレス変換
     /// An IPv4 address held as int is in network byte order as the code builds it
-    /// (MainModel.5: octet1 | octet2 &lt;&lt; 8 | octet3 &lt;&lt; 16 | octet4 &lt;&lt; 24), i.e. the first octet
+    /// (MainModel.DetectIPRange.cs: octet1 | octet2 &lt;&lt; 8 | octet3 &lt;&lt; 16 | octet4 &lt;&lt; 24), i.e. the first octet
     /// is the low byte; IPAddress.NetworkToHostOrder turns it into a comparable number.
     /// </summary>
     public static class ConvertIp

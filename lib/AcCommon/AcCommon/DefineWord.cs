@@ -2,7 +2,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
 {
     /// <summary>
     /// 結果詳細コード・語句ID (DeviceCtrl.MakeDllRetCode の第 2 引数、上限 0xFFFF; WID_COM_IP_SEARCH is a word ID).
-    /// Where the name carries the code (WID_401, WID_COM_RET_5035 ...) that is the value, as MainModel.14's
+    /// Where the name carries the code (WID_401, WID_COM_RET_5035 ...) that is the value, as MainModel.ProgressMessages.cs's
     /// detail switch reads it; the others are chosen here.
     /// </summary>
     public enum DefineWord

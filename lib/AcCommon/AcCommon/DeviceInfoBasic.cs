@@ -10,7 +10,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
     /// <summary>
     /// 機器基本情報
     /// Model identification: every answer comes from DeviceModelNames, the model lists that the
-    /// console fills from its model DB (MainModel.16), so a model the DB does not carry is unknown
+    /// console fills from its model DB (MainModel.ModelDBTables.cs), so a model the DB does not carry is unknown
     /// and belongs to no class.
     /// </summary>
     public class DeviceInfoBasic
@@ -20,7 +20,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         /// <summary>
         /// 機器検出の表示エラー (detail code of TargetDeviceInfo.Result). The values are the codes the
         /// console already uses for the same cases: 3015 IP address in use, 28049 model not
-        /// supported, 28004 login failed (MainModel.6/8/14).
+        /// supported, 28004 login failed (MainModel.IPRangeResultManualAdd.cs, MainModel.ThumbnailSetData.cs, MainModel.ProgressMessages.cs).
         /// </summary>
         public enum eDispError
         {
@@ -29,7 +29,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
             DISP_ERR_DEV_DETECT_LOGIN_FAIL = 28004,
         }
 
-        /// <summary>DevType of MNO switches (MainModel.5)</summary>
+        /// <summary>DevType of MNO switches (MainModel.DetectIPRange.cs)</summary>
         private const int DEVICE_TYPE_MNO = (int)eSaDeviceKinds.MNO;
 
         #endregion
@@ -37,7 +37,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         #region 型番リスト
 
         /// <summary>
-        /// 機器種別ごとの型番リスト (set by MainModel.16 from the model DB). Empty until then.
+        /// 機器種別ごとの型番リスト (set by MainModel.ModelDBTables.cs from the model DB). Empty until then.
         /// </summary>
         public static Dictionary<eSaDeviceKinds, ReadOnlyCollection<ModelInfo>> DeviceModelNames { get; set; }
             = new Dictionary<eSaDeviceKinds, ReadOnlyCollection<ModelInfo>>();
@@ -57,7 +57,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         /// 型番名から機器種別・型番へ変換
         /// The name is looked up in DeviceModelNames (case-insensitive), first as it is, then without
         /// a maker prefix ("WV-S1132" and "S1132" are the same model). The device type is 0 for
-        /// recorders and decoders (decoders are handled as recorders, MainModel.2/6), 1 for cameras
+        /// recorders and decoders (decoders are handled as recorders, MainModel.ThemeDeviceList.cs, MainModel.IPRangeResultManualAdd.cs), 1 for cameras
         /// and 4 for MNO switches.
         /// </summary>
         /// <param name="modelName">型番名</param>

@@ -5,7 +5,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
     /// <summary>
     /// 型番情報 (one model of the model DB: its model number and its model name)
     /// Two entries are equal when they are of the same class and carry the same model number, so a
-    /// list of them can skip duplicate DB rows with Contains (MainModel.16).
+    /// list of them can skip duplicate DB rows with Contains (MainModel.ModelDBTables.cs).
     /// </summary>
     public class ModelInfo
     {
@@ -58,7 +58,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         public class ModelCameraInfo : ModelInfo
         {
             /// <summary>
-            /// カメラ種別: HD 0, Secom 1 (MainModel.16 maps the DB model kinds to these numbers)
+            /// カメラ種別: HD 0, Secom 1 (MainModel.ModelDBTables.cs maps the DB model kinds to these numbers)
             /// </summary>
             public enum CameraTypes
             {

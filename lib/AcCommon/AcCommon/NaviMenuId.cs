@@ -2,7 +2,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
 {
     /// <summary>
     /// ナビメニューID
-    /// The extension-app menus are 16 to 20 (the literal ids MainModel.2 and DGDataManager.3/.4 use);
+    /// The extension-app menus are 16 to 20 (the literal ids MainModel.ThemeDeviceList.cs and DGDataManager.ExtAppColumnList.cs, DGDataManager.ExtAppDataTable.cs use);
     /// ANDROID_APP_ACQUISITION = 21 is chosen here.
     /// </summary>
     public enum NaviMenuId

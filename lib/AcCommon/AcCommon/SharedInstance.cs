@@ -56,7 +56,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         public static class Session
         {
             /// <summary>
-            /// 機器一覧の列. The grids' column lists name these by number (MainModel.2/11: 333 機種カテゴリー, 340 ステータス,
+            /// 機器一覧の列. The grids' column lists name these by number (MainModel.ThemeDeviceList.cs, MainModel.Firmware.cs: 333 機種カテゴリー, 340 ステータス,
             /// 342 機種名, 343 現バージョン, 359 IPアドレス, 369 ファイルパス, 371 IPアドレス(PPP), 376 対象, 380 現バージョン,
             /// 381 新バージョン, 382 台数, 383 進捗, 384 メッセージ, 385 結果, as their comments say; the device list's
             /// 334 check, 366 state, 337/338 notify/thumbnail checks at display positions 0-3 as ThumbnailSettingsView

@@ -57,9 +57,9 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
 
         /// <summary>
         /// 機器種別 (DeviceInfoBasic.DeviceModelNames keys; also the device type ChangeModelNo gives,
-        /// MainModel.11 casts it back). Recorder 0 and Camera 1 are the DevType values of the code;
-        /// MNO 4 is the type MainModel.5 gives a switch; Decoder 3 is the decoder model type of
-        /// MainModel.17 DevSettingDataInstanceCreate.
+        /// MainModel.Firmware.cs casts it back). Recorder 0 and Camera 1 are the DevType values of the code;
+        /// MNO 4 is the type MainModel.DetectIPRange.cs gives a switch; Decoder 3 is the decoder model type of
+        /// MainModel.ModelDBWords.cs DevSettingDataInstanceCreate.
         /// </summary>
         public enum eSaDeviceKinds
         {
@@ -86,7 +86,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         /// カメラ型番 (TargetDeviceInfo.ModelNo of a camera)
         /// The model DB names these members ("ModelCamera::NAME"). Values chosen here except
         /// WV_SFN311 (311, CertificateMngModel) and DCNV (331: the shared model id key of
-        /// MainModel.17 and SystemAdmin.Constants.MODEL_NO_331). UN_SET is the "no model" number -1.
+        /// MainModel.ModelDBWords.cs and SystemAdmin.Constants.MODEL_NO_331). UN_SET is the "no model" number -1.
         /// </summary>
         public enum ModelCamera
         {
@@ -135,8 +135,8 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
 
         /// <summary>
         /// 仕向け (SharedInstance.CountryDestinationType)
-        /// J = Japan, P = System (MainModel.15 reads the P area node for System), G = Global; China is
-        /// the Global destination with ItemInitValueDataClass.CountryIsCh (MainModel.15), so ch = G.
+        /// J = Japan, P = System (MainModel.VersionUrlsPorts.cs reads the P area node for System), G = Global; China is
+        /// the Global destination with ItemInitValueDataClass.CountryIsCh (MainModel.VersionUrlsPorts.cs), so ch = G.
         /// Values chosen here (J first: 0 is the value of an unset destination).
         /// </summary>
         public enum CountryDestinationTypes
@@ -160,7 +160,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
         /// </summary>
         public static class Constants
         {
-            /// <summary>型番 331 (shared model id key, MainModel.17)</summary>
+            /// <summary>型番 331 (shared model id key, MainModel.ModelDBWords.cs)</summary>
             public const int MODEL_NO_331 = (int)ModelCamera.DCNV;
         }
 
@@ -173,7 +173,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
 
             /// <summary>
             /// 入力可能記号 (ユーザー名、CGIリスト): every printable ASCII symbol and the space
-            /// (MainModel.10 checks the raw CGI list lines, with '/', '?', '=', '&amp;' and '#', against it).
+            /// (MainModel.CgiAndFileUpload.cs checks the raw CGI list lines, with '/', '?', '=', '&amp;' and '#', against it).
             /// </summary>
             public const string ValidSpecialStringsDeviceAccessUserName = " !\"#$%&'()*+,-./:;<=>?@[\\]^_`{|}~";
 
@@ -204,7 +204,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
             }
 
             /// <summary>
-            /// 機器ID: IDs at or above CONNECT_DEC are not registered devices (MainModel.5 gives
+            /// 機器ID: IDs at or above CONNECT_DEC are not registered devices (MainModel.DetectIPRange.cs gives
             /// IP range targets 50000 + n). Value chosen here.
             /// </summary>
             public enum DeviceId
@@ -215,7 +215,7 @@ namespace Lorvolin.Bus.AdminConsole.AcCommon
             /// <summary>
             /// 機器メッセージID (detail code of TargetDeviceInfo.Result)
             /// W_ID_M_CRTDE_CERT_MNG_NOT_SUPPORTED is 28049, the code the console already shows as
-            /// "model not supported" (SetDataRequestModel, MainModel.14).
+            /// "model not supported" (SetDataRequestModel, MainModel.ProgressMessages.cs).
             /// </summary>
             public enum DevMsgIds
             {

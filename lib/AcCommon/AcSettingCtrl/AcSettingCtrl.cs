@@ -120,7 +120,7 @@ namespace Lorvolin.Bus.AdminConsole.AcSettingCtrl
             AWC = 2,
         }
 
-        /// <summary>IP接続方式 (the numbers MainModel.9 switches on)</summary>
+        /// <summary>IP接続方式 (the numbers MainModel.IPSettingUserAuth.cs switches on)</summary>
         public enum IpModeValue
         {
             /// <summary>固定IP</summary>

@@ -20,7 +20,7 @@ namespace Lorvolin.Bus.AdminConsole.AcSettingCtrl
         /// Numbering rule: UN_SET = -1; every other member runs 0, 1, 2, ... in declaration order
         /// with no gaps and no two names on one value, because the camera list code indexes
         /// Enum.GetNames(typeof(DeviceProperty)) by value and casts Array.IndexOf(...) back
-        /// (MainModel.18/19/20). The first block (0..217, and IpAddr = 219) holds the case labels
+        /// (MainModel.CameraListSave.cs, MainModel.CameraListLoad.cs, MainModel.CameraListChecks.cs). The first block (0..217, and IpAddr = 219) holds the case labels
         /// of DGDataManager.MakeColumnList; the plain column ids 333..427 that the callers pass are
         /// EDeviceSeqCol / ERecDataColNo ids, and none of those labels may lie on them.
         /// DEV_DATA_START .. DEV_DATA_MAX - 1 is the column range of the camera list file.
@@ -932,7 +932,7 @@ namespace Lorvolin.Bus.AdminConsole.AcSettingCtrl
 
         /// <summary>
         /// 機器ナビバージョン
-        /// Only named by a using alias (DGDataManager.5); no member is used.
+        /// Only named by a using alias (DGDataManager.PackDataTable.cs); no member is used.
         /// </summary>
         public enum DeviceNaviVersion
         {

@@ -7,7 +7,7 @@ namespace MobileNotification.Model
     {
         /// <summary>
         /// 機種対象外: 28049, the detail code the code already uses for an unsupported model
-        /// (SetDataRequestModel.cs, MainModel.7.cs/8.cs).
+        /// (SetDataRequestModel.cs, MainModel.DevDataState.cs, MainModel.ThumbnailSetData.cs).
         /// </summary>
         TYPE_NONE_SUPPORT = 28049,
     }

@@ -2,7 +2,7 @@ namespace MobileNotification.Model
 {
     /// <summary>
     /// オプション (セキュリティ) 項目のID
-    /// The ItemIDs that MainModel.GetItemData_OputinSecureData gives (MainModel.3.cs).
+    /// The ItemIDs that MainModel.GetItemData_OputinSecureData gives (MainModel.MenuLoginOptions.cs).
     /// </summary>
     public enum ItemIdNo
     {
