@@ -21,7 +21,7 @@ using DeviceModel = MobileNotification.Model.DeviceModel;
 
 namespace MobileNotification.Tests
 {
-    /// <summary>The screens' jobs (002 step 3) through the models, against a notification server on 127.0.0.1.</summary>
+    /// <summary>The admin console screens' jobs through the models, against a notification server on 127.0.0.1.</summary>
     public class ScreenJobsTests
     {
         private static readonly string[] SavedFiles = { "MNT.db", "MNT_Restore.db", OptionDataClass.FILENAME };
