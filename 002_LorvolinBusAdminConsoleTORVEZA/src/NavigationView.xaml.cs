@@ -218,7 +218,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         {
             foreach (HamburgerMenuIconItemCustom parentItem in MenuItemList)
             {
-                if (parentItem.IsOpen && NaviMenuDataClass.IsMenuParent(parentItem.MenuID) && NaviMenuDataClass.IsMenuChild(childID, parentItem.MenuID))
+                if (parentItem.IsOpen && NaviMenuDataClass.IsMenuChild(childID, parentItem.MenuID))
                 {
                     return true;
                 }
