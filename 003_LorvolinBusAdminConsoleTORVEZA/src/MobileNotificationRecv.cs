@@ -704,7 +704,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
 
         public bool GetXMLValueByKey(string key)
         {
-            string value = "false";
+            string value = "true";
             try
             {
                 if (!string.IsNullOrEmpty(key))
@@ -726,7 +726,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
             }
             catch
             {
-                return false;
+                return true;
             }
             return Convert.ToBoolean(value);
         }

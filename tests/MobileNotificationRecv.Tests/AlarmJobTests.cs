@@ -134,6 +134,9 @@ namespace MobileNotificationRecv.Tests
                 Assert.Contains("証明書の有効期限外です", rig.Log);
                 new OptionDataClass { CertificateValidTime = false }.Save(rig.Data);
                 Assert.True(check());
+                // Without an option file both checks are on, as the options' defaults.
+                File.Delete(Path.Combine(rig.Data, OptionDataClass.FILENAME));
+                Assert.False(check());
             }
         }
 
