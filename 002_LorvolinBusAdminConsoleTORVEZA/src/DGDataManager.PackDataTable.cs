@@ -349,7 +349,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                             rw[Define.DataGridColumnName.SequenceNumber] = info.FourNumber;
                             break;
                         case Define.DataGridColumnID.PlateTilt:
-                            rw[Define.DataGridColumnName.PlateTilt] = info.Ppm;
+                            rw[Define.DataGridColumnName.PlateTilt] = info.Plate_Tilt;
                             break;
                         case Define.DataGridColumnID.PositionArea:
                             rw[Define.DataGridColumnName.PositionArea] = info.AreaIn;

@@ -60,6 +60,9 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         /// <summary>PPM</summary>
         public int Ppm { get; set; }
 
+        /// <summary>プレート傾き</summary>
+        public int Plate_Tilt { get; set; }
+
         /// <summary>輝度差</summary>
         public int BrightDiff { get; set; }
 
