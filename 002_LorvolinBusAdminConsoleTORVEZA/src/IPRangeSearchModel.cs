@@ -398,7 +398,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 {
                     devInfo.Result = DeviceCtrl.MakeDllRetCode(200, (int)DefineWord.WID_COM_RET_401_WARNING);
                 }
-                devInfo.DeviceState = AcCommon.SystemAdmin.eProgressDeviceStates.ERROR;
+                devInfo.DeviceState = AcCommon.SystemAdmin.eProgressDeviceStates.DevEnd;
                 callback(devInfo);
             }
             catch (Exception ex)
@@ -606,7 +606,7 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
                 {
                     devInfo.Result = DeviceCtrl.MakeDllRetCode(200, (int)DefineWord.WID_COM_RET_401_WARNING);
                 }
-                devInfo.DeviceState = AcCommon.SystemAdmin.eProgressDeviceStates.ERROR;
+                devInfo.DeviceState = AcCommon.SystemAdmin.eProgressDeviceStates.DevEnd;
                 callback(devInfo);
 
             }
