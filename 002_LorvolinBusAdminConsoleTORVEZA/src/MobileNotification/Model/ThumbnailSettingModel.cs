@@ -427,8 +427,7 @@ namespace MobileNotification.Model
                                     DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + "')";
                     }
 
-                    // A failed write is logged and rolled back, but the caller still receives the
-                    // HTTP status code, not a DB result.
+                    // A failed write is logged and rolled back, and the caller receives -1.
                     DBAccess dba = new DBAccess(Path.Combine(SharedInstance.AppDataPath, "MNT.db"), SingletonHelper.Instance.SqliteDBPassWord);
                     dba.innerDBOpen();
                     dba.innerBeginTransaction();
@@ -446,7 +445,7 @@ namespace MobileNotification.Model
                         SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.Error, MethodBase.GetCurrentMethod().DeclaringType.Name, "", MethodBase.GetCurrentMethod().Name, "機器データ更新失敗");
                         dba.innerRollback();
                         dba.innerDBClose();
-                        return response.code;
+                        return -1;
                     }
                 }
 
@@ -455,7 +454,7 @@ namespace MobileNotification.Model
             catch (Exception e)
             {
                 SharedInstance.AppLog.Write(AppLogCtrl.LogLevel.Error, MethodBase.GetCurrentMethod().DeclaringType.Name, "", MethodBase.GetCurrentMethod().Name, "機器データ更新の時異常発生", e.Message, e.StackTrace, "");
-                return response.code;
+                return -1;
             }
         }
 
