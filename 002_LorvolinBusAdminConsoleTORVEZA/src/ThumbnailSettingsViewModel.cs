@@ -844,14 +844,12 @@ namespace Lorvolin.Bus.AdminConsole.TORVEZA
         }
 
         /// <summary>
-        /// OK is enabled only when the tool id is valid and at least one of on/off, host or port
-        /// differs from the saved model. An empty host or port never counts as a change. This
-        /// dereferences ThumbnailSetting, so it assumes the model is already loaded when a property
-        /// setter calls it.
+        /// OK is enabled only when the tool id is valid, the saved model is loaded and at least one
+        /// of on/off, host or port differs from it. An empty host or port never counts as a change.
         /// </summary>
         private void CheckOkBtnEnable()
         {
-            if (IsToolIdValid() == false)
+            if (IsToolIdValid() == false || ThumbnailSetting == null)
             {
                 OkButtonEnable = false;
                 return;
