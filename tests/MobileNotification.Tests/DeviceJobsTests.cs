@@ -142,6 +142,12 @@ namespace MobileNotification.Tests
                     Assert.Equal(new[] { "1", "127.0.0.1", recorder.HttpPort.ToString(), "admin", "REC-1" },
                                  new[] { machine.deviceType, machine.host, machine.port, machine.user, machine.deviceName });
                     Assert.Equal(new[] { "127.0.0.1", "18082", "cam2", "pw2" }, new[] { host, port, user, pass });
+
+                    // Adding the recorder once more (ThumbnailSettingModel.UpdateMachine): its MAC is stored already, so
+                    // the row is not written and the add fails.
+                    var again = new ThumbnailSettingModel { DeviceHost = "127.0.0.1", DevicePort = recorder.HttpPort.ToString(), DeviceUser = "admin",
+                                                            DevicePassword = password, DeviceTypeValue = (int)DeviceType.Recorder };
+                    Assert.Equal(-1, ThumbnailSettingModel.UpdateMachine(again, false));
                 });
             }
         }
@@ -323,6 +329,13 @@ namespace MobileNotification.Tests
             Assert.Equal(new[] { 2 }, model.MakeTargetDeviceList(false, false, false).Select(d => d.Id));
             model.ReflectDevListStatus(table, string.Empty, new List<int>());
             Assert.Equal(new[] { 1, 2 }, model.MakeTargetDeviceList(false, false, false).Select(d => d.Id));
+
+            // A plate reader's result row shows its tilt under the tilt column and its PPM under the PPM column.
+            model.DevDataDic[1].ListLprResultInfo.Add(new LprResultInfo { Ppm = 120, Plate_Tilt = 5 });
+            var lpr = new List<ViewItemData>();
+            new DGDataManager().MakeDgDataUnit(null, new List<int> { Define.DataGridColumnID.PPM, Define.DataGridColumnID.PlateTilt }, model.DevDataDic[1], ref lpr);
+            DataRow lprRow = ((DataTable)lpr.Single(i => i.ItemID == 10115).Value).Rows[0];
+            Assert.Equal(new[] { "120", "5" }, new[] { lprRow[Define.DataGridColumnName.PPM].ToString(), lprRow[Define.DataGridColumnName.PlateTilt].ToString() });
         }
 
         [Fact]
